@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Empty component, not part of the event chain.
+/// </summary>
+public class EventShowInfoPopupMessage : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Rewired;
+
+public class LanguageFile : ScriptableObject
+{
+	public int languageIndex;
+	public string languageString;
+}

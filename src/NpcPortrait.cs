@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Rewired;
+
+public class NpcPortrait : ScriptableObject
+{
+	public string nameId;
+	public Sprite portrait;
+
+}
