@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// Asset describing a sound: clips plus mix values; the ambience code uses only the first clip and

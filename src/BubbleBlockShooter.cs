@@ -40,7 +40,7 @@ public class BubbleBlockShooter : MonoBehaviour
                             {
                                 // Started every frame while a block exists and the shooter is
                                 // visible; only the animation is held back by the delay.
-                                plMagic.spawnedBlock.GetComponent<GenericBlockScript>().StartCoroutine("DestroyBlock");
+                                plMagic.spawnedBlock.GetComponent<GenericBlockScript>().StartCoroutine("DestroyBlock", false);
                                 if(delay < 0)
                                 {
                                     anim.SetTrigger("Block");

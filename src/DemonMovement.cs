@@ -75,7 +75,7 @@ public class DemonMovement : MonoBehaviour {
 
     private void SortGravityPlatforms() {
         foreach(GravityPlatform platform in gravityPlatforms) {
-            if(platform.inputDirection == GravityPlatform.InputDirection.up) {
+            if(platform.inputDirection == GravityPlatform.Directions.up) {
                 upPlatforms.Add(platform);
             } else {
                 downPlatforms.Add(platform);

@@ -8,7 +8,7 @@ public class Dialog
     /// Says who is talking in one dialog entry, so the display can treat the player, an NPC and a
     /// sign differently.
     /// </summary>
-    public enum Speakers { player, npc, sign };
+    public enum Speakers { zoe, npc, sign };
 
     public string id;
     public Speakers speaker;

@@ -1,13 +1,9 @@
 using System.IO;
 using Rewired;
-using Rewired.ComponentControls;
-using Rewired.Utils.Classes.Data;
 using System.Runtime.Serialization.Formatters.Binary;
-using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using SmoothMoves;
 
 public class DrmFreePlatform : IManager
 {

@@ -31,7 +31,7 @@ public class EventMusicBoxRoom : EventBase
         {
             // The delay equals the camera lerp time, so the sound plays after the camera has
             // moved.
-            Invoke("DelaySound", CameraScript.instance.lerpTime);
+            Invoke("DelaySound", (float)CameraScript.instance.lerpTime);
         }
         NextInLine();
 

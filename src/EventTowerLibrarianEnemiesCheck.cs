@@ -31,7 +31,7 @@ public class EventTowerLibrarianEnemiesCheck : EventBase
             // Example: 6 matches gives "<translated text> 6/15". The total of 15 is fixed in this
             // line.
             string t = myMessage + " " + amountsKilled.ToString() + "/" + "15";
-            InfoPopup.instance.ShowMessage(t, 4f);
+            InfoPopup.instance.ShowMessage(t, 4f, 2);
             NextInLine();
         }
     }

@@ -503,7 +503,7 @@ public class GenericBlockScript : MonoBehaviour
 		{
 			// Damage of 3 equals spikesDamage. The achievement is checked right after, so it fires
 			// only when this hit took health to zero or below.
-			component.ReceiveDamage(3, hacked: false, trueDamage: false, backAttack: true);
+			component.ReceiveDamage(3, deathByLightning: false, beStunned: false, checkPacifist: true);
 			if (component.healthValue <= 0)
 			{
 				PlatformScript.instance.RewardAchievement("DropBlockOnEnemy");
@@ -1228,11 +1228,11 @@ public class GenericBlockScript : MonoBehaviour
 			EnemyBaseManager componentInParent = raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>();
 			if (raycastHit2D.collider.GetComponent<NelsonEnemy>() != null)
 			{
-				componentInParent.ReceiveDamage(1, hacked: false, trueDamage: false, backAttack: true);
+				componentInParent.ReceiveDamage(1, deathByLightning: false, beStunned: false, checkPacifist: true);
 			}
 			else
 			{
-				componentInParent.ReceiveDamage(spikesDamage, hacked: false, trueDamage: false, backAttack: true);
+				componentInParent.ReceiveDamage(spikesDamage, deathByLightning: false, beStunned: false, checkPacifist: true);
 			}
 			blockState = BlockStates.normal;
 			StartCoroutine(DestroyBlock(false));

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using SmoothMoves;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = System.Object;

@@ -282,14 +282,14 @@ public class PauseManager : MonoBehaviour
             allowedToSlide && 
             SettingsManager.instance.nodeOrder != SettingsManager.NodeOrders.confirmState && 
             !DebugManager.instance.debugActive &&
-            CheckpointWarpManager.instance.warpState == CheckpointWarpManager.WarpStates.closed &&
+            CheckpointWarpManager.instance.warpState == CheckpointWarpManager.WarpStates.none &&
             SettingsManager.instance.remapCheck == 0 && 
             !AssistModePopup.instance.popupEnabled &&
             !SettingsManager.instance.resetAllSettingsState)
         {
-            // Pausing is only allowed from the normal, climbing or menu state. This keeps the menu
-            // from opening mid-action.
-            if (plStates.state == pl_States.ZoeStates.normal || plStates.state == pl_States.ZoeStates.climbing || plStates.state == pl_States.ZoeStates.menu)
+            // Pausing is only allowed from the navigating, climbing or menu state. This keeps the
+            // menu from opening mid-action.
+            if (plStates.state == pl_States.ZoeStates.navigating || plStates.state == pl_States.ZoeStates.climbing || plStates.state == pl_States.ZoeStates.menu)
             {
                 // The same button both opens and closes the menu. ColorHeader runs before
                 // EnterPause and ExitPause. ExitPause then resets menuIndex and colours the header
@@ -308,7 +308,7 @@ public class PauseManager : MonoBehaviour
         }
         //Exiting pause by pressing circle
         if (bButton && allowedToSlide && pauseActive &&
-            SettingsManager.instance.nodeOrder == SettingsManager.NodeOrders.topbar && 
+            SettingsManager.instance.nodeOrder == SettingsManager.NodeOrders.first && 
             !SettingsManager.instance.resetAllSettingsState)
         {
             ExitPause();

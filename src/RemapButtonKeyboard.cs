@@ -1,7 +1,6 @@
 using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 
 /// <summary>

@@ -607,7 +607,7 @@ public class SettingsManager : MonoBehaviour
                 // The node being backed out of decides which page is returned to: a first-order
                 // node returns to the main list and restores firstNavIndex, otherwise the
                 // second-level index is restored.
-                if (navigationList[navigationIndex].GetComponent<OrderNode>().nodeOrder == NodeOrders.first)
+                if (navigationList[navigationIndex].GetComponent<OrderNode>().nodeOrder == OrderNode.NodeOrders.first)
                 {
                     nodeOrder = NodeOrders.first;
                     navigationIndex = firstNavIndex;

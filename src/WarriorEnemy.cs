@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Tiled2Unity;
 
 /// <summary>
 /// Boss built on the shared Nelson state machine: each state method runs its entry block once, then
@@ -560,7 +559,7 @@ public class WarriorEnemy : NelsonEnemy
             }
             else if (activePlacementState == PlacementStates.rightExit)//Nelson starts right side
             {
-                if (activeZoePlacement == ZoePlacementStates.frontArea) //Zoe stand in front so Nelson has to go to the middle;
+                if (activeZoePlacement == ZoePlacementStates.leftExit) //Zoe stands left so Nelson has to go to the middle;
                 {
                     nextPlacementState = PlacementStates.middlePillar;
                 }

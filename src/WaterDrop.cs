@@ -1,4 +1,3 @@
-using Rewired.Utils;
 using UnityEngine;
 
 public class WaterDrop : MonoBehaviour

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Tiled2Unity;
 
 /// <summary>
 /// Patrolling enemy: walks, turns at walls, ledges and screen edges, and attacks players inside its

@@ -1,0 +1,7 @@
+/// <summary>
+/// An enemy that EnemyBaseManager tells when a camera slide has ended.
+/// </summary>
+public interface IAfterCameraSwipe
+{
+	void AfterCameraSwipe();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something the staff, the spells and the blocks can hit.
+/// </summary>
+public interface IAttackable
+{
+	void Attacked();
+}

@@ -1,0 +1,56 @@
+// Stand-in of UnityEngine.Renderer, SpriteRenderer and MeshRenderer: they draw nothing here and hold what the
+// scripts set and read (enabled, material, sorting, sprite, colour, flips, mask interaction).
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		private static readonly Material defaultMaterial = new Material(Shader.Find("Sprites/Default"));
+
+		public bool enabled = true;
+
+		public int sortingOrder;
+
+		private Material sharedMaterial = defaultMaterial;
+
+		// As Unity's: reading gives this renderer its own copy of a shared material, once; setting shares the given one.
+		public Material material
+		{
+			get
+			{
+				if (sharedMaterial != null && !sharedMaterial.isInstance)
+				{
+					sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)", isInstance = true };
+				}
+				return sharedMaterial;
+			}
+			set
+			{
+				sharedMaterial = value;
+			}
+		}
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+
+		public Color color = Color.white;
+
+		public bool flipX;
+
+		public bool flipY;
+
+		public SpriteMaskInteraction maskInteraction;
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public enum SpriteMaskInteraction
+	{
+		None,
+		VisibleInsideMask,
+		VisibleOutsideMask
+	}
+}
