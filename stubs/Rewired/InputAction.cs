@@ -1,5 +1,5 @@
 // Stand-in of Rewired's action and category types and its small enums: an action of the input configuration
-// (ProjectSettings/RewiredInput.txt), the map category it belongs to, and the kinds of controller, action and element.
+// (ProjectSettings/RewiredInput.txt), the map category it belongs to, and the kinds of controller, action and axis side.
 namespace Rewired
 {
 	public enum ControllerType

@@ -60,6 +60,7 @@ namespace UnityEngine
 			Log.Clear();
 			SceneLoaded = null;
 			Logged = null;
+			Rewired.ReInput.Reset();
 		}
 
 		public static void RegisterScene(string name, Action build)
