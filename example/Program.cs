@@ -8,7 +8,8 @@ using UnityEngine;
 
 public static class Program
 {
-	// After a key, the game settles before the next: nothing waits on time and the screen stays the same.
+	// Typed ahead into a pipe, each key waits for the game to settle: nothing is due later and the screen has
+	// stayed the same for half a second (or for twenty seconds while something keeps coming due).
 	const int SettleFrames = 30;
 
 	public static int Main(string[] args)
@@ -42,8 +43,8 @@ public static class Program
 		int quietFrames = 0;
 		while (!Application.isQuitting)
 		{
-			bool settled = quietFrames >= SettleFrames && (!Host.Waiting || quietFrames >= 10 * SettleFrames);
-			if (settled && lines.TryDequeue(out string key))
+			bool settled = quietFrames >= SettleFrames && (!Host.Waiting || quietFrames >= 40 * SettleFrames);
+			if ((settled || !Console.IsInputRedirected) && lines.TryDequeue(out string key))
 			{
 				if (Enum.TryParse(key, true, out KeyCode code))
 				{
