@@ -39,8 +39,7 @@ public class StartTests : Scene
 		Host.Seconds(3.5f);
 		Tap(KeyCode.DownArrow);
 		Tap(KeyCode.Return);
-		Host.Reset();
-		Host.SetDataPath(dataFolder);
+		Restart();
 
 		Boot();
 		Host.Seconds(3.5f);

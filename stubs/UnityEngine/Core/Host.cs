@@ -208,10 +208,10 @@ namespace UnityEngine
 		// Something is due later: a scene loading, an Invoke, or a coroutine waiting on time or on a load.
 		public static bool Waiting => SceneManager.pending != null || World.invokes.Any(i => i.repeatRate < 0f) || Coroutines.running.Any(c => c.waitingOn is WaitForSeconds || c.waitingOn is WaitForSecondsRealtime || c.waitingOn is AsyncOperation);
 
-		// What the screen shows: the text of every enabled Text on an active object.
+		// What the screen shows: the text of every enabled Text on an active object, under no disabled Canvas.
 		public static List<string> ScreenTexts()
 		{
-			return World.FindLive(typeof(UI.Text)).Cast<UI.Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.text).ToList();
+			return World.FindLive(typeof(UI.Text)).Cast<UI.Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text) && t.GetComponentsInParent<Canvas>().All(c => c.enabled)).Select(t => t.text).ToList();
 		}
 	}
 }

@@ -55,15 +55,34 @@ namespace UnityEngine
 			return mask;
 		}
 
-		// Each line: the layer's number, a space, its name.
+		// The collision matrix: layer pairs that neither block each other nor touch.
+		[NonSerialized]
+		private static HashSet<(int, int)> ignored;
+
+		internal static bool Collide(int layerA, int layerB)
+		{
+			if (layers == null)
+			{
+				layers = Load();
+			}
+			return !ignored.Contains((layerA, layerB)) && !ignored.Contains((layerB, layerA));
+		}
+
+		// Each line: the layer's number, a space, its name; or "ignore", and two layers that do not collide.
 		private static Dictionary<string, int> Load()
 		{
 			Dictionary<string, int> names = new Dictionary<string, int>();
+			ignored = new HashSet<(int, int)>();
 			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Layers.txt")))
 			{
 				string text = line.Trim();
 				int space = text.IndexOf(' ');
-				if (space > 0)
+				if (text.StartsWith("ignore "))
+				{
+					string[] pair = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					ignored.Add((int.Parse(pair[1]), int.Parse(pair[2])));
+				}
+				else if (space > 0)
 				{
 					names[text.Substring(space + 1).Trim()] = int.Parse(text.Substring(0, space));
 				}

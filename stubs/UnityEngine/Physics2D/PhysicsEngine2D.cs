@@ -95,6 +95,10 @@ namespace UnityEngine
 				{
 					foreach (Collider2D b in others)
 					{
+						if (!LayerMask.Collide(a.gameObject.layer, b.gameObject.layer))
+						{
+							continue;
+						}
 						a.GetShape(out Vector2 ca, out Vector2 ha, out float ra);
 						b.GetShape(out Vector2 cb, out Vector2 hb, out float rb);
 						float overlapX = ha.x + ra + hb.x + rb - Mathf.Abs(ca.x - cb.x);
@@ -150,7 +154,7 @@ namespace UnityEngine
 				}
 				foreach (Collider2D b in colliders)
 				{
-					if (ReferenceEquals(a, b) || !a.isTrigger && !b.isTrigger || !b.inWorld || b.body == bodyA || !Overlap(a, b))
+					if (ReferenceEquals(a, b) || !a.isTrigger && !b.isTrigger || !b.inWorld || b.body == bodyA || !LayerMask.Collide(a.gameObject.layer, b.gameObject.layer) || !Overlap(a, b))
 					{
 						continue;
 					}
