@@ -151,7 +151,11 @@ public class RemapManagerKeyboard : MonoBehaviour
 		{
 			// Waits a frame first, so the key that started the rebind is not taken as the new binding.
 			yield return null;
-			pressed = ReInput.controllers.polling.PollControllerForFirstElementDown(change.controllerType, change.controllerId, pressedButtons);
+			pressed = ReInput.controllers.polling.PollControllerForFirstElementDown(change.controllerType, change.controllerId);
+			if (pressed.success && pressedButtons.Contains(pressed.elementIdentifierName))
+			{
+				pressed.success = false;
+			}
 		}
 
 		ElementAssignment assignment = new ElementAssignment();

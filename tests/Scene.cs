@@ -15,8 +15,8 @@ public abstract class Scene : IDisposable
 
 	protected Scene()
 	{
-		Host.Reset();
 		Host.SetDataPath(dataFolder);
+		Host.Reset();
 	}
 
 	readonly List<string> errors = new List<string>();

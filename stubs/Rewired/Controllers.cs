@@ -57,8 +57,8 @@ namespace Rewired
 			return Input.GetKey(keyCode) ? 1f : 0f;
 		}
 
-		// The first key that went down this frame, skipping the given names; None when there is none.
-		internal static KeyCode FirstKeyDown(ICollection<string> skip)
+		// The first key that went down this frame; None when there is none.
+		internal static KeyCode FirstKeyDown()
 		{
 			foreach (KeyCode keyCode in Enum.GetValues(typeof(KeyCode)))
 			{
@@ -66,7 +66,7 @@ namespace Rewired
 				{
 					continue;
 				}
-				if (Input.GetKeyDown(keyCode) && (skip == null || !skip.Contains(GetKeyName(keyCode))))
+				if (Input.GetKeyDown(keyCode))
 				{
 					return keyCode;
 				}
@@ -160,9 +160,9 @@ namespace Rewired
 			}
 		}
 
-		// The first button that went down this frame, or the first side of an axis pushed past half way, skipping the
-		// given names; null when there is none.
-		internal string FirstElementDown(ICollection<string> skip)
+		// The first button that went down this frame, or the first side of an axis pushed past half way; null when
+		// there is none.
+		internal string FirstElementDown()
 		{
 			foreach (string elementName in new List<string>(elements.Keys))
 			{
@@ -178,7 +178,7 @@ namespace Rewired
 				}
 				foreach (string name in names)
 				{
-					if (Value(name, false) > 0.5f && Value(name, true) <= 0.5f && (skip == null || !skip.Contains(name)))
+					if (Value(name, false) > 0.5f && Value(name, true) <= 0.5f)
 					{
 						return name;
 					}

@@ -153,20 +153,19 @@ namespace Rewired
 
 			public class PollingHelper
 			{
-				// The first key (keyboard) or button or axis side (joystick) that went down this frame on the controller,
-				// skipping the element names in skip.
-				public ControllerPollingInfo PollControllerForFirstElementDown(ControllerType controllerType, int controllerId, ICollection<string> skip = null)
+				// The first key (keyboard) or button or axis side (joystick) that went down this frame on the controller.
+				public ControllerPollingInfo PollControllerForFirstElementDown(ControllerType controllerType, int controllerId)
 				{
 					ControllerPollingInfo info = new ControllerPollingInfo();
 					if (controllerType == ControllerType.Keyboard)
 					{
-						info.keyboardKey = Keyboard.FirstKeyDown(skip);
+						info.keyboardKey = Keyboard.FirstKeyDown();
 						info.success = info.keyboardKey != KeyCode.None;
 						info.elementIdentifierName = info.success ? Keyboard.GetKeyName(info.keyboardKey) : null;
 						return info;
 					}
 					Joystick joystick = controllerType == ControllerType.Joystick ? controllers.GetJoystick(controllerId) : null;
-					info.elementIdentifierName = joystick?.FirstElementDown(skip);
+					info.elementIdentifierName = joystick?.FirstElementDown();
 					info.success = info.elementIdentifierName != null;
 					return info;
 				}
