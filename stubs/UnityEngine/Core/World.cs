@@ -345,6 +345,12 @@ namespace UnityEngine
 						CopyFields(pair.Key, pair.Value, map);
 					}
 				}
+				// Without a parent, or in world space, the copy starts where the original stands in the world.
+				if (parent == null || worldPositionStays)
+				{
+					root.transform.localPosition = source.transform.position;
+					root.transform.localRotation = source.transform.rotation;
+				}
 				root.transform.SetParent(parent, worldPositionStays);
 				if (position.HasValue)
 				{

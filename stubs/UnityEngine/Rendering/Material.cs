@@ -5,10 +5,6 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		// A copy a renderer made for itself when its material was read.
-		[System.NonSerialized]
-		internal bool isInstance;
-
 		private readonly Dictionary<string, Color[]> colorArrays = new Dictionary<string, Color[]>();
 
 		public Material(Shader shader)

@@ -12,14 +12,18 @@ namespace UnityEngine
 
 		private Material sharedMaterial = defaultMaterial;
 
+		// The copy this renderer made for itself; a copy of the renderer makes its own again.
+		[System.NonSerialized]
+		private Material ownMaterial;
+
 		// As Unity's: reading gives this renderer its own copy of a shared material, once; setting shares the given one.
 		public Material material
 		{
 			get
 			{
-				if (sharedMaterial != null && !sharedMaterial.isInstance)
+				if (sharedMaterial != null && sharedMaterial != ownMaterial)
 				{
-					sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)", isInstance = true };
+					sharedMaterial = ownMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
 				}
 				return sharedMaterial;
 			}
