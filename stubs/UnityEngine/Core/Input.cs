@@ -25,7 +25,5 @@ namespace UnityEngine
 		}
 
 		public static bool anyKeyDown => down.Count > 0;
-
-		public static bool anyKey => held.Count > 0;
 	}
 }

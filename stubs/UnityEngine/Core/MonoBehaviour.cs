@@ -78,10 +78,5 @@ namespace UnityEngine
 		{
 			return World.invokes.Any(i => i.owner == this && i.methodName == methodName);
 		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 }

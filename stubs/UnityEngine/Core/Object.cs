@@ -80,14 +80,6 @@ namespace UnityEngine
 			World.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-			{
-				World.DestroyNow(obj);
-			}
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -147,10 +139,5 @@ namespace UnityEngine
 			}
 			return (Object[])array;
 		}
-	}
-
-	public enum HideFlags
-	{
-		None = 0
 	}
 }

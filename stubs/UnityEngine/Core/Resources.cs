@@ -21,11 +21,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path) as T;
-		}
 	}
 
 	public class TextAsset : Object
@@ -35,10 +30,6 @@ namespace UnityEngine
 		public TextAsset(byte[] bytes)
 		{
 			this.bytes = bytes;
-		}
-
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
-		{
 		}
 
 		public string text => Encoding.UTF8.GetString(bytes);

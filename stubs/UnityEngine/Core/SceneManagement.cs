@@ -11,12 +11,6 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex { get; internal set; }
 	}
 
-	public enum LoadSceneMode
-	{
-		Single,
-		Additive
-	}
-
 	public static class SceneManager
 	{
 		internal static readonly List<string> names = new List<string>();

@@ -59,12 +59,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return ownRotation.eulerAngles; }
-			set { ownRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale => parentTransform == null ? ownScale : Vector3.Scale(parentTransform.lossyScale, ownScale);
 
 		public Vector3 right
@@ -224,11 +218,6 @@ namespace UnityEngine
 
 		private List<Transform> Siblings => parentTransform?.children;
 
-		public int GetSiblingIndex()
-		{
-			return Siblings?.IndexOf(this) ?? 0;
-		}
-
 		public void SetSiblingIndex(int index)
 		{
 			List<Transform> siblings = Siblings;
@@ -247,18 +236,6 @@ namespace UnityEngine
 		public void SetAsLastSibling()
 		{
 			SetSiblingIndex(int.MaxValue);
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-			{
-				if (t == parent)
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		public IEnumerator GetEnumerator()
