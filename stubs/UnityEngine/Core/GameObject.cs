@@ -239,11 +239,6 @@ namespace UnityEngine
 			return FindGameObjectsWithTag(tag).FirstOrDefault();
 		}
 
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
-		}
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return World.objects.Where(o => !o.destroyed && o.activeInHierarchy && o.tag == tag).ToArray();

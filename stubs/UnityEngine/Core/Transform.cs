@@ -246,17 +246,7 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition
-		{
-			get { return localPosition; }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
-
 		public Vector2 sizeDelta;
-
-		public Vector2 anchorMin;
-
-		public Vector2 anchorMax;
 
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 

@@ -33,12 +33,6 @@ namespace UnityEngine
 
 		public bool isPlaying => playing && !paused;
 
-		public bool isEmitting => playing && emitting && !paused;
-
-		public bool isPaused => paused;
-
-		public int particleCount => particles.Count;
-
 		public void Play(bool withChildren = true)
 		{
 			foreach (ParticleSystem system in Systems(withChildren))
