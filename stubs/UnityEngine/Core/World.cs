@@ -426,7 +426,22 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			return declaring.Assembly == engine || f.IsPublic || f.IsDefined(typeof(SerializeField));
+			return declaring.Assembly == engine || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && SerializableType(f.FieldType);
+		}
+
+		// What Unity's serializer keeps of a script's field: plain values, engine objects and values, serializable
+		// classes and structs, and arrays and lists of those.
+		private static bool SerializableType(Type type)
+		{
+			if (type.IsArray)
+			{
+				return SerializableType(type.GetElementType());
+			}
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				return SerializableType(type.GetGenericArguments()[0]);
+			}
+			return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || type.Assembly == engine || type.IsSerializable && !type.IsGenericType && type.Namespace != "System";
 		}
 
 		// Unity's serializer never leaves a serialized string, array, list or serializable class null.
