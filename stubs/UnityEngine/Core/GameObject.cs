@@ -30,11 +30,11 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name) : this(name, World.buildingPrefab, null)
+		public GameObject(string name) : this(name, false, null)
 		{
 		}
 
-		public GameObject(string name, params Type[] components) : this(name, World.buildingPrefab, components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : null)
+		public GameObject(string name, params Type[] components) : this(name, false, components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : null)
 		{
 			foreach (Type type in components.Where(t => t != typeof(RectTransform)))
 			{

@@ -189,7 +189,7 @@ namespace UnityEngine
 			World.SendToRunning("LateUpdate");
 			LoadPending();
 			Coroutines.Resume(Coroutines.Phase.EndOfFrame);
-			World.DestroyDue(false);
+			World.DestroyDue();
 		}
 
 		public static void Frames(int count)

@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		private static readonly List<(Object target, float time)> toDestroy = new List<(Object, float)>();
-		internal static bool buildingPrefab;
 		internal static int building;
 
 		internal static IEnumerable<Object> FindLive(Type type)
@@ -172,11 +171,11 @@ namespace UnityEngine
 			toDestroy.Add((target, Time.time + delay));
 		}
 
-		internal static void DestroyDue(bool all)
+		internal static void DestroyDue()
 		{
 			foreach (var entry in toDestroy.ToArray())
 			{
-				if (all || entry.time <= Time.time)
+				if (entry.time <= Time.time)
 				{
 					toDestroy.Remove(entry);
 					DestroyNow(entry.target);
@@ -252,6 +251,8 @@ namespace UnityEngine
 			}
 		}
 
+		// The woken scripts on active objects; each is checked again when its turn comes, as an earlier one may have
+		// switched it off.
 		private static IEnumerable<MonoBehaviour> Running()
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -262,7 +263,7 @@ namespace UnityEngine
 				}
 				foreach (Component c in go.components.ToArray())
 				{
-					if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed && mb.awoken && go.activeInHierarchy)
+					if (c is MonoBehaviour mb && mb.awoken)
 					{
 						yield return mb;
 					}
