@@ -101,13 +101,18 @@ namespace UnityEngine
 
 		public bool isPlaying => !paused && (playing || oneShots.Count > 0);
 
-		// Plays the clip from the current time; a disabled source does not play.
+		// Plays the clip from the current time (a paused source resumes); a source already playing starts its clip
+		// again from the beginning; a disabled source does not play.
 		public void Play()
 		{
 			controlled = true;
 			if (audioClip == null || !isActiveAndEnabled)
 			{
 				return;
+			}
+			if (playing && !paused)
+			{
+				playTime = 0f;
 			}
 			playing = true;
 			paused = false;
