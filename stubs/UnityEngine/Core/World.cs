@@ -104,7 +104,8 @@ namespace UnityEngine
 			{
 				return;
 			}
-			foreach (GameObject go in Subtree(root))
+			// The objects under root as they are now: one that an Awake moves out of root is woken all the same.
+			foreach (GameObject go in Subtree(root).ToList())
 			{
 				if (!go.activeInHierarchy)
 				{
