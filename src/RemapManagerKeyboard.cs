@@ -7,57 +7,11 @@ using Rewired;
 /// Runs the keyboard rows of the settings screen: gives each RemapButtonKeyboard its action (the assignable actions
 /// of the input configuration in order, an axis giving one row per side) and rebinds a row to the next key pressed.
 /// </summary>
-public class RemapManagerKeyboard : MonoBehaviour
+public class RemapManagerKeyboard : RemapManager
 {
 	public static RemapManagerKeyboard instance;
 
 	public List<RemapButtonKeyboard> bindButtons = new List<RemapButtonKeyboard>();
-	/// <summary>
-	/// Keys bound during this remap session; they are not taken again until SettingsManager clears the list after
-	/// the last row.
-	/// </summary>
-	public List<string> pressedButtons = new List<string>();
-	public ControllerMap currentControllerMap;
-
-	private Player player;
-	private bool locked;
-
-	public enum BindState
-	{
-		Primary,
-		Alt
-	}
-
-	/// <summary>
-	/// One rebind: which controller and map, the element map to replace (-1 for none) and the action with its side.
-	/// </summary>
-	public class ElementAssignmentChange
-	{
-		public int playerId;
-		public int controllerId;
-		public ControllerType controllerType;
-		public ControllerMap controllerMap;
-		public int actionElementMapId;
-		public int actionId;
-		public Pole actionAxisContribution;
-		public InputActionType actionType;
-		public bool assignFullAxis;
-		public bool invert;
-
-		public ElementAssignmentChange(int playerId, int controllerId, ControllerType controllerType, ControllerMap controllerMap, int actionElementMapId, int actionId, Pole actionAxisContribution, InputActionType actionType, bool assignFullAxis, bool invert)
-		{
-			this.playerId = playerId;
-			this.controllerId = controllerId;
-			this.controllerType = controllerType;
-			this.controllerMap = controllerMap;
-			this.actionElementMapId = actionElementMapId;
-			this.actionId = actionId;
-			this.actionAxisContribution = actionAxisContribution;
-			this.actionType = actionType;
-			this.assignFullAxis = assignFullAxis;
-			this.invert = invert;
-		}
-	}
 
 	void Awake()
 	{
@@ -100,25 +54,6 @@ public class RemapManagerKeyboard : MonoBehaviour
 			bindButtons[i].myRemapIcon.myPrimaryLabel = bindButtons[i].primaryLabel.text;
 			bindButtons[i].myRemapIcon.SetIconAtStart();
 		}
-	}
-
-	/// <summary>
-	/// Only one row rebinds at a time: the row takes the lock before RemapStart and it comes back once the new key
-	/// is bound.
-	/// </summary>
-	public bool GetLock()
-	{
-		if (locked)
-		{
-			return false;
-		}
-		locked = true;
-		return true;
-	}
-
-	public void ReturnLock()
-	{
-		locked = false;
 	}
 
 	public ControllerType GetCurrentControllerType()

@@ -8,59 +8,14 @@ using Rewired;
 /// the input configuration in order, an axis giving one row per side), rebinds a row to the next joystick button
 /// pressed, and tells the settings and the platform when a controller is plugged in or out.
 /// </summary>
-public class RemapManagerT : MonoBehaviour
+public class RemapManagerT : RemapManager
 {
 	public static RemapManagerT instance;
 
 	public List<RemapButtonT> bindButtons = new List<RemapButtonT>();
-	/// <summary>
-	/// Elements bound during this remap session; they are not taken again until SettingsManager clears the list
-	/// after the last row.
-	/// </summary>
-	public List<string> pressedButtons = new List<string>();
-	public ControllerMap currentControllerMap;
 
-	private Player player;
-	private bool locked;
 	private bool controllerChecked;
 	private Joystick pluggedJoystick;
-
-	public enum BindState
-	{
-		Primary,
-		Alt
-	}
-
-	/// <summary>
-	/// One rebind: which controller and map, the element map to replace (-1 for none) and the action with its side.
-	/// </summary>
-	public class ElementAssignmentChange
-	{
-		public int playerId;
-		public int controllerId;
-		public ControllerType controllerType;
-		public ControllerMap controllerMap;
-		public int actionElementMapId;
-		public int actionId;
-		public Pole actionAxisContribution;
-		public InputActionType actionType;
-		public bool assignFullAxis;
-		public bool invert;
-
-		public ElementAssignmentChange(int playerId, int controllerId, ControllerType controllerType, ControllerMap controllerMap, int actionElementMapId, int actionId, Pole actionAxisContribution, InputActionType actionType, bool assignFullAxis, bool invert)
-		{
-			this.playerId = playerId;
-			this.controllerId = controllerId;
-			this.controllerType = controllerType;
-			this.controllerMap = controllerMap;
-			this.actionElementMapId = actionElementMapId;
-			this.actionId = actionId;
-			this.actionAxisContribution = actionAxisContribution;
-			this.actionType = actionType;
-			this.assignFullAxis = assignFullAxis;
-			this.invert = invert;
-		}
-	}
 
 	void Awake()
 	{
@@ -133,25 +88,6 @@ public class RemapManagerT : MonoBehaviour
 			bindButtons[i].myRemapIcon.myPrimaryLabel = bindButtons[i].primaryLabel.text;
 			bindButtons[i].myRemapIcon.SetIconAtStart();
 		}
-	}
-
-	/// <summary>
-	/// Only one row rebinds at a time: the row takes the lock before RemapStart and it comes back once the new
-	/// button is bound.
-	/// </summary>
-	public bool GetLock()
-	{
-		if (locked)
-		{
-			return false;
-		}
-		locked = true;
-		return true;
-	}
-
-	public void ReturnLock()
-	{
-		locked = false;
 	}
 
 	public ControllerType GetCurrentControllerType()
