@@ -6,5 +6,5 @@ using UnityEngine;
 /// </summary>
 public class AttackAbilityOrb : MonoBehaviour
 {
-	public bool activated;
+    public bool activated;
 }

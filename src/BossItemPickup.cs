@@ -8,50 +8,50 @@ using UnityEngine;
 /// </summary>
 public class BossItemPickup : MonoBehaviour
 {
-	public enum BossItems
-	{
-		bossOne,
-		bossTwo,
-		bossThree,
-		bossFour
-	}
+    public enum BossItems
+    {
+        bossOne,
+        bossTwo,
+        bossThree,
+        bossFour
+    }
 
-	public BossItems bossItem;
-	public EventBase eventOnPickup;
+    public BossItems bossItem;
+    public EventBase eventOnPickup;
 
-	private void OnTriggerEnter2D(Collider2D collision)
-	{
-		// Layer 11 is the player's layer.
-		if (collision.gameObject.layer == 11)
-		{
-			switch (bossItem)
-			{
-				case BossItems.bossOne:
-					InventoryManager.instance.bossOne = 1;
-					SaveManager.instance.bossOne = 1;
-					break;
-				case BossItems.bossTwo:
-					InventoryManager.instance.bossTwo = 1;
-					SaveManager.instance.bossTwo = 1;
-					break;
-				case BossItems.bossThree:
-					InventoryManager.instance.bossThree = 1;
-					SaveManager.instance.bossThree = 1;
-					break;
-				case BossItems.bossFour:
-					InventoryManager.instance.bossFour = 1;
-					SaveManager.instance.bossFour = 1;
-					break;
-			}
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        // Layer 11 is the player's layer.
+        if (collision.gameObject.layer == 11)
+        {
+            switch (bossItem)
+            {
+                case BossItems.bossOne:
+                    InventoryManager.instance.bossOne = 1;
+                    SaveManager.instance.bossOne = 1;
+                    break;
+                case BossItems.bossTwo:
+                    InventoryManager.instance.bossTwo = 1;
+                    SaveManager.instance.bossTwo = 1;
+                    break;
+                case BossItems.bossThree:
+                    InventoryManager.instance.bossThree = 1;
+                    SaveManager.instance.bossThree = 1;
+                    break;
+                case BossItems.bossFour:
+                    InventoryManager.instance.bossFour = 1;
+                    SaveManager.instance.bossFour = 1;
+                    break;
+            }
 
-			// Deactivated at once, so the pickup is taken only once.
-			gameObject.SetActive(false);
-			SaveManager.instance.Save();
+            // Deactivated at once, so the pickup is taken only once.
+            gameObject.SetActive(false);
+            SaveManager.instance.Save();
 
-			if (eventOnPickup != null)
-			{
-				eventOnPickup.Trigger();
-			}
-		}
-	}
+            if (eventOnPickup != null)
+            {
+                eventOnPickup.Trigger();
+            }
+        }
+    }
 }

@@ -7,20 +7,20 @@ using UnityEngine;
 /// </summary>
 public class BreakableDoor : MonoBehaviour
 {
-	public int puzzleId;
+    public int puzzleId;
 
-	void Start()
-	{
-		// puzzleId is set by LevelSpawnHolder right after Instantiate, so it is known here.
-		if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
-		{
-			gameObject.SetActive(false);
-		}
-	}
+    void Start()
+    {
+        // puzzleId is set by LevelSpawnHolder right after Instantiate, so it is known here.
+        if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
+        {
+            gameObject.SetActive(false);
+        }
+    }
 
-	public void BreakDoor()
-	{
-		SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
-		gameObject.SetActive(false);
-	}
+    public void BreakDoor()
+    {
+        SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
+        gameObject.SetActive(false);
+    }
 }

@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class BuildDate : ScriptableObject
 {
-	public string currentBuildDate;
+    public string currentBuildDate;
 }

@@ -8,34 +8,34 @@ using UnityEngine;
 /// </summary>
 public class BurnableDoor : MonoBehaviour
 {
-	public int puzzleId;
+    public int puzzleId;
 
-	void Start()
-	{
-		// puzzleId is set by LevelSpawnHolder right after Instantiate, so it is known here.
-		if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
-		{
-			gameObject.SetActive(false);
-		}
-	}
+    void Start()
+    {
+        // puzzleId is set by LevelSpawnHolder right after Instantiate, so it is known here.
+        if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
+        {
+            gameObject.SetActive(false);
+        }
+    }
 
-	public void ReceiveDamage(int damage, int type)
-	{
-		StartCoroutine(StartBurning());
-	}
+    public void ReceiveDamage(int damage, int type)
+    {
+        StartCoroutine(StartBurning());
+    }
 
-	/// <summary>
-	/// Also started by name (ValoProjectile).
-	/// </summary>
-	public IEnumerator StartBurning()
-	{
-		// Turning off the collider first lets the player through and keeps later hits from
-		// starting the burn again.
-		GetComponent<Collider2D>().enabled = false;
-		SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
+    /// <summary>
+    /// Also started by name (ValoProjectile).
+    /// </summary>
+    public IEnumerator StartBurning()
+    {
+        // Turning off the collider first lets the player through and keeps later hits from
+        // starting the burn again.
+        GetComponent<Collider2D>().enabled = false;
+        SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
 
-		// The door burns for one second before it disappears.
-		yield return new WaitForSeconds(1f);
-		gameObject.SetActive(false);
-	}
+        // The door burns for one second before it disappears.
+        yield return new WaitForSeconds(1f);
+        gameObject.SetActive(false);
+    }
 }

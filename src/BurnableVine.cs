@@ -6,19 +6,19 @@ using UnityEngine;
 /// </summary>
 public class BurnableVine : MonoBehaviour
 {
-	public int vineId;
+    public int vineId;
 
-	void Start()
-	{
-		if (SaveManager.instance.burnedVines.Contains(vineId))
-		{
-			gameObject.SetActive(false);
-		}
-	}
+    void Start()
+    {
+        if (SaveManager.instance.burnedVines.Contains(vineId))
+        {
+            gameObject.SetActive(false);
+        }
+    }
 
-	public void ReceiveDamage(int damage, int type)
-	{
-		SaveManager.instance.burnedVines.Add(vineId);
-		gameObject.SetActive(false);
-	}
+    public void ReceiveDamage(int damage, int type)
+    {
+        SaveManager.instance.burnedVines.Add(vineId);
+        gameObject.SetActive(false);
+    }
 }

@@ -7,24 +7,24 @@ using UnityEngine;
 /// </summary>
 public class CatacombsDoorScript : MonoBehaviour
 {
-	public int puzzleId;
+    public int puzzleId;
 
-	void Start()
-	{
-		// puzzleId is set by LevelSpawnHolder right after Instantiate, so it is known here.
-		if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
-		{
-			gameObject.SetActive(false);
-		}
-	}
+    void Start()
+    {
+        // puzzleId is set by LevelSpawnHolder right after Instantiate, so it is known here.
+        if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
+        {
+            gameObject.SetActive(false);
+        }
+    }
 
-	private void OnTriggerEnter2D(Collider2D collision)
-	{
-		// Layer 11 is the player's layer.
-		if (collision.gameObject.layer == 11 && InventoryManager.instance.catacombsKey == 1)
-		{
-			SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
-			gameObject.SetActive(false);
-		}
-	}
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        // Layer 11 is the player's layer.
+        if (collision.gameObject.layer == 11 && InventoryManager.instance.catacombsKey == 1)
+        {
+            SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
+            gameObject.SetActive(false);
+        }
+    }
 }

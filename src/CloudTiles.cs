@@ -8,18 +8,18 @@ using UnityEngine;
 /// </summary>
 public class CloudTiles : MonoBehaviour
 {
-	int standLayer;
+    int standLayer;
 
-	public void ChangeLayer()
-	{
-		// Callers only find the tile through its stand layer, so this never stores layer 9.
-		standLayer = gameObject.layer;
-		gameObject.layer = 9;
-		Invoke("ResetLayer", 0.5f);
-	}
+    public void ChangeLayer()
+    {
+        // Callers only find the tile through its stand layer, so this never stores layer 9.
+        standLayer = gameObject.layer;
+        gameObject.layer = 9;
+        Invoke("ResetLayer", 0.5f);
+    }
 
-	void ResetLayer()
-	{
-		gameObject.layer = standLayer;
-	}
+    void ResetLayer()
+    {
+        gameObject.layer = standLayer;
+    }
 }

@@ -8,28 +8,28 @@ using UnityEngine;
 /// </summary>
 public class ColorSwap : MonoBehaviour
 {
-	public Color[] newColors;
-	public Color[] greyColor;
-	public Color[] blockColor;
-	public Color[] bubbleColor;
-	public Color[] lightningColor;
+    public Color[] newColors;
+    public Color[] greyColor;
+    public Color[] blockColor;
+    public Color[] bubbleColor;
+    public Color[] lightningColor;
 
-	[Space]
-	public Color[] newHoodieColor;
-	public Color[] blueHoodieColor;
-	public Color[] greenHoodieColor;
-	public Color[] purpleHoodieColor;
+    [Space]
+    public Color[] newHoodieColor;
+    public Color[] blueHoodieColor;
+    public Color[] greenHoodieColor;
+    public Color[] purpleHoodieColor;
 
-	Material mat;
+    Material mat;
 
-	void Start()
-	{
-		mat = GetComponent<SpriteRenderer>().material;
-	}
+    void Start()
+    {
+        mat = GetComponent<SpriteRenderer>().material;
+    }
 
-	void LateUpdate()
-	{
-		mat.SetColorArray("newColors", newColors);
-		mat.SetColorArray("newHoodieColor", newHoodieColor);
-	}
+    void LateUpdate()
+    {
+        mat.SetColorArray("newColors", newColors);
+        mat.SetColorArray("newHoodieColor", newHoodieColor);
+    }
 }

@@ -8,15 +8,15 @@ using UnityEngine;
 /// </summary>
 public class Destroyable : MonoBehaviour
 {
-	public List<GameObject> containedObjects = new List<GameObject>();
+    public List<GameObject> containedObjects = new List<GameObject>();
 
-	public void ReceiveDamage(int damage, int type)
-	{
-		for (int i = 0; i < containedObjects.Count; i++)
-		{
-			containedObjects[i].SetActive(true);
-		}
+    public void ReceiveDamage(int damage, int type)
+    {
+        for (int i = 0; i < containedObjects.Count; i++)
+        {
+            containedObjects[i].SetActive(true);
+        }
 
-		Destroy(gameObject);
-	}
+        Destroy(gameObject);
+    }
 }

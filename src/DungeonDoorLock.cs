@@ -7,19 +7,19 @@ using UnityEngine;
 /// </summary>
 public class DungeonDoorLock : MonoBehaviour
 {
-	public int puzzleId;
+    public int puzzleId;
 
-	void Start()
-	{
-		if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
-		{
-			gameObject.SetActive(false);
-		}
-	}
+    void Start()
+    {
+        if (SaveManager.instance.savedPuzzleVariables.Contains(puzzleId))
+        {
+            gameObject.SetActive(false);
+        }
+    }
 
-	public void UnlockDoor()
-	{
-		SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
-		gameObject.SetActive(false);
-	}
+    public void UnlockDoor()
+    {
+        SaveManager.instance.savedPuzzleVariables.Add(puzzleId);
+        gameObject.SetActive(false);
+    }
 }

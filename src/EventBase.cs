@@ -6,21 +6,21 @@ using UnityEngine;
 /// </summary>
 public class EventBase : MonoBehaviour
 {
-	public EventBase nextInLine;
+    public EventBase nextInLine;
 
-	/// <summary>
-	/// A step that does nothing of its own passes control straight on.
-	/// </summary>
-	public virtual void Trigger()
-	{
-		NextInLine();
-	}
+    /// <summary>
+    /// A step that does nothing of its own passes control straight on.
+    /// </summary>
+    public virtual void Trigger()
+    {
+        NextInLine();
+    }
 
-	public void NextInLine()
-	{
-		if (nextInLine != null)
-		{
-			nextInLine.Trigger();
-		}
-	}
+    public void NextInLine()
+    {
+        if (nextInLine != null)
+        {
+            nextInLine.Trigger();
+        }
+    }
 }

@@ -8,32 +8,32 @@ using UnityEngine;
 /// </summary>
 public class EventCentralParallax : EventBase
 {
-	public GameObject[] layersToShow;
-	public GameObject[] layersToHide;
+    public GameObject[] layersToShow;
+    public GameObject[] layersToHide;
 
-	public override void Trigger()
-	{
-		CameraScript.instance.latestCentralParallax = this;
+    public override void Trigger()
+    {
+        CameraScript.instance.latestCentralParallax = this;
 
-		// Layers are set only when the background setting is zero, as EventDungeonThreeManager
-		// does.
-		if (SystemSaveSettings.instance.removeBackground == 0)
-		{
-			FixParallax();
-		}
+        // Layers are set only when the background setting is zero, as EventDungeonThreeManager
+        // does.
+        if (SystemSaveSettings.instance.removeBackground == 0)
+        {
+            FixParallax();
+        }
 
-		NextInLine();
-	}
+        NextInLine();
+    }
 
-	public void FixParallax()
-	{
-		for (int i = 0; i < layersToShow.Length; i++)
-		{
-			layersToShow[i].SetActive(true);
-		}
-		for (int i = 0; i < layersToHide.Length; i++)
-		{
-			layersToHide[i].SetActive(false);
-		}
-	}
+    public void FixParallax()
+    {
+        for (int i = 0; i < layersToShow.Length; i++)
+        {
+            layersToShow[i].SetActive(true);
+        }
+        for (int i = 0; i < layersToHide.Length; i++)
+        {
+            layersToHide[i].SetActive(false);
+        }
+    }
 }

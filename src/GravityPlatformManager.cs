@@ -8,28 +8,28 @@ using UnityEngine;
 /// </summary>
 public class GravityPlatformManager : MonoBehaviour
 {
-	public static GravityPlatformManager instance;
+    public static GravityPlatformManager instance;
 
-	public List<GravityPlatform> platforms = new List<GravityPlatform>();
+    public List<GravityPlatform> platforms = new List<GravityPlatform>();
 
-	void Awake()
-	{
-		instance = this;
-	}
+    void Awake()
+    {
+        instance = this;
+    }
 
-	public void EnablePlatforms()
-	{
-		for (int i = 0; i < platforms.Count; i++)
-		{
-			platforms[i].Enable();
-		}
-	}
+    public void EnablePlatforms()
+    {
+        for (int i = 0; i < platforms.Count; i++)
+        {
+            platforms[i].Enable();
+        }
+    }
 
-	public void DisablePlatforms()
-	{
-		for (int i = 0; i < platforms.Count; i++)
-		{
-			platforms[i].Disable();
-		}
-	}
+    public void DisablePlatforms()
+    {
+        for (int i = 0; i < platforms.Count; i++)
+        {
+            platforms[i].Disable();
+        }
+    }
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public interface IAfterCameraSwipe
 {
-	void AfterCameraSwipe();
+    void AfterCameraSwipe();
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public interface IAttackable
 {
-	void Attacked();
+    void Attacked();
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public interface IBeforeCameraSwipe
 {
-	void BeforeCameraSwipe();
+    void BeforeCameraSwipe();
 }

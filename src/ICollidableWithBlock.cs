@@ -3,5 +3,5 @@
 /// </summary>
 public interface ICollidableWithBlock
 {
-	void CollideWithFlyingBlock(GenericBlockScript genericBlockScript);
+    void CollideWithFlyingBlock(GenericBlockScript genericBlockScript);
 }

@@ -3,13 +3,13 @@
 /// </summary>
 public interface IManager
 {
-	void MyStart();
-	void Save();
-	void Load();
-	void SaveSettings();
-	void LoadSettings();
-	void ResetSave();
-	void RewardAchievement(string achievementName);
-	void GetFont(string controllerName);
-	void VibrateController(float motorLevel, float duration);
+    void MyStart();
+    void Save();
+    void Load();
+    void SaveSettings();
+    void LoadSettings();
+    void ResetSave();
+    void RewardAchievement(string achievementName);
+    void GetFont(string controllerName);
+    void VibrateController(float motorLevel, float duration);
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public interface IResetObject
 {
-	void ResetObject();
+    void ResetObject();
 }

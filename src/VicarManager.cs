@@ -7,26 +7,26 @@ using UnityEngine;
 /// </summary>
 public class VicarManager : BossManager
 {
-	public static new VicarManager instance;
+    public static new VicarManager instance;
 
-	public GameObject dragonObject;
+    public GameObject dragonObject;
 
-	/// <summary>
-	/// Replaces BossManager's Awake, so the base instance is set here too, for the scripts that
-	/// reach the boss room through BossManager.instance.
-	/// </summary>
-	private void Awake()
-	{
-		BossManager.instance = this;
-		instance = this;
-		dragonObject.SetActive(false);
-	}
+    /// <summary>
+    /// Replaces BossManager's Awake, so the base instance is set here too, for the scripts that
+    /// reach the boss room through BossManager.instance.
+    /// </summary>
+    private void Awake()
+    {
+        BossManager.instance = this;
+        instance = this;
+        dragonObject.SetActive(false);
+    }
 
-	public IEnumerator SwitchToDragonPhase()
-	{
-		bossObject.SetActive(false);
-		// The dragon appears on the next frame, once the Vicar is gone.
-		yield return null;
-		dragonObject.SetActive(true);
-	}
+    public IEnumerator SwitchToDragonPhase()
+    {
+        bossObject.SetActive(false);
+        // The dragon appears on the next frame, once the Vicar is gone.
+        yield return null;
+        dragonObject.SetActive(true);
+    }
 }
