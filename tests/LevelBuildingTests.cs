@@ -1,0 +1,65 @@
+// Building a level from its Tiled map: markers become prefabs, the level setup sorts the map's layers (J28).
+using System.Collections.Generic;
+using System.Linq;
+using SuperTiled2Unity;
+using UnityEngine;
+using Xunit;
+
+public class LevelBuildingTests : Scene
+{
+	static void Managers()
+	{
+		new GameObject("PlatformScript").AddComponent<PlatformScript>().steamManager = Host.NewPrefab("SteamManager");
+		new GameObject("SystemSaveSettings").AddComponent<SystemSaveSettings>();
+		new GameObject("SaveManager").AddComponent<SaveManager>();
+		new GameObject("InventoryManager").AddComponent<InventoryManager>();
+	}
+
+	// A Tiled object with its custom property, as the importer leaves it after IdToObject has read the property.
+	static GameObject Marker(Transform layer, IdToObject importer, string property, int value, float x, float y)
+	{
+		GameObject marker = new GameObject(property);
+		marker.AddComponent<SuperObject>().m_TiledName = property;
+		marker.transform.SetParent(layer);
+		marker.transform.position = new Vector3(x, y, 0f);
+		importer.HandleCustomProperties(marker, new Dictionary<string, string> { { property, value.ToString() } });
+		return marker;
+	}
+
+	[Fact]
+	public void MarkersSpawnTheirPrefabsWithTheirIdsAndCollectedOnesStayHidden()
+	{
+		Host.Build(Managers);
+		// As the save loaded them: orb 2 was taken and door 8 opened.
+		SaveManager.instance.collectedOrbs.Add(2);
+		SaveManager.instance.savedPuzzleVariables.Add(8);
+		List<GameObject> markers = new List<GameObject>();
+		Host.Build(() =>
+		{
+			WorldPieces.Holder();
+			GameObject map = new GameObject("Map");
+			map.AddComponent<SuperMap>();
+			GameObject objects = new GameObject("Objects");
+			objects.AddComponent<SuperObjectLayer>();
+			objects.transform.SetParent(map.transform);
+			IdToObject importer = new GameObject("Importer").AddComponent<IdToObject>();
+			markers.Add(Marker(objects.transform, importer, "Orb", 1, 4f, 3f));
+			markers.Add(Marker(objects.transform, importer, "Orb", 2, 10f, 3f));
+			markers.Add(Marker(objects.transform, importer, "Tear", 3, 14f, 5f));
+			markers.Add(Marker(objects.transform, importer, "Key", 4, 18f, 3f));
+			markers.Add(Marker(objects.transform, importer, "KeyDoor", 7, 22f, 4f));
+			markers.Add(Marker(objects.transform, importer, "KeyDoor", 8, 30f, 4f));
+		});
+		Host.Frames(2);
+
+		Assert.All(markers, m => Assert.False(m.activeSelf));
+		OrbScript orb = Assert.Single(Object.FindObjectsOfType<OrbScript>());
+		Assert.Equal((1, new Vector2(4.5f, 3.5f)), (orb.orbId, (Vector2)orb.transform.position));
+		TearScript tear = Assert.Single(Object.FindObjectsOfType<TearScript>());
+		Assert.Equal((3, new Vector2(14.5f, 5.5f)), (tear.tearId, (Vector2)tear.transform.position));
+		ItemPickup key = Assert.Single(Object.FindObjectsOfType<ItemPickup>());
+		Assert.Equal((4, new Vector2(18.5f, 3.5f)), (key.itemId, (Vector2)key.transform.position));
+		LockedKeyDoorScript door = Assert.Single(Object.FindObjectsOfType<LockedKeyDoorScript>());
+		Assert.Equal((7, new Vector2(23f, 2f)), (door.puzzleId, (Vector2)door.transform.position));
+	}
+}
