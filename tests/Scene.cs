@@ -43,6 +43,13 @@ public abstract class Scene : IDisposable
 		Assert.Empty(errors);
 	}
 
+	// The game starts: the start's first scene, with the managers and the splash screen.
+	protected static void Boot()
+	{
+		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
+		Host.Start(FirstScene.Name);
+	}
+
 	// A key held for one frame, then the frames that follow it.
 	protected static void Tap(KeyCode key, int framesAfter = 15)
 	{

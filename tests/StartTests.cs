@@ -6,12 +6,6 @@ using Xunit;
 
 public class StartTests : Scene
 {
-	static void Boot()
-	{
-		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
-		Host.Start(FirstScene.Name);
-	}
-
 	[Fact]
 	public void FirstStartPicksTheThirdLanguageAndGoesToTheMainMenu()
 	{

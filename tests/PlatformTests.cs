@@ -1,0 +1,86 @@
+// The persistent services: the managers that come up once (J01).
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class PlatformTests : Scene
+{
+	static T Child<T>(string name, Transform parent) where T : Component
+	{
+		GameObject child = new GameObject(name, typeof(RectTransform));
+		child.transform.SetParent(parent, false);
+		return child.AddComponent<T>();
+	}
+
+	// A later scene that holds its own copies of the managers, under one object, as a scene played from the editor would.
+	static void SceneWithCopies()
+	{
+		Transform managers = new GameObject("Managers").transform;
+		Child<PlatformScript>("PlatformScript", managers).steamManager = Host.NewPrefab("SteamManager");
+		Child<SystemSaveSettings>("SystemSaveSettings", managers);
+		Child<SaveManager>("SaveManager", managers);
+		Child<TranslationsManager>("TranslationsManager", managers);
+	}
+
+	[Fact]
+	public void ALaterSceneKeepsTheFirstManagersWithTheirState()
+	{
+		Host.RegisterScene("MainMenu", SceneWithCopies);
+		Boot();
+		Host.Frames(20);
+		PlatformScript platform = PlatformScript.instance;
+		SystemSaveSettings settings = SystemSaveSettings.instance;
+		SaveManager save = SaveManager.instance;
+		TranslationsManager translations = TranslationsManager.instance;
+		settings.languageIndex = 1;
+		translations.NewLanguage();
+		save.totalOrbCount = 7;
+
+		SceneManager.LoadScene("MainMenu");
+		Host.Frames(2);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Assert.Same(platform, Assert.Single(Object.FindObjectsOfType<PlatformScript>()));
+		Assert.Same(settings, Assert.Single(Object.FindObjectsOfType<SystemSaveSettings>()));
+		Assert.Same(save, Assert.Single(Object.FindObjectsOfType<SaveManager>()));
+		Assert.Same(translations, Assert.Single(Object.FindObjectsOfType<TranslationsManager>()));
+		Assert.Same(platform, PlatformScript.instance);
+		Assert.Same(settings, SystemSaveSettings.instance);
+		Assert.Same(save, SaveManager.instance);
+		Assert.Same(translations, TranslationsManager.instance);
+		Assert.Equal(1, settings.languageIndex);
+		Assert.Equal(7, save.totalOrbCount);
+		Assert.Equal("Välj språk", translations.FindOutput("Splash_SelectLanguage"));
+		Assert.Same(platform.transform, Assert.Single(Object.FindObjectsOfType<SteamManager>()).transform.parent);
+		Assert.True(SteamManager.Initialized);
+	}
+
+	// A level's HUD: the pacifist rose on an object under the HUD's canvas, beside the HUD's own text.
+	static void LevelHud()
+	{
+		Transform hud = new GameObject("HUD").AddComponent<Canvas>().transform;
+		Child<Text>("Health", hud).text = "HUD " + SceneManager.GetActiveScene().name;
+		PacifistRoseActive rose = Child<PacifistRoseActive>("Rose", hud);
+		Inspector(rose, "roseSprite", rose.gameObject.AddComponent<Image>());
+		Inspector(rose, "roseSpriteWithered", Child<Image>("Withered", rose.transform));
+	}
+
+	// DontDestroyOnLoad keeps root objects only: the rose's call under a canvas keeps nothing, so each level has its own HUD.
+	[Fact]
+	public void ARoseUnderTheHudCanvasLeavesWithItsLevel()
+	{
+		Host.Build(() => new GameObject("SaveManager").AddComponent<SaveManager>());
+		Host.RegisterScene("Valley", LevelHud);
+		Host.RegisterScene("Town", LevelHud);
+		Host.Start("Valley");
+		Host.Frames(2);
+		Assert.Contains("HUD Valley", Host.ScreenTexts());
+
+		SceneManager.LoadScene("Town");
+		Host.Frames(2);
+		Assert.DoesNotContain("HUD Valley", Host.ScreenTexts());
+		Assert.Contains("HUD Town", Host.ScreenTexts());
+		Assert.Same(Object.FindObjectOfType<PacifistRoseActive>(), PacifistRoseActive.instance);
+		Assert.Single(Object.FindObjectsOfType<Canvas>());
+	}
+}
