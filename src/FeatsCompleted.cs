@@ -56,7 +56,7 @@ public class FeatsCompleted : MonoBehaviour
         // Appends only when the label's last character differs from the total's last digit, so
         // reopening the screen does not add a second count.
         if (!originalText[originalText.Length -1].Equals( lastNum[lastNum.Length-1])) { 
-        text.text += " " + featsCount + "/24";
+        text.text += " " + featsCount + "/" + totalFeats;
         }
     }
 }

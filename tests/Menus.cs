@@ -1,0 +1,110 @@
+// Builders the menu tests share: the Inspector's part of a scene file (every object field it sets) and the settings
+// menu prefab that the main menu and the pause menu each put in their scene.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Menus
+{
+	static readonly Assembly engine = typeof(GameObject).Assembly;
+
+	// A scene file sets each object field a script shows in the Inspector. Each one still empty gets an object of its
+	// own under the script, named by the field: an engine part (text, image, node, animator) or a sound; an empty
+	// array of engine parts gets that many.
+	public static T Fill<T>(T script, int arrays = 0) where T : Component
+	{
+		for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				bool shown = (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsDefined(typeof(HideInInspector));
+				object value = f.GetValue(script);
+				if (!shown)
+				{
+					continue;
+				}
+				if (value == null || (value is UnityEngine.Object o && o == null))
+				{
+					value = Part(f.FieldType, f.Name, script.transform);
+				}
+				else if (value is Array array && array.Length == 0 && arrays > 0 && IsPart(f.FieldType.GetElementType()))
+				{
+					array = Array.CreateInstance(f.FieldType.GetElementType(), arrays);
+					for (int i = 0; i < arrays; i++)
+					{
+						array.SetValue(Part(f.FieldType.GetElementType(), f.Name + i, script.transform), i);
+					}
+					value = array;
+				}
+				f.SetValue(script, value);
+			}
+		}
+		return script;
+	}
+
+	static bool IsPart(Type type)
+	{
+		return type == typeof(GameObject) || type == typeof(AudioFiles) || (typeof(Component).IsAssignableFrom(type) && type.Assembly == engine && !type.IsAbstract);
+	}
+
+	// A new object of the type under parent, or null for a field of the project's own types, set by hand.
+	static object Part(Type type, string name, Transform parent)
+	{
+		if (!IsPart(type))
+		{
+			return null;
+		}
+		if (type == typeof(AudioFiles))
+		{
+			return Sound(name);
+		}
+		GameObject go = Child(name, parent);
+		if (type == typeof(GameObject))
+		{
+			return go;
+		}
+		return type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.AddComponent(type);
+	}
+
+	public static GameObject Child(string name, Transform parent)
+	{
+		GameObject child = new GameObject(name, typeof(RectTransform));
+		child.transform.SetParent(parent, false);
+		return child;
+	}
+
+	// A label the language file fills: its id, and the ids of its further texts.
+	public static Text Label(string id, Transform parent, params string[] more)
+	{
+		Text text = Child(id, parent).AddComponent<Text>();
+		LabelLocalization label = text.gameObject.AddComponent<LabelLocalization>();
+		label.id = id;
+		label.multipleStrings = more;
+		return text;
+	}
+
+	// Art is missing: a blank clip of a tenth of a second.
+	public static AudioFiles Sound(string name)
+	{
+		AudioFiles file = ScriptableObject.CreateInstance<AudioFiles>();
+		file.name = name;
+		file.audioClip = new[] { AudioClip.Create(name, 4410, 1, 44100, false) };
+		return file;
+	}
+
+	// The settings menu prefab: its main page with one entry, a video page with one, and the accept prompt.
+	public static GameObject Settings()
+	{
+		GameObject prefab = Host.NewPrefab("Settings");
+		SettingsManager settings = prefab.AddComponent<SettingsManager>();
+		settings.mainNode = Child("MainNode", prefab.transform);
+		settings.videoNode = Child("VideoNode", prefab.transform);
+		settings.allNodes = new[] { settings.mainNode, settings.videoNode };
+		settings.mainNodeList.Add(Label("Settings_Audio", settings.mainNode.transform).gameObject.AddComponent<OrderNode>());
+		settings.videoNodeList.Add(Label("Settings_Resolution", settings.videoNode.transform).gameObject.AddComponent<OrderNode>());
+		settings.acceptButton = Label("Game_SaveContinue", prefab.transform);
+		Fill(settings);
+		return prefab;
+	}
+}
