@@ -67,7 +67,7 @@ public static class FirstScene
 		return new GameObject(name).AddComponent<T>();
 	}
 
-	static GameObject Child(string name, Transform parent)
+	public static GameObject Child(string name, Transform parent)
 	{
 		GameObject child = new GameObject(name, typeof(RectTransform));
 		child.transform.SetParent(parent, false);
@@ -86,7 +86,7 @@ public static class FirstScene
 	}
 
 	// Art is missing: a blank clip of the given length.
-	static AudioFiles Sound(string name, float seconds)
+	public static AudioFiles Sound(string name, float seconds)
 	{
 		AudioFiles file = ScriptableObject.CreateInstance<AudioFiles>();
 		file.name = name;

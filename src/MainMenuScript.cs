@@ -169,13 +169,6 @@ public class MainMenuScript : MonoBehaviour
             // Hides the Continue entry, which is always element 0 of saveFileMenuTexts.
             saveFileMenuTexts[0].gameObject.SetActive(false);
 
-            // AddMainMenuTexts(false) already added these, so each entry appears twice in
-            // realMenuTexts and down navigation can reach a fifth slot.
-            for (int x = 0; x < noSaveFileMenuTexts.Count; x++)
-            {
-                realMenuTexts.Add(noSaveFileMenuTexts[x].GetComponent<Text>());
-            }
-
             saveFilesEmpty = true;
         }
 

@@ -1,0 +1,277 @@
+// The main menu's jobs: the menu itself (J09), the save slots (J10), loading behind the loading screen (J11) and
+// the version label (J12).
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class MainMenuTests : Scene
+{
+	static readonly string[] entries = { "Continue", "FileSelect", "Settings", "Extras", "Exit" };
+
+	// A later start of the program: the language and the brightness were set before, slot n + 1 holds the area
+	// areas[n] (null: empty) and the last game was played on the last slot given. The splash loads the main menu.
+	static void ToMainMenu(params string[] areas)
+	{
+		GameStatusTracker.hasBeenInMainMenu = false;
+		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
+		Host.RegisterScene("MainMenu", MainMenu);
+		Host.Start(FirstScene.Name);
+		SystemSaveSettings.instance.firstLanguageStart = 1;
+		SystemSaveSettings.instance.firstEverStart = 1;
+		for (int i = 0; i < areas.Length; i++)
+		{
+			if (areas[i] != null)
+			{
+				SystemSaveSettings.instance.saveFileIndex = i + 1;
+				SystemSaveSettings.instance.latestSaveFileIndex = i + 1;
+				SaveManager.instance.cp_area = areas[i];
+				SaveManager.instance.Save();
+			}
+		}
+		SaveManager.instance.ResetCurrentSave();
+		Host.Seconds(6.5f);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+	}
+
+	// The main menu scene as its file would hold it: the scene's managers, the menu with its entries, the file select
+	// with three slots and the loading screen, the settings prefab's place, the extras and the version label.
+	static void MainMenu()
+	{
+		New<InputManager>("InputManager");
+		New<Camera>("Main Camera").tag = "MainCamera";
+		SoundEffectManager sounds = New<SoundEffectManager>("SoundEffectManager");
+		for (int i = 0; i < 4; i++)
+		{
+			sounds.availableSoundHolders.Add(Node("SoundHolder", sounds.transform).AddComponent<AudioSource>());
+		}
+		MenuMusicManager music = New<MenuMusicManager>("MenuMusicManager");
+		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
+		music.mainMenuSong = ScriptableObject.CreateInstance<MusicFiles>();
+		music.mainMenuSong.introMusic = AudioClip.Create("MenuIntro", 44100, 1, 44100, false);
+		music.mainMenuSong.levelMusic = AudioClip.Create("MenuLoop", 44100, 1, 44100, false);
+
+		Transform canvas = New<Canvas>("Canvas").transform;
+		BrightnessSetting brightness = New<BrightnessSetting>("BrightnessSetting");
+		brightness.brightnessScene = BrightnessSetting.BrightnessScenes.inGame;
+		brightness.iconsToSpawn = new GameObject[0];
+		brightness.backgroundToSpawn = Host.NewPrefab("BrightnessBackground");
+		brightness.parentNode = Node("BrightnessNode", canvas).transform;
+		brightness.canvasMoveNode = canvas;
+		New<FeatsScript>("FeatsScript").featsNode = Node("FeatsNode", canvas).transform;
+
+		MainMenuScript menu = New<MainMenuScript>("MainMenuScript");
+		menu.anim = menu.gameObject.AddComponent<Animator>();
+		menu.textWobble = new AnimationCurve(new Keyframe(0f, 1.2f), new Keyframe(0.2f, 1f));
+		menu.fadeImage = Node("Fade", canvas);
+		menu.fadeImage.AddComponent<Image>();
+		menu.startNode = Node("PressStart", canvas);
+		Label("Game_PressStart", menu.startNode.transform);
+		menu.mainNode = Node("MainNode", canvas);
+		foreach (string entry in entries)
+		{
+			menu.saveFileMenuTexts.Add(Label("Game_" + entry, menu.mainNode.transform, entry).gameObject.AddComponent<OrderNode>());
+		}
+		menu.noSaveFileMenuTexts.AddRange(menu.saveFileMenuTexts.GetRange(1, 4));
+		LabelLocalization newGame = menu.saveFileMenuTexts[1].GetComponent<LabelLocalization>();
+		newGame.id = "Game_NewGame";
+		newGame.multipleStrings = new[] { "Game_NewGame", "Game_FileSelect" };
+		menu.settingsParent = Node("SettingsParent", canvas).transform;
+		menu.settingsPrefab = SettingsPrefab();
+		menu.menuNavAudio = FirstScene.Sound("MenuNavigate", 0.2f);
+		menu.startAudio = FirstScene.Sound("MenuStart", 0.5f);
+		menu.confirmAudio = FirstScene.Sound("MenuConfirm", 0.5f);
+		menu.backAudio = FirstScene.Sound("MenuBack", 0.3f);
+		menu.extraNode = Node("ExtraNode", canvas).transform;
+		menu.mainExtraNode = Node("MainExtraNode", menu.extraNode).transform;
+		menu.aboutNode = Node("AboutNode", canvas).transform;
+		Label("Game_AboutText", menu.aboutNode);
+		foreach (string entry in new[] { "About", "Credits", "Feats" })
+		{
+			menu.mainExtraTexts.Add(Label("Game_" + entry, menu.mainExtraNode, entry).gameObject.AddComponent<OrderNode>());
+		}
+		menu.fileSelectNode = Node("FileSelectNode", canvas);
+		FileSelectPanel(menu.fileSelectNode.transform);
+
+		ChangesetReader version = New<ChangesetReader>("ChangesetReader");
+		version.GameAsset = new TextAsset(System.Text.Encoding.UTF8.GetBytes("<StatusOutput><WorkspaceStatus><Status><Changeset>345</Changeset></Status></WorkspaceStatus></StatusOutput>"));
+		version.version = "1";
+		version.patch = "4";
+		version.myFont = new Font("Version");
+		version.changeLogText = Node("Version", canvas).AddComponent<Text>();
+		version.buildDate = ScriptableObject.CreateInstance<BuildDate>();
+		version.buildDate.currentBuildDate = "2021-03-14";
+		version.buildDateText = Node("BuildDate", canvas).AddComponent<Text>();
+	}
+
+	// The three slots, each with its picture, chapter, orbs, time, completion, hearts and pacifist badge; the copy and
+	// delete prompts, the delete, copy and pacifist popups and the loading screen.
+	static void FileSelectPanel(Transform panel)
+	{
+		FileSelect files = New<FileSelect>("FileSelect");
+		files.navMarker = Node("NavMarker", panel);
+		files.areaText = new Text[3];
+		files.newAdventureText = new Text[3];
+		files.orbText = new Text[3];
+		files.timeText = new Text[3];
+		files.percentageText = new Text[3];
+		files.areaImages = new Image[3];
+		files.orbImages = new Image[3];
+		files.timeImages = new Image[3];
+		files.percentageImages = new Image[3];
+		files.pacifistImages = new Image[3];
+		files.heartImages = new Image[3];
+		Image[][] hearts = { files.fileOneHealth = new Image[6], files.fileTwoHealth = new Image[6], files.fileThreeHealth = new Image[6] };
+		for (int i = 0; i < 3; i++)
+		{
+			Transform slot = Node("Slot" + (i + 1), panel).transform;
+			files.navigationList.Add(slot.gameObject);
+			files.areaText[i] = Node("Area", slot).AddComponent<Text>();
+			files.newAdventureText[i] = Node("NewAdventure", slot).AddComponent<Text>();
+			files.orbText[i] = Node("Orbs", slot).AddComponent<Text>();
+			files.timeText[i] = Node("Time", slot).AddComponent<Text>();
+			files.percentageText[i] = Node("Percentage", slot).AddComponent<Text>();
+			files.areaImages[i] = Node("AreaImage", slot).AddComponent<Image>();
+			files.orbImages[i] = Node("OrbImage", slot).AddComponent<Image>();
+			files.timeImages[i] = Node("TimeImage", slot).AddComponent<Image>();
+			files.percentageImages[i] = Node("PercentageImage", slot).AddComponent<Image>();
+			files.pacifistImages[i] = Node("PacifistImage", slot).AddComponent<Image>();
+			files.heartImages[i] = Node("HeartImage", slot).AddComponent<Image>();
+			for (int h = 0; h < hearts[i].Length; h++)
+			{
+				hearts[i][h] = Node("Health" + (h + 1), slot).AddComponent<Image>();
+			}
+		}
+		files.newAdventureReferenceText = Label("FileSelect_NewAdventure", panel);
+		files.newAdventureReferenceText.enabled = false;
+		files.areaSprites = new Sprite[17];
+		files.completionistData = ScriptableObject.CreateInstance<CompletionistData>();
+		files.completionistData.valleyMapPieces.Add(1);
+		files.copytext = Label("FileSelect_Copy", panel);
+		files.deleteText = Label("FileSelect_Delete", panel);
+		files.popupNode = Node("DeletePopup", panel);
+		Label("FileSelect_DeleteSure", files.popupNode.transform);
+		files.copyPopupNode = Node("CopyPopup", panel);
+		files.pacifistNode = Node("PacifistPopup", panel);
+		files.pacifistTexts = new[] { Label("FileSelect_Normal", files.pacifistNode.transform), Label("FileSelect_Pacifist", files.pacifistNode.transform) };
+		files.descriptionText = Label("FileSelect_ModeDescription", files.pacifistNode.transform);
+		files.descriptionText.GetComponent<LabelLocalization>().multipleStrings = new[] { "FileSelect_NormalDescription", "FileSelect_PacifistDescription" };
+		files.loadingScreenNode = Node("LoadingScreen", panel.parent);
+		files.loadingScreenNode.transform.localPosition = new Vector2(0, 360);
+		files.loadingIcon = Node("LoadingIcon", files.loadingScreenNode.transform).AddComponent<Image>();
+		files.menuNavAudio = FirstScene.Sound("FileNavigate", 0.2f);
+		files.startAudio = FirstScene.Sound("FileStart", 0.5f);
+	}
+
+	// The settings prefab that the menu instantiates: its main page and video page with one row each, and its prompts.
+	static GameObject SettingsPrefab()
+	{
+		GameObject prefab = Host.NewPrefab("Settings");
+		SettingsManager settings = prefab.AddComponent<SettingsManager>();
+		settings.mainNode = Node("SettingsMain", prefab.transform);
+		settings.videoNode = Node("SettingsVideo", prefab.transform);
+		settings.allNodes = new[] { settings.mainNode, settings.videoNode };
+		settings.mainNodeList.Add(Label("Settings_Audio", settings.mainNode.transform).gameObject.AddComponent<OrderNode>());
+		settings.videoNodeList.Add(Label("Settings_Resolution", settings.videoNode.transform).gameObject.AddComponent<OrderNode>());
+		settings.acceptButton = Label("Game_SaveContinue", prefab.transform);
+		settings.remapButtonText = Node("RemapButton", prefab.transform).AddComponent<Text>();
+		settings.switchJoyconText = Node("SwitchJoycon", prefab.transform).AddComponent<Text>();
+		settings.settingsDescriptions = Node("Description", prefab.transform).AddComponent<Text>();
+		settings.navigationAudio = FirstScene.Sound("SettingsNavigate", 0.2f);
+		settings.confirmAudio = FirstScene.Sound("SettingsConfirm", 0.5f);
+		settings.backAudio = FirstScene.Sound("SettingsBack", 0.3f);
+		return prefab;
+	}
+
+	static T New<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	static GameObject Node(string name, Transform parent)
+	{
+		return FirstScene.Child(name, parent);
+	}
+
+	static Text Label(string id, Transform parent, string name = null)
+	{
+		Text text = Node(name ?? id, parent).AddComponent<Text>();
+		text.text = id;
+		text.gameObject.AddComponent<LabelLocalization>().id = id;
+		return text;
+	}
+
+	static Vector3 At(string node)
+	{
+		return GameObject.Find(node).transform.localPosition;
+	}
+
+	static bool Lit(string entry)
+	{
+		return GameObject.Find(entry).GetComponent<Text>().color == Color.white;
+	}
+
+	[Fact]
+	public void PressStartThenEveryEntryOfTheMenuIsReachedWithDownAndReturn()
+	{
+		ToMainMenu("Valley");
+		Assert.Equal(new Vector3(0, -16), At("PressStart"));
+		Tap(KeyCode.Return);
+		Assert.Equal(Vector3.zero, At("MainNode"));
+		Assert.True(Lit("Continue"));
+
+		Tap(KeyCode.DownArrow);
+		Assert.True(Lit("FileSelect"));
+		Tap(KeyCode.Return);
+		Assert.Equal(new Vector3(0, -10), At("FileSelectNode"));
+		Tap(KeyCode.Escape);
+		Assert.Equal(Vector3.zero, At("MainNode"));
+
+		Tap(KeyCode.DownArrow);
+		Assert.True(Lit("Settings"));
+		Tap(KeyCode.Return);
+		Assert.Equal(new Vector3(0, 20), At("SettingsParent"));
+		Tap(KeyCode.Escape);
+		Assert.Equal(Vector3.zero, At("MainNode"));
+
+		Tap(KeyCode.DownArrow);
+		Assert.True(Lit("Extras"));
+		Tap(KeyCode.Return);
+		Assert.True(Lit("About"));
+		Tap(KeyCode.Return);
+		Assert.Equal(Vector3.zero, At("AboutNode"));
+		Tap(KeyCode.Escape);
+		Tap(KeyCode.DownArrow);
+		Assert.True(Lit("Credits"));
+		Tap(KeyCode.Return);
+		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
+
+		// The credits end on the main menu; the press-start screen shows once a session.
+		SceneManager.LoadScene("MainMenu");
+		Host.Seconds(0.5f);
+		Assert.True(Lit("Continue"));
+		for (int i = 0; i < 4; i++)
+		{
+			Tap(KeyCode.DownArrow);
+		}
+		Assert.True(Lit("Exit"));
+		Tap(KeyCode.Return);
+		Assert.True(Application.isQuitting);
+	}
+
+	[Fact]
+	public void WithNoSaveDownStopsAtExitWhichQuits()
+	{
+		ToMainMenu();
+		Tap(KeyCode.Return);
+		Assert.True(Lit("FileSelect"));
+		for (int i = 0; i < 5; i++)
+		{
+			Tap(KeyCode.DownArrow);
+		}
+		Assert.True(Lit("Exit"));
+		Tap(KeyCode.Return);
+		Assert.True(Application.isQuitting);
+	}
+}
