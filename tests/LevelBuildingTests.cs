@@ -15,17 +15,6 @@ public class LevelBuildingTests : Scene
 		new GameObject("InventoryManager").AddComponent<InventoryManager>();
 	}
 
-	// A Tiled object with its custom property, as the importer leaves it after IdToObject has read the property.
-	static GameObject Marker(Transform layer, IdToObject importer, string property, int value, float x, float y)
-	{
-		GameObject marker = new GameObject(property);
-		marker.AddComponent<SuperObject>().m_TiledName = property;
-		marker.transform.SetParent(layer);
-		marker.transform.position = new Vector3(x, y, 0f);
-		importer.HandleCustomProperties(marker, new Dictionary<string, string> { { property, value.ToString() } });
-		return marker;
-	}
-
 	[Fact]
 	public void MarkersSpawnTheirPrefabsWithTheirIdsAndCollectedOnesStayHidden()
 	{
@@ -42,13 +31,12 @@ public class LevelBuildingTests : Scene
 			GameObject objects = new GameObject("Objects");
 			objects.AddComponent<SuperObjectLayer>();
 			objects.transform.SetParent(map.transform);
-			IdToObject importer = new GameObject("Importer").AddComponent<IdToObject>();
-			markers.Add(Marker(objects.transform, importer, "Orb", 1, 4f, 3f));
-			markers.Add(Marker(objects.transform, importer, "Orb", 2, 10f, 3f));
-			markers.Add(Marker(objects.transform, importer, "Tear", 3, 14f, 5f));
-			markers.Add(Marker(objects.transform, importer, "Key", 4, 18f, 3f));
-			markers.Add(Marker(objects.transform, importer, "KeyDoor", 7, 22f, 4f));
-			markers.Add(Marker(objects.transform, importer, "KeyDoor", 8, 30f, 4f));
+			markers.Add(WorldPieces.Marker("Orb", 1, 4f, 3f, objects.transform));
+			markers.Add(WorldPieces.Marker("Orb", 2, 10f, 3f, objects.transform));
+			markers.Add(WorldPieces.Marker("Tear", 3, 14f, 5f, objects.transform));
+			markers.Add(WorldPieces.Marker("Key", 4, 18f, 3f, objects.transform));
+			markers.Add(WorldPieces.Marker("KeyDoor", 7, 22f, 4f, objects.transform));
+			markers.Add(WorldPieces.Marker("KeyDoor", 8, 30f, 4f, objects.transform));
 		});
 		Host.Frames(2);
 

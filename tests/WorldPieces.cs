@@ -1,17 +1,13 @@
-// The level's prefab catalogue that the world's tests share: the collectibles and the key door that a Tiled
-// marker spawns, each built as its prefab holds it.
+// What the world's tests share beside tests/Level.cs: the level's prefab catalogue (the collectibles and the key door
+// that a Tiled marker spawns, each built as its prefab holds it), the HUD popup with the texts, and the closed pause
+// menu that pickups and rooms report to.
+using System.Collections.Generic;
+using SuperTiled2Unity;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class WorldPieces
 {
-	// A sound asset with one clip, as the prefabs' audio fields hold.
-	public static AudioFiles Sound(string name)
-	{
-		AudioFiles sound = ScriptableObject.CreateInstance<AudioFiles>();
-		sound.audioClip = new[] { AudioClip.Create(name, 22050, 1, 44100, false) };
-		return sound;
-	}
-
 	static GameObject Pickup<T>(string name) where T : Component
 	{
 		GameObject prefab = Host.NewPrefab(name);
@@ -28,7 +24,7 @@ public static class WorldPieces
 	// What an orb's and a tear's prefab hold beside their script: the spark, the wobble and the sound.
 	static (GameObject, AnimationCurve, AudioFiles) Sparkle(string name)
 	{
-		return (Host.NewPrefab("Spark"), new AnimationCurve(), Sound(name));
+		return (Host.NewPrefab("Spark"), new AnimationCurve(), Level.Sound(name));
 	}
 
 	public static GameObject Orb()
@@ -54,7 +50,7 @@ public static class WorldPieces
 		key.itemType = ItemPickup.ItemTypes.key;
 		key.itemNameId = string.Empty;
 		key.itemDescriptionId = string.Empty;
-		key.pickedUpAudio = Sound("key");
+		key.pickedUpAudio = Level.Sound("key");
 		return prefab;
 	}
 
@@ -66,7 +62,7 @@ public static class WorldPieces
 		prefab.GetComponent<BoxCollider2D>().size = new Vector2(4f, 4f);
 		LockedKeyDoorScript door = prefab.AddComponent<LockedKeyDoorScript>();
 		door.lockAnimation = Host.NewPrefab("LockOpening");
-		door.openDoorAudio = Sound("door");
+		door.openDoorAudio = Level.Sound("door");
 		door.horizontalDoors = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -81,6 +77,17 @@ public static class WorldPieces
 		return prefab;
 	}
 
+	// A Tiled object with its custom property, as the importer leaves it after IdToObject has read the property.
+	public static GameObject Marker(string property, int value, float x, float y, Transform layer = null)
+	{
+		GameObject marker = new GameObject(property);
+		marker.AddComponent<SuperObject>().m_TiledName = property;
+		marker.transform.SetParent(layer);
+		marker.transform.position = new Vector3(x, y, 0f);
+		Level.New<IdToObject>("Importer").HandleCustomProperties(marker, new Dictionary<string, string> { { property, value.ToString() } });
+		return marker;
+	}
+
 	// The level's catalogue of what its markers spawn.
 	public static LevelDataHolder Holder()
 	{
@@ -90,5 +97,50 @@ public static class WorldPieces
 		holder.key = Key();
 		holder.door = KeyDoor();
 		return holder;
+	}
+
+	// The HUD's message popup and the language texts it shows.
+	public static InfoPopup Popups()
+	{
+		Level.New<TranslationsManager>("TranslationsManager");
+		InfoPopup popup = Level.New<InfoPopup>("InfoPopup");
+		popup.parentNode = UiChild("Popup", popup.transform);
+		popup.smallNode = UiChild("Small", popup.parentNode.transform);
+		popup.textSmall = popup.smallNode.AddComponent<Text>();
+		popup.bigNode = UiChild("Big", popup.parentNode.transform);
+		popup.textBig = popup.bigNode.AddComponent<Text>();
+		Level.Inspector(popup, "featNode", UiChild("Feat", popup.parentNode.transform));
+		popup.positiveSfx = Level.Sound("PopupPositive");
+		popup.negativeSfx = Level.Sound("PopupNegative");
+		popup.noSfx = Level.Sound("PopupNone");
+		popup.popupSound = Level.Sound("Popup");
+		return popup;
+	}
+
+	// The pause menu, closed: its page nodes, the map and settings prefabs it places, the inventory texts and the
+	// player's marker on the map.
+	public static PauseManager Pause()
+	{
+		PauseManager pause = Level.New<PauseManager>("PauseManager");
+		pause.mapNode = Host.NewPrefab("MapPage");
+		pause.settingsNode = Host.NewPrefab("SettingsPage");
+		pause.hierarchyMapNode = UiChild("MapParent", pause.transform).transform;
+		pause.hierarchySettingsNode = UiChild("SettingsParent", pause.transform).transform;
+		pause.pauseNode = UiChild("PauseNode", pause.transform);
+		UiChild("BG", pause.pauseNode.transform);
+		UiChild("SlidePanel", pause.pauseNode.transform);
+		pause.itemNameText = UiChild("ItemName", pause.pauseNode.transform).AddComponent<Text>();
+		pause.itemDescText = UiChild("ItemDescription", pause.pauseNode.transform).AddComponent<Text>();
+		pause.enoughOrbsForUpgradeText = UiChild("EnoughOrbs", pause.pauseNode.transform).AddComponent<Text>();
+		pause.playerPositionMarker = UiChild("PlayerMarker", pause.pauseNode.transform).AddComponent<Image>();
+		pause.completionistData = ScriptableObject.CreateInstance<CompletionistData>();
+		return pause;
+	}
+
+	static GameObject UiChild(string name, Transform parent)
+	{
+		GameObject child = new GameObject(name, typeof(RectTransform));
+		child.transform.SetParent(parent, false);
+		return child;
 	}
 }

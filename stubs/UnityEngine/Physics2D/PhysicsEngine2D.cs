@@ -173,7 +173,11 @@ namespace UnityEngine
 			}
 			foreach (Pair p in now)
 			{
-				Notify(p, before.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+				// A collider that an earlier message of this step disabled or hid gets no more.
+				if (p.a.inWorld && p.b.inWorld)
+				{
+					Notify(p, before.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+				}
 			}
 		}
 
