@@ -40,7 +40,7 @@ public abstract class Scene : IDisposable
 		KeepErrors();
 		Host.Reset();
 		Directory.Delete(dataFolder, true);
-		Assert.Empty(errors);
+		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 
 	// The game starts: the start's first scene, with the managers and the splash screen.
