@@ -274,4 +274,12 @@ public class MainMenuTests : Scene
 		Tap(KeyCode.Return);
 		Assert.True(Application.isQuitting);
 	}
+
+	[Fact]
+	public void VersionLabelShowsVersionPatchPlatformAndChangesetWithTheBuildDate()
+	{
+		ToMainMenu();
+		Assert.Contains("1.4.1.345", Host.ScreenTexts());
+		Assert.Contains("2021-03-14", Host.ScreenTexts());
+	}
 }
