@@ -93,7 +93,8 @@ public static class Menus
 		return file;
 	}
 
-	// The settings menu prefab: its main page with one entry, a video page with one, and the accept prompt.
+	// The settings menu prefab: its main page (audio, then quit to menu and credits, which only the game keeps), a
+	// video page with one entry, and the accept prompt.
 	public static GameObject Settings()
 	{
 		GameObject prefab = Host.NewPrefab("Settings");
@@ -102,6 +103,14 @@ public static class Menus
 		settings.videoNode = Child("VideoNode", prefab.transform);
 		settings.allNodes = new[] { settings.mainNode, settings.videoNode };
 		settings.mainNodeList.Add(Label("Settings_Audio", settings.mainNode.transform).gameObject.AddComponent<OrderNode>());
+		foreach (bool credits in new[] { false, true })
+		{
+			GameObject entry = Label(credits ? "Settings_Credits" : "Settings_QuitToMenu", settings.mainNode.transform).gameObject;
+			entry.AddComponent<PressQuitToMenu>().creditsInstead = credits;
+			OrderNode node = entry.AddComponent<OrderNode>();
+			node.settingsConditions = new[] { new SettingsConditions { removeIfRequirementMet = SettingsConditions.SettConditions.removeIfInMenu } };
+			settings.mainNodeList.Add(node);
+		}
 		settings.videoNodeList.Add(Label("Settings_Resolution", settings.videoNode.transform).gameObject.AddComponent<OrderNode>());
 		settings.acceptButton = Label("Game_SaveContinue", prefab.transform);
 		Fill(settings);
