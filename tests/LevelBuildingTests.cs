@@ -7,27 +7,30 @@ using Xunit;
 
 public class LevelBuildingTests : Scene
 {
-	static void Managers()
-	{
-		new GameObject("PlatformScript").AddComponent<PlatformScript>().steamManager = Host.NewPrefab("SteamManager");
-		new GameObject("SystemSaveSettings").AddComponent<SystemSaveSettings>();
-		new GameObject("SaveManager").AddComponent<SaveManager>();
-		new GameObject("InventoryManager").AddComponent<InventoryManager>();
-	}
-
 	[Fact]
-	public void MarkersSpawnTheirPrefabsWithTheirIdsAndCollectedOnesStayHidden()
+	public void MarkersSpawnTheirPrefabsWithTheirIdsAndTheSetupHandsTheLayersOn()
 	{
-		Host.Build(Managers);
-		// As the save loaded them: orb 2 was taken and door 8 opened.
+		Host.Build(Level.Managers);
+		// As the save loaded them: orb 2 was taken and door 8 opened; the settings hide the backgrounds, at 1280x720.
 		SaveManager.instance.collectedOrbs.Add(2);
 		SaveManager.instance.savedPuzzleVariables.Add(8);
+		SystemSaveSettings.instance.removeBackground = 1;
+		SystemSaveSettings.instance.resolutionIndex = 1;
 		List<GameObject> markers = new List<GameObject>();
+		Dictionary<string, GameObject> layers = new Dictionary<string, GameObject>();
 		Host.Build(() =>
 		{
+			Level.Camera(new Vector2(20f, 10f));
+			Level.Zoe(new Vector2(5f, Level.StandY(0f)));
 			WorldPieces.Holder();
 			GameObject map = new GameObject("Map");
 			map.AddComponent<SuperMap>();
+			foreach (string name in new[] { "BackgroundGFX3", "BackgroundGFX5", "LevelGFX1", "Shadow", "Automap", "GridTiles", "Sprites" })
+			{
+				layers[name] = Level.Child(name, map.transform);
+			}
+			GameObject chain = new GameObject("LevelSetup");
+			chain.AddComponent<EventStart>().nextInLine = chain.AddComponent<EventLevelSetup>();
 			GameObject objects = new GameObject("Objects");
 			objects.AddComponent<SuperObjectLayer>();
 			objects.transform.SetParent(map.transform);
@@ -49,5 +52,14 @@ public class LevelBuildingTests : Scene
 		Assert.Equal((4, new Vector2(18.5f, 3.5f)), (key.itemId, (Vector2)key.transform.position));
 		LockedKeyDoorScript door = Assert.Single(Object.FindObjectsOfType<LockedKeyDoorScript>());
 		Assert.Equal((7, new Vector2(23f, 2f)), (door.puzzleId, (Vector2)door.transform.position));
+
+		Assert.Equal(new[] { "BackgroundGFX3", "BackgroundGFX5", "Shadow" }, CameraScript.instance.backgroundLayers.Select(l => l.name));
+		Assert.Equal(new[] { layers["Automap"] }, DebugManager.instance.automapNode);
+		Assert.Same(layers["GridTiles"], DebugManager.instance.gridTilesNode);
+		Assert.Equal(new[] { "BackgroundGFX3", "BackgroundGFX5", "LevelGFX1", "Shadow" }, layers.Values.Where(l => l.activeSelf).Select(l => l.name));
+		Host.Seconds(0.3f);
+		// The camera hides the backgrounds it was handed, as the settings ask; the setup applies the resolution.
+		Assert.Equal(new[] { "LevelGFX1" }, layers.Values.Where(l => l.activeSelf).Select(l => l.name));
+		Assert.Equal((1280, 720), (Screen.width, Screen.height));
 	}
 }
