@@ -60,7 +60,6 @@ public class CreditsTests : Scene
 	public void CreditsRollInTheChosenLanguageAndAHeldConfirmSkipsToTheMenu()
 	{
 		FrontEnd.Open(4, "Credits", Credits);
-		Host.Frames(2);
 		string screen = string.Join("\n", Host.ScreenTexts());
 		Assert.Contains("<color=#e2d4ac>Ein Spiel gemacht mit</color>", screen);
 		Assert.Contains("<color=#f0efe3>Rewired</color>", screen);

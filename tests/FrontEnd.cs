@@ -21,6 +21,6 @@ public static class FrontEnd
 		Host.Tap(KeyCode.Return);
 		Host.Seconds(4f);
 		SceneManager.LoadScene(scene);
-		Host.Frames(1);
+		Host.Frames(2);
 	}
 }
