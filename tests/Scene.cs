@@ -50,6 +50,20 @@ public abstract class Scene : IDisposable
 		Host.Start(FirstScene.Name);
 	}
 
+	// A chain that runs as it loads: EventStart, then one step of the given kind, its fields set by set.
+	protected static T Chain<T>(Action<T> set = null) where T : EventBase
+	{
+		T step = null;
+		Host.Build(() =>
+		{
+			step = new GameObject(typeof(T).Name).AddComponent<T>();
+			set?.Invoke(step);
+			step.gameObject.AddComponent<EventStart>().nextInLine = step;
+		});
+		Host.Frames(1);
+		return step;
+	}
+
 	// A key held for one frame, then the frames that follow it.
 	protected static void Tap(KeyCode key, int framesAfter = 15)
 	{
