@@ -19,8 +19,8 @@ public class EventManageSave : EventBase
                 SaveManager.instance.Load();
                 break;
             case Types.delete:
-                // Delete removes only the first save file, not the in-memory save.
-                File.Delete(Application.persistentDataPath + "/playerInfo0.dat");
+                // Delete removes the current slot's file, not the in-memory save.
+                File.Delete(Application.persistentDataPath + "/SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat");
                 break;
         }
         NextInLine();

@@ -49,9 +49,9 @@ public class SteamPlatform : IManager
 
     public void ResetSave()
     {
-        if (File.Exists(Application.persistentDataPath + "/SaveSlot.dat"))
+        if (File.Exists(Application.persistentDataPath + "/SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat"))
         {
-            File.Delete(Application.persistentDataPath + "/SaveSlot.dat");
+            File.Delete(Application.persistentDataPath + "/SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat");
         }
 
         SaveManager.instance.ResetCurrentSave();

@@ -276,6 +276,74 @@ public class MainMenuTests : Scene
 	}
 
 	[Fact]
+	public void SlotsAreCopiedAndDeletedAndANewPacifistGameStartsWithTheRose()
+	{
+		ToMainMenu("Valley", "Town");
+		SystemSaveSettings.instance.pacifistModeUnlocked = 1;
+		Tap(KeyCode.Return);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		FileSelect files = FileSelect.instance;
+		string valley = files.areaText[0].text;
+		Assert.NotEqual("", valley);
+		Assert.NotEqual("", files.areaText[1].text);
+		Assert.Equal("", files.areaText[2].text);
+
+		Tap(KeyCode.C);
+		Assert.Equal(valley, files.areaText[2].text);
+		Assert.True(File.Exists(Path.Combine(dataFolder, "SaveSlot3.dat")));
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.X);
+		Tap(KeyCode.Return);
+		Assert.Equal("", files.areaText[1].text);
+		Assert.Equal(files.newAdventureReferenceText.text, files.newAdventureText[1].text);
+
+		Tap(KeyCode.C);
+		Tap(KeyCode.X);
+		Assert.Equal(new Vector3(0, 400), At("DeletePopup"));
+		Assert.Equal(new[] { valley, "", valley }, System.Array.ConvertAll(files.areaText, text => text.text));
+
+		Tap(KeyCode.Return);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Host.Seconds(1f);
+		Assert.Equal("IntroSequence", SceneManager.GetActiveScene().name);
+		Assert.Equal(2, SystemSaveSettings.instance.latestSaveFileIndex);
+		Assert.Equal(1, SaveManager.instance.pacifistModeEnabled);
+		Assert.Contains(22, SaveManager.instance.collectedItems);
+	}
+
+	// An event chain's delete step, and the platform's reset of the save, remove the file the save wrote.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void DeletingASaveRemovesTheSlotFileTheSaveWrote(bool byEventChain)
+	{
+		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
+		Host.Start(FirstScene.Name);
+		SystemSaveSettings.instance.saveFileIndex = 2;
+		SaveManager.instance.cp_area = "Town";
+		SaveManager.instance.Save();
+		string slot = Path.Combine(dataFolder, "SaveSlot2.dat");
+		Assert.True(File.Exists(slot));
+		if (byEventChain)
+		{
+			Host.Build(() =>
+			{
+				GameObject chain = new GameObject("Chain");
+				chain.AddComponent<EventStart>().nextInLine = chain.AddComponent<EventManageSave>();
+				chain.GetComponent<EventManageSave>().type = EventManageSave.Types.delete;
+			});
+			Host.Frames(1);
+		}
+		else
+		{
+			PlatformScript.instance.ResetSave();
+		}
+		Assert.False(File.Exists(slot));
+	}
+
+	[Fact]
 	public void VersionLabelShowsVersionPatchPlatformAndChangesetWithTheBuildDate()
 	{
 		ToMainMenu();
