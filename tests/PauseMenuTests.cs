@@ -11,7 +11,6 @@ public class PauseMenuTests : Scene
 {
 	PauseManager pause;
 	RectTransform slidePanel;
-	Image[] pieces;
 	GameObject details;
 	SkillTreeManager wizard;
 	EventMoveSkillTreeToWizard toWizard;
@@ -72,14 +71,13 @@ public class PauseMenuTests : Scene
 	void Map()
 	{
 		pause.mapNode = Host.NewPrefab("Map");
-		pieces = new Image[3];
 		int[] areas = { 9, 9, 0 };
 		for (int i = 0; i < 3; i++)
 		{
-			pieces[i] = Menus.Child("Piece" + (i + 1), pause.mapNode.transform).AddComponent<Image>();
-			pieces[i].sprite = Level.Sprite("Room");
-			pieces[i].transform.localPosition = new Vector2(i * 20f, 0f);
-			MapPiece piece = pieces[i].gameObject.AddComponent<MapPiece>();
+			Image image = Menus.Child("Piece" + (i + 1), pause.mapNode.transform).AddComponent<Image>();
+			image.sprite = Level.Sprite("Room");
+			image.transform.localPosition = new Vector2(i * 20f, 0f);
+			MapPiece piece = image.gameObject.AddComponent<MapPiece>();
 			piece.roomId = i + 1;
 			piece.areaIndex = areas[i];
 		}
@@ -167,6 +165,17 @@ public class PauseMenuTests : Scene
 		Host.Seconds(0.5f);
 	}
 
+	// The map's piece of a room, as the pause menu shows it.
+	Image Piece(int room)
+	{
+		return pause.mapPieces.First(p => p.roomId == room).GetComponent<Image>();
+	}
+
+	static string Tr(string id)
+	{
+		return TranslationsManager.instance.FindOutput(id);
+	}
+
 	[Fact]
 	public void TabPausesTheShouldersTurnThePagesToTheEndsAndEscapeResumesAndSavesTheSettings()
 	{
@@ -194,5 +203,37 @@ public class PauseMenuTests : Scene
 		Assert.False(pause.pauseActive);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(File.Exists(settings));
+	}
+
+	[Fact]
+	public void EnteringARoomAddsItsPieceAndTheMapShowsThePiecesHerRoomAndEachAreasCompletion()
+	{
+		Play(save =>
+		{
+			save.map = 1;
+			save.visibleMapPieces.AddRange(new[] { 1, 3 });
+			save.areasVisited.AddRange(new[] { 9, 0 });
+			save.collectedItems.Add(40);
+		});
+		Assert.True(Piece(1).enabled);
+		Assert.False(Piece(2).enabled);
+
+		// Out of the first room to the right: the camera turns to the second.
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(2f);
+		Host.Release(KeyCode.RightArrow);
+		Host.Seconds(1f);
+		Assert.Equal(new[] { 1, 3, 2 }, SaveManager.instance.visibleMapPieces);
+		Assert.True(Piece(2).enabled);
+
+		Tap(KeyCode.Tab);
+		Assert.True(Piece(1).enabled && Piece(2).enabled && Piece(3).enabled);
+		Assert.Equal(Piece(2).transform.position, pause.playerPositionMarker.transform.position);
+		// The valley: both rooms and one of its two collectibles; the town: its room, none of its two collectibles.
+		Assert.Contains(Tr("Map_Area9"), Host.ScreenTexts());
+		Assert.Contains(Tr("Map_Completion") + " 75 %", Host.ScreenTexts());
+		Tap(KeyCode.RightArrow);
+		Assert.Contains(Tr("Map_Area0"), Host.ScreenTexts());
+		Assert.Contains(Tr("Map_Completion") + " 33 %", Host.ScreenTexts());
 	}
 }
