@@ -1,26 +1,102 @@
 // The player's jobs: moving (J20), the staff (J21), magic (J22), the ability ring (J23) and pacifist mode (J26).
+using System;
 using UnityEngine;
 using Xunit;
 
 public class PlayerTests : Scene
 {
-	[Fact]
-	public void ZoeWalksUntilAWallStopsHer()
+	static Transform Zoe => pl_Movement.instance.transform;
+
+	// A fresh level with Zoe at x, and what the part needs besides; she lands first.
+	void Start(float x, Action more = null, float floor = 0f)
 	{
+		Restart();
 		Host.Build(() =>
 		{
-			Level.Build(5f);
-			Level.Ground(12f, 2f, 2f, 4f, "Wall");
+			Level.Build(x, floor);
+			more?.Invoke();
 		});
 		Host.Seconds(0.5f);
-		GameObject zoe = pl_Movement.instance.gameObject;
-		Assert.True(pl_Movement.instance.grounded);
-		Assert.Equal(5f, zoe.transform.position.x, 1);
+	}
 
-		Host.Press(KeyCode.RightArrow);
-		Host.Seconds(2f);
-		Host.Release(KeyCode.RightArrow);
+	// Holds the keys for the seconds given, then lets go.
+	static void Hold(float seconds, params KeyCode[] keys)
+	{
+		foreach (KeyCode key in keys)
+		{
+			Host.Press(key);
+		}
+		Host.Seconds(seconds);
+		foreach (KeyCode key in keys)
+		{
+			Host.Release(key);
+		}
 		Host.Frames(2);
-		Assert.InRange(zoe.transform.position.x, 9.5f, 10.5f);
+	}
+
+	// The highest she gets within the seconds after the jump key goes down, held for the frames given.
+	static float JumpPeak(int heldFrames)
+	{
+		float peak = Zoe.position.y;
+		Host.Press(KeyCode.Return);
+		for (int i = 0; i < 60; i++)
+		{
+			if (i == heldFrames)
+			{
+				Host.Release(KeyCode.Return);
+			}
+			Host.Frame();
+			peak = Mathf.Max(peak, Zoe.position.y);
+		}
+		return peak;
+	}
+
+	[Fact]
+	public void ZoeWalksJumpsCrouchesClimbsRidesAndSwims()
+	{
+		float floor = Level.StandY(0f);
+		Start(5f, () => Level.Ground(12f, 2f, 2f, 4f, "Wall"));
+		Assert.True(pl_Movement.instance.grounded);
+		Hold(2f, KeyCode.RightArrow);
+		Assert.InRange(Zoe.position.x, 9.5f, 10.5f);
+
+		float tapped = JumpPeak(1);
+		Assert.Equal(floor, Zoe.position.y, 0.1);
+		float held = JumpPeak(30);
+		Assert.True(pl_Movement.instance.grounded);
+		Assert.Equal(floor, Zoe.position.y, 0.1);
+		Assert.InRange(tapped, floor + 1f, floor + 3f);
+		Assert.True(held > tapped + 2f, $"held {held}, tapped {tapped}");
+
+		Hold(0.5f, KeyCode.LeftArrow);
+		float x = Zoe.position.x;
+		Hold(0.5f, KeyCode.DownArrow, KeyCode.RightArrow);
+		Assert.Equal(x, Zoe.position.x, 0.01);
+
+		Start(21f, () => Level.Ladder(20f, 8f));
+		Hold(1f, KeyCode.UpArrow);
+		Assert.Equal(pl_States.ZoeStates.climbing, pl_States.instance.state);
+		Assert.True(Zoe.position.y > floor + 4f);
+		Hold(1.5f, KeyCode.UpArrow);
+		Host.Seconds(0.5f);
+		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
+		Assert.Equal(Level.StandY(8f), Zoe.position.y, 0.1);
+
+		GameObject platform = null;
+		Start(5f, () =>
+		{
+			platform = Level.Ground(5f, 3f, 4f, 1f, "Platform");
+			platform.AddComponent<ConstantMovement>().speed = 2f;
+			platform.GetComponent<ConstantMovement>().direction = Vector3.right;
+		}, 3.5f);
+		float onPlatform = Zoe.position.x - platform.transform.position.x;
+		Host.Seconds(2f);
+		Assert.Equal(onPlatform, Zoe.position.x - platform.transform.position.x, 0.1);
+		Assert.Equal(Level.StandY(3.5f), Zoe.position.y, 0.1);
+
+		Start(5f, () => Level.Water(0f, 40f, 4f));
+		Assert.True(pl_Movement.instance.inWater);
+		Hold(1f, KeyCode.RightArrow);
+		Assert.InRange(Zoe.position.x, 8f, 10f);
 	}
 }
