@@ -28,6 +28,10 @@ public class LevelStartScript : MonoBehaviour
             // Cleared so a later death or Continue in this scene does not take the entrance again.
             save.nextArea = string.Empty;
             PlaceAtEntrance(entrances[save.nextAreaIndex]);
+            if (entrances[save.nextAreaIndex].saveGameWhenEntering)
+            {
+                save.Save();
+            }
         }
         else if (SystemSaveSettings.instance.assistModeRespawn == 1 && save.assistArea == sceneName)
         {
@@ -74,11 +78,6 @@ public class LevelStartScript : MonoBehaviour
         Place(entrance.playerPosition, entrance.startDirection, entrance.cameraPosition, entrance.parallaxPosition,
             entrance.secondParallaxPosition, entrance.thirdParallaxPosition, entrance.fourthParallaxPosition,
             entrance.fifthParallaxPosition);
-
-        if (entrance.saveGameWhenEntering)
-        {
-            SaveManager.instance.Save();
-        }
     }
 
     /// <summary>
