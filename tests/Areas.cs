@@ -1,0 +1,109 @@
+// Level scenes as the game loads them into one another: each holds Level's parts, the scene's fade, game over screen,
+// music and translations, and a LevelStartScript with the level's entrances, which places Zoe, the camera and the
+// background when the scene loads. Rooms are 40 wide: room n has its camera at (20 + 40 n, 10) and ground under it.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Areas
+{
+	// Registers a level scene of the given rooms, with Zoe and the camera where the scene file puts them (x 1, the
+	// first room) until the start script places them, then what the job adds.
+	public static void Register(string name, int rooms, Entrances[] entrances, Action content = null)
+	{
+		Host.RegisterScene(name, () =>
+		{
+			Level.Build(1f);
+			for (int room = 1; room < rooms; room++)
+			{
+				Level.Ground(20f + 40f * room, -1f, 40f, 2f);
+			}
+			Managers();
+			Level.New<LevelStartScript>("LevelStart").entrances.AddRange(entrances);
+			content?.Invoke();
+		});
+	}
+
+	// The managers a level scene holds beside Level's: the fade, the game over screen, the music and the translations.
+	static void Managers()
+	{
+		new GameObject("FadeManager", typeof(RectTransform)).AddComponent<FadeManager>();
+		GameOverManager over = Level.New<GameOverManager>("GameOverManager");
+		over.gameOverNode = Level.Child("GameOver", over.transform);
+		over.arrowObject = Level.Child("Arrow", over.gameOverNode.transform);
+		over.texts = new[] { Level.Child("Retry", over.gameOverNode.transform).AddComponent<Text>(), Level.Child("Quit", over.gameOverNode.transform).AddComponent<Text>() };
+		MusicManager music = Level.New<MusicManager>("MusicManager");
+		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
+		Level.New<TranslationsManager>("TranslationsManager");
+		CutsceneBorders borders = Level.New<CutsceneBorders>("CutsceneBorders");
+		borders.parentNode = Level.Child("Borders", borders.transform);
+		borders.topBorder = Level.Child("Top", borders.parentNode.transform);
+		borders.botBorder = Level.Child("Bottom", borders.parentNode.transform);
+		Pause();
+	}
+
+	// The pause menu, closed: its map and settings pages and the completion data its checks read.
+	public static PauseManager Pause()
+	{
+		PauseManager pause = Level.New<PauseManager>("PauseManager");
+		pause.enabled = false;
+		pause.pauseNode = Level.Child("PauseNode", pause.transform);
+		pause.hierarchyMapNode = Level.Child("MapParent", pause.transform).transform;
+		pause.hierarchySettingsNode = Level.Child("SettingsParent", pause.transform).transform;
+		pause.mapNode = Level.Prefab("Map");
+		pause.settingsNode = Level.Prefab("Settings");
+		pause.completionistData = ScriptableObject.CreateInstance<CompletionistData>();
+		return pause;
+	}
+
+	// Loads a registered level scene as the game's first, and waits out the fade in, after which she can move.
+	public static void Start(string name)
+	{
+		Host.Start(name);
+		Host.Seconds(1.5f);
+	}
+
+	// An entrance in a room: Zoe standing at x facing right (1) or left (-1), the camera on that room.
+	public static Entrances Entrance(float x, int room, int direction = 1, bool save = false)
+	{
+		return new Entrances { playerPosition = new Vector2(x, Level.StandY(0f)), cameraPosition = Room(room), startDirection = direction, saveGameWhenEntering = save };
+	}
+
+	// The camera's place on room n.
+	public static Vector2 Room(int room)
+	{
+		return new Vector2(20f + 40f * room, 10f);
+	}
+
+	// Zoe walks right, with the key held, until she is past x (at most 10 s).
+	public static void WalkRightTo(float x)
+	{
+		Host.Press(KeyCode.RightArrow);
+		for (int i = 0; i < 600 && pl_Movement.instance.transform.position.x < x; i++)
+		{
+			Host.Frame();
+		}
+		Host.Release(KeyCode.RightArrow);
+		Host.Frame();
+	}
+
+	// A trigger box on the ground centred at x, as the scene's event and hazard zones are.
+	public static GameObject Zone(string name, float x, float width, float height = 4f, int layer = 0)
+	{
+		GameObject zone = new GameObject(name);
+		zone.layer = layer;
+		zone.transform.position = new Vector2(x, height / 2f);
+		BoxCollider2D box = zone.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(width, height);
+		box.isTrigger = true;
+		return zone;
+	}
+
+	// The step an event chain starts with when Zoe walks into its zone, and the step it passes on to.
+	public static T Chain<T>(string name, float x, float width) where T : EventBase
+	{
+		GameObject zone = Zone(name, x, width);
+		zone.AddComponent<EventTriggerEnter>().nextInLine = zone.AddComponent<T>();
+		return zone.GetComponent<T>();
+	}
+}
