@@ -374,7 +374,7 @@ public class SettingsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares the icon text of every controller binding; if any two match, all controller
+    /// Compares the glyph each controller row shows; if any two match, all controller
     /// bindings go back to their defaults and are saved through Rewired's user data store.
     /// </summary>
     void CheckIfThereAreDuplicateIcons()
@@ -383,9 +383,9 @@ public class SettingsManager : MonoBehaviour
         bool resetRemap = false;
         for (int i = 0; i < RemapManagerT.instance.bindButtons.Count; i++)
         {
-            if (!duplicateCheckIconList.Contains(RemapManagerT.instance.bindButtons[i].myRemapIcon.myText.ToString()))
+            if (!duplicateCheckIconList.Contains(RemapManagerT.instance.bindButtons[i].myRemapIcon.myText.text))
             {
-                duplicateCheckIconList.Add(RemapManagerT.instance.bindButtons[i].myRemapIcon.myText.ToString());
+                duplicateCheckIconList.Add(RemapManagerT.instance.bindButtons[i].myRemapIcon.myText.text);
             }
             else
             {
@@ -603,11 +603,12 @@ public class SettingsManager : MonoBehaviour
             {
                 remapButtonText.text = string.Empty;
                 remapCheck = RemapChecks.none;
-                navigationList[navigationIndex].GetComponent<OrderNode>().BackOut();
+                OrderNode backedOutOf = navigationList[navigationIndex].GetComponent<OrderNode>();
+                backedOutOf.BackOut();
                 // The node being backed out of decides which page is returned to: a first-order
                 // node returns to the main list and restores firstNavIndex, otherwise the
                 // second-level index is restored.
-                if (navigationList[navigationIndex].GetComponent<OrderNode>().nodeOrder == OrderNode.NodeOrders.first)
+                if (backedOutOf.nodeOrder == OrderNode.NodeOrders.first)
                 {
                     nodeOrder = NodeOrders.first;
                     navigationIndex = firstNavIndex;
