@@ -12,7 +12,7 @@ public class MainMenuTests : Scene
 
 	// A later start of the program: the language and the brightness were set before, slot n + 1 holds the area
 	// areas[n] (null: empty) and the last game was played on the last slot given. The splash loads the main menu.
-	static void ToMainMenu(params string[] areas)
+	public static void ToMainMenu(params string[] areas)
 	{
 		GameStatusTracker.hasBeenInMainMenu = false;
 		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
@@ -78,7 +78,7 @@ public class MainMenuTests : Scene
 		newGame.id = "Game_NewGame";
 		newGame.multipleStrings = new[] { "Game_NewGame", "Game_FileSelect" };
 		menu.settingsParent = Node("SettingsParent", canvas).transform;
-		menu.settingsPrefab = SettingsPrefab();
+		menu.settingsPrefab = SettingsScreen.Prefab();
 		menu.menuNavAudio = FirstScene.Sound("MenuNavigate", 0.2f);
 		menu.startAudio = FirstScene.Sound("MenuStart", 0.5f);
 		menu.confirmAudio = FirstScene.Sound("MenuConfirm", 0.5f);
@@ -162,26 +162,6 @@ public class MainMenuTests : Scene
 		files.loadingIcon = Node("LoadingIcon", files.loadingScreenNode.transform).AddComponent<Image>();
 		files.menuNavAudio = FirstScene.Sound("FileNavigate", 0.2f);
 		files.startAudio = FirstScene.Sound("FileStart", 0.5f);
-	}
-
-	// The settings prefab that the menu instantiates: its main page and video page with one row each, and its prompts.
-	static GameObject SettingsPrefab()
-	{
-		GameObject prefab = Host.NewPrefab("Settings");
-		SettingsManager settings = prefab.AddComponent<SettingsManager>();
-		settings.mainNode = Node("SettingsMain", prefab.transform);
-		settings.videoNode = Node("SettingsVideo", prefab.transform);
-		settings.allNodes = new[] { settings.mainNode, settings.videoNode };
-		settings.mainNodeList.Add(Label("Settings_Audio", settings.mainNode.transform).gameObject.AddComponent<OrderNode>());
-		settings.videoNodeList.Add(Label("Settings_Resolution", settings.videoNode.transform).gameObject.AddComponent<OrderNode>());
-		settings.acceptButton = Label("Game_SaveContinue", prefab.transform);
-		settings.remapButtonText = Node("RemapButton", prefab.transform).AddComponent<Text>();
-		settings.switchJoyconText = Node("SwitchJoycon", prefab.transform).AddComponent<Text>();
-		settings.settingsDescriptions = Node("Description", prefab.transform).AddComponent<Text>();
-		settings.navigationAudio = FirstScene.Sound("SettingsNavigate", 0.2f);
-		settings.confirmAudio = FirstScene.Sound("SettingsConfirm", 0.5f);
-		settings.backAudio = FirstScene.Sound("SettingsBack", 0.3f);
-		return prefab;
 	}
 
 	static T New<T>(string name) where T : Component

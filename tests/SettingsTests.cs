@@ -1,0 +1,130 @@
+// The settings screen as the main menu's scene holds it: settings (J16), rebinding (J17) and localised labels (J18).
+using System.Linq;
+using Rewired;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests : Scene
+{
+	// A later start of the program: the main menu, its press-start screen, then Settings.
+	static void OpenSettings()
+	{
+		MainMenuTests.ToMainMenu();
+		Tap(KeyCode.Return);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+	}
+
+	static readonly string[] actions = { "Right", "Left", "Up", "Down", "Jump", "Attack", "Use magic", "Use ability", "Change magic", "Change ability", "Inventory" };
+
+	// Whether holding the key (or the pad's button) makes Zoe jump.
+	static bool Jumps(System.Action press, System.Action release)
+	{
+		press();
+		Host.Frame();
+		bool jumps = InputManager.instance.rewiredPlayer.GetButton(InputManager.instance.aButton);
+		release();
+		Host.Frames(15);
+		return jumps;
+	}
+
+	static bool Jumps(KeyCode key)
+	{
+		return Jumps(() => Host.Press(key), () => Host.Release(key));
+	}
+
+	static bool Jumps(Joystick pad, string element)
+	{
+		return Jumps(() => pad.Press(element), () => pad.Release(element));
+	}
+
+	// A button of the pad pressed and let go; a stick side is pushed and let go.
+	static void Tap(Joystick pad, string element)
+	{
+		string[] stick = element.Split(':');
+		if (stick.Length == 2)
+		{
+			pad.SetAxis(stick[0], float.Parse(stick[1]));
+		}
+		else
+		{
+			pad.Press(element);
+		}
+		Host.Frame();
+		if (stick.Length == 2)
+		{
+			pad.SetAxis(stick[0], 0f);
+		}
+		else
+		{
+			pad.Release(element);
+		}
+		Host.Frames(15);
+	}
+
+	// The glyphs the pad's rows show, in order.
+	static string Glyphs()
+	{
+		return string.Concat(RemapManagerT.instance.bindButtons.Select(row => row.myRemapIcon.myText.text));
+	}
+
+	[Fact]
+	public void JumpMovesToAnotherKeyAndPadButtonsSwapButDuplicateGlyphsReset()
+	{
+		OpenSettings();
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Return);
+		Assert.Equal(actions, RemapManagerKeyboard.instance.bindButtons.Select(row => row.actionLabel.text));
+
+		// The rows take a key each in turn; Space, taken by the jump row, is skipped on the attack row.
+		Tap(KeyCode.X);
+		foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.Space, KeyCode.Space, KeyCode.X, KeyCode.Escape, KeyCode.C, KeyCode.A, KeyCode.S, KeyCode.Tab })
+		{
+			Tap(key);
+		}
+		Assert.Equal("Space", RemapManagerKeyboard.instance.bindButtons[4].primaryLabel.text);
+		Assert.Equal("X", RemapManagerKeyboard.instance.bindButtons[5].primaryLabel.text);
+		Assert.True(Jumps(KeyCode.Space));
+		Assert.False(Jumps(KeyCode.Return));
+
+		// After a restart Space is still the A button: it opens the controls page, then the pad's remap page.
+		Restart();
+		OpenSettings();
+		Assert.Equal("Space", RemapManagerKeyboard.instance.bindButtons[4].primaryLabel.text);
+		Joystick pad = ReInput.controllers.AttachJoystick("XInput Gamepad 1");
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Space);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Space);
+
+		// On the pad, A and B swap: jump and magic trade buttons, and the swap is kept.
+		Assert.Equal(actions, RemapManagerT.instance.bindButtons.Select(row => row.actionLabel.text));
+		Tap(pad, "X");
+		foreach (string element in new[] { "D-Pad Right", "D-Pad Left", "D-Pad Up", "D-Pad Down", "B", "X", "A", "Y", "Left Shoulder", "Right Shoulder", "Start" })
+		{
+			Tap(pad, element);
+		}
+		Assert.Equal("ⒽⒻⒼⒺⒷⒹⒶⒸⒾⓁⒿ", Glyphs());
+		Assert.True(Jumps(pad, "B"));
+
+		// Up on the stick shows the same glyph as Up on the pad's cross: every row goes back to its default.
+		Tap(pad, "X");
+		foreach (string element in new[] { "D-Pad Right", "D-Pad Left", "D-Pad Up", "Left Stick Y:1", "B", "X", "A", "Y", "Left Shoulder", "Right Shoulder", "Start" })
+		{
+			Tap(pad, element);
+		}
+		Assert.Equal("ⒽⒻⒼⒺⒶⒹⒷⒸⒾⓁⒿ", Glyphs());
+		Assert.True(Jumps(pad, "A"));
+
+		// B is the back button again: it leaves the remap page for the controls page, then for the main page.
+		Assert.False(Jumps(pad, "B"));
+		Assert.Equal(Vector3.zero, SettingsManager.instance.controllerNode.transform.localPosition);
+		Tap(pad, "B");
+		Assert.Equal(Vector3.zero, SettingsManager.instance.mainNode.transform.localPosition);
+	}
+}
