@@ -10,10 +10,7 @@ public class CollectibleTests : Scene
 	// A level whose floor holds, from Zoe at x 5 on: orb 1, tear 3, key 4 and orb 2.
 	static void CollectLevel()
 	{
-		Level.Build(5f);
-		WorldPieces.Popups();
-		WorldPieces.Pause();
-		WorldPieces.Holder();
+		WorldPieces.Build(5f);
 		WorldPieces.Marker("Orb", 1, 8f, 1f);
 		WorldPieces.Marker("Tear", 3, 11f, 1f);
 		WorldPieces.Marker("Key", 4, 14f, 1f);

@@ -88,6 +88,18 @@ public static class WorldPieces
 		return marker;
 	}
 
+	// A wall light: its flame, the light sprite it tints (a grandchild) and the animator that plays the lit flame.
+	public static GameObject CatacombsLight()
+	{
+		GameObject prefab = Host.NewPrefab("CatacombsLight");
+		prefab.AddComponent<Animator>();
+		CatacombsLight light = prefab.AddComponent<CatacombsLight>();
+		light.flameObject = Level.Child("Flame", prefab.transform);
+		Level.Child("LightSprite", light.flameObject.transform).AddComponent<SpriteRenderer>();
+		light.burningFlame = Level.Sound("BurningFlame");
+		return prefab;
+	}
+
 	// The level's catalogue of what its markers spawn.
 	public static LevelDataHolder Holder()
 	{
@@ -96,7 +108,17 @@ public static class WorldPieces
 		holder.tear = Tear();
 		holder.key = Key();
 		holder.door = KeyDoor();
+		holder.catacombsLight = CatacombsLight();
 		return holder;
+	}
+
+	// A level (tests/Level.cs) with the popup, the closed pause menu and the catalogue of what its markers spawn.
+	public static void Build(float zoeX)
+	{
+		Level.Build(zoeX);
+		Popups();
+		Pause();
+		Holder();
 	}
 
 	// The HUD's message popup and the language texts it shows.

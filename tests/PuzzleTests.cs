@@ -1,0 +1,84 @@
+// Environment puzzles: a key door, a pressure plate's door and the catacombs lanterns, kept across a reload (J31).
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PuzzleTests : Scene
+{
+	static LockedDoors plateDoor;
+
+	// From Zoe at x 5: a key behind her at x 2, a key door at x 11, a pressure plate over x 15..17, its door at x 22,
+	// and two wall lights at x 26 and 30 with the check that counts them all lit.
+	static void PuzzleLevel()
+	{
+		WorldPieces.Build(5f);
+		WorldPieces.Marker("Key", 9, 1.5f, 0.5f);
+		WorldPieces.Marker("KeyDoor", 7, 10f, 4f);
+
+		PressurePlates plate = Level.New<PressurePlates>("PressurePlate");
+		plate.transform.position = new Vector2(16f, 0f);
+		plate.gameObject.AddComponent<SpriteRenderer>();
+		plate.topChecks = new[] { Level.Child("CheckLeft", plate.transform).transform, Level.Child("CheckRight", plate.transform).transform };
+		plate.topChecks[0].localPosition = new Vector2(-1f, 0.05f);
+		plate.topChecks[1].localPosition = new Vector2(1f, 0.05f);
+		plate.layerCheck = LayerMask.GetMask("Player");
+		plate.pressedSprite = Level.Sprite("PlatePressed");
+		plate.pressedAudio = Level.Sound("PlatePressed");
+		plate.buttonUpAudio = Level.Sound("PlateUp");
+
+		GameObject door = Level.Ground(22f, 2f, 1f, 4f, "PlateDoor");
+		door.AddComponent<SpriteRenderer>();
+		plateDoor = door.AddComponent<LockedDoors>();
+		plateDoor.pressurePlates = new[] { plate };
+		plateDoor.puzzleId = 30;
+		plateDoor.openedAudio = Level.Sound("DoorOpened");
+
+		WorldPieces.Marker("Light", 1, 25.5f, 0.5f);
+		WorldPieces.Marker("Light", 2, 29.5f, 0.5f);
+		Level.New<CatacombsAchievementLights>("AchievementLights");
+	}
+
+	static float ZoeX => pl_Movement.instance.transform.position.x;
+
+	static void Walk(KeyCode key, float seconds)
+	{
+		Host.Press(key);
+		Host.Seconds(seconds);
+		Host.Release(key);
+		Host.Frames(2);
+	}
+
+	[Fact]
+	public void TheKeyDoorThePlateDoorAndTheLanternsOpenAndLightAndStaySoAfterAReload()
+	{
+		Host.Build(PuzzleLevel);
+		// As the save loaded it: she carries the lantern.
+		SaveManager.instance.lantern = 1;
+
+		Walk(KeyCode.RightArrow, 1.5f);
+		Assert.InRange(ZoeX, 8f, 10f);
+		Assert.Equal(0, InventoryManager.instance.keys);
+		Assert.Empty(SaveManager.instance.savedPuzzleVariables);
+
+		Walk(KeyCode.LeftArrow, 1.5f);
+		Assert.Equal(1, InventoryManager.instance.keys);
+		Walk(KeyCode.RightArrow, 7f);
+		Assert.Equal(0, InventoryManager.instance.keys);
+		Assert.Equal(new[] { 7 }, SaveManager.instance.savedPuzzleVariables);
+		Assert.Equal(new[] { 30 }, SaveManager.instance.savedEventVariables);
+		Assert.True(ZoeX > 30f);
+		Assert.Equal(new[] { 1, 2 }, SaveManager.instance.catacombsLights);
+		Assert.Equal(new[] { "ACH_CATACOMBSLIT" }, File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
+
+		// A checkpoint's save, then the game starts again on it.
+		SaveManager.instance.Save();
+		Restart();
+		Host.Build(PuzzleLevel);
+		SaveManager.instance.Load();
+		Host.Frames(2);
+		Assert.Empty(Object.FindObjectsOfType<LockedKeyDoorScript>());
+		Assert.False(plateDoor.gameObject.activeSelf);
+		Assert.All(Object.FindObjectsOfType<CatacombsLight>(), l => Assert.True(l.flameObject.activeSelf));
+		Assert.Equal(2, Object.FindObjectsOfType<CatacombsLight>().Length);
+	}
+}
