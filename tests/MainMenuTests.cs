@@ -324,6 +324,37 @@ public class MainMenuTests : Scene
 	}
 
 	[Fact]
+	public void ContinueAndASlotLoadTheirAreaBehindTheLoadingScreenAfterItsMinimumTime()
+	{
+		ToMainMenu("Town", "Valley");
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Return, 1);
+		Assert.Equal(Vector3.zero, At("LoadingScreen"));
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Host.Seconds(0.3f);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Assert.True(Lit("Continue"));
+		Assert.False(FileSelect.instance.fileSelectActive);
+		Host.Seconds(0.25f);
+		Assert.Equal("Valley", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, SaveManager.instance.comingFromMenu);
+
+		// Back on the main menu, as quitting a game goes; the first slot holds the town.
+		SceneManager.LoadScene("MainMenu");
+		Host.Seconds(0.5f);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Return, 1);
+		Assert.Equal(Vector3.zero, At("LoadingScreen"));
+		Host.Seconds(0.85f);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Host.Seconds(0.25f);
+		Assert.Equal("Town", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, SystemSaveSettings.instance.latestSaveFileIndex);
+	}
+
+	[Fact]
 	public void VersionLabelShowsVersionPatchPlatformAndChangesetWithTheBuildDate()
 	{
 		ToMainMenu();
