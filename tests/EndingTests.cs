@@ -1,33 +1,10 @@
 // The ending's chain: finish time, ending achievements, pacifist mode unlocked with the rose, the game-mode popup (J68).
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class EndingTests : Scene
 {
-	// The info popup as the level's canvas holds it: the sliding node with its small, big and feat texts.
-	public static InfoPopup Popup()
-	{
-		InfoPopup popup = new GameObject("InfoPopup", typeof(RectTransform)).AddComponent<InfoPopup>();
-		popup.parentNode = Child("Node", popup.transform);
-		popup.smallNode = Child("Small", popup.parentNode.transform);
-		popup.bigNode = Child("Big", popup.parentNode.transform);
-		popup.textSmall = popup.smallNode.AddComponent<Text>();
-		popup.textBig = popup.bigNode.AddComponent<Text>();
-		Inspector(popup, "featNode", Child("Feat", popup.parentNode.transform));
-		popup.noSfx = popup.positiveSfx = popup.negativeSfx = popup.popupSound = ScriptableObject.CreateInstance<AudioFiles>();
-		popup.noSfx.audioClip = new[] { AudioClip.Create("Popup", 4410, 1, 44100, false) };
-		return popup;
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		GameObject child = new GameObject(name, typeof(RectTransform));
-		child.transform.SetParent(parent, false);
-		return child;
-	}
-
 	static void Outro(int rose)
 	{
 		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
@@ -35,7 +12,7 @@ public class EndingTests : Scene
 		{
 			new GameObject("StatsScreenEnabler").AddComponent<StatsScreenEnabler>();
 			new GameObject("SettingsManager").AddComponent<SettingsManager>().enabled = false;
-			Popup();
+			WorldPieces.Popups();
 			GameObject chain = new GameObject("Ending");
 			EventPacifistModePopup popup = chain.AddComponent<EventPacifistModePopup>();
 			EventUnlockPacifistMode unlock = chain.AddComponent<EventUnlockPacifistMode>();
