@@ -1,4 +1,5 @@
-// The persistent services: the managers that come up once (J01).
+// The persistent services and the platform back end: the managers that come up once (J01), achievements (J04).
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -82,5 +83,18 @@ public class PlatformTests : Scene
 		Assert.Contains("HUD Town", Host.ScreenTexts());
 		Assert.Same(Object.FindObjectOfType<PacifistRoseActive>(), PacifistRoseActive.instance);
 		Assert.Single(Object.FindObjectsOfType<Canvas>());
+	}
+
+	[Fact]
+	public void AchievementStepsUnlockTheirSteamIdsAndANameWithoutOneNothing()
+	{
+		Boot();
+		Chain<EventTriggerAchievement>(step => step.achievementId = "KilledSerpent");
+		Chain<EventTriggerAchievement>(step => step.achievementId = "BridgeSneak");
+		string unlocked = Path.Combine(dataFolder, "achievements.txt");
+		Assert.Equal(new[] { "ACH_SERPENT", "ACH_BRIDGESNEAK" }, File.ReadAllLines(unlocked));
+
+		Chain<EventTriggerAchievement>(step => step.achievementId = "AllPetalsTears");
+		Assert.Equal(new[] { "ACH_SERPENT", "ACH_BRIDGESNEAK" }, File.ReadAllLines(unlocked));
 	}
 }
