@@ -78,10 +78,17 @@ public static class Menus
 	public static Text Label(string id, Transform parent, params string[] more)
 	{
 		Text text = Child(id, parent).AddComponent<Text>();
-		LabelLocalization label = text.gameObject.AddComponent<LabelLocalization>();
+		Strings(text.gameObject, id, more);
+		return text;
+	}
+
+	// The ids of the texts an object looks up in the language file.
+	public static LabelLocalization Strings(GameObject go, string id, params string[] more)
+	{
+		LabelLocalization label = go.AddComponent<LabelLocalization>();
 		label.id = id;
 		label.multipleStrings = more;
-		return text;
+		return label;
 	}
 
 	// Art is missing: a blank clip of a tenth of a second.

@@ -47,7 +47,7 @@ public class PauseMenuTests : Scene
 		Transform canvas = Level.New<Canvas>("Canvas").transform;
 		pause = Menus.Child("PauseManager", canvas).AddComponent<PauseManager>();
 		// Area names by index (0 to 15), then the completion label at 20.
-		pause.gameObject.AddComponent<LabelLocalization>().multipleStrings = Enumerable.Range(0, 21).Select(i => i == 20 ? "Map_Completion" : "Map_Area" + i).ToArray();
+		Menus.Strings(pause.gameObject, "", Enumerable.Range(0, 21).Select(i => i == 20 ? "Map_Completion" : "Map_Area" + i).ToArray());
 		pause.pauseNode = Menus.Child("PauseNode", pause.transform);
 		Menus.Child("BG", pause.pauseNode.transform);
 		slidePanel = (RectTransform)Menus.Child("SlidePanel", pause.pauseNode.transform).transform;
@@ -99,7 +99,8 @@ public class PauseMenuTests : Scene
 		for (int i = 0; i < 3; i++)
 		{
 			string id = "Item_" + types[i];
-			dots[i] = Menus.Label(id, page, id, id + "_Desc", id, id + "_Desc", id + "_Pickup", id + "_Pickup").gameObject.AddComponent<Image>();
+			dots[i] = Menus.Child(id, page).AddComponent<Image>();
+			Menus.Strings(dots[i].gameObject, id, id, id + "_Desc", id, id + "_Desc", id + "_Pickup", id + "_Pickup");
 			dots[i].gameObject.AddComponent<InventoryItem>().itemType = types[i];
 		}
 		pause.rows = new[] { new InventoryNavigation { horizontalDots = dots } };
@@ -132,8 +133,9 @@ public class PauseMenuTests : Scene
 			for (int i = 0; i < 4; i++)
 			{
 				string step = magics[row] + new[] { "One", "Two", "Three", "Four" }[i];
-				steps[i] = Menus.Label("Skill_" + step, pause.movableSkillTreeObject.transform, "Skill_" + step + "_Status", "Skill_" + step + "_Desc").gameObject.AddComponent<SkillItem>();
+				steps[i] = Menus.Child(step, pause.movableSkillTreeObject.transform).AddComponent<SkillItem>();
 				steps[i].gameObject.AddComponent<Image>();
+				Menus.Strings(steps[i].gameObject, "Skill_" + step, "Skill_" + step + "_Status", "Skill_" + step + "_Desc");
 				steps[i].skillType = (SkillItem.SkillTypes)System.Enum.Parse(typeof(SkillItem.SkillTypes), step);
 				steps[i].orbCost = i + 1;
 				Menus.Fill(steps[i]);
@@ -144,7 +146,7 @@ public class PauseMenuTests : Scene
 
 		GameObject npc = new GameObject("Wizard");
 		wizard = Menus.Child("WizardTree", npc.transform).AddComponent<SkillTreeManager>();
-		wizard.gameObject.AddComponent<LabelLocalization>().multipleStrings = new[] { "Skill_Title", "Skill_Unlock", "Skill_CannotRefund", "Skill_NotEnoughOrbs" };
+		Menus.Strings(wizard.gameObject, "", "Skill_Title", "Skill_Unlock", "Skill_CannotRefund", "Skill_NotEnoughOrbs");
 		wizard.skillRows = pause.skillRows;
 		wizard.blockRow = pause.blockRow;
 		wizard.bubbleRow = pause.bubbleRow;
@@ -235,5 +237,43 @@ public class PauseMenuTests : Scene
 		Tap(KeyCode.RightArrow);
 		Assert.Contains(Tr("Map_Area0"), Host.ScreenTexts());
 		Assert.Contains(Tr("Map_Completion") + " 33 %", Host.ScreenTexts());
+	}
+
+	[Fact]
+	public void OwnedItemsOpenTheirDetailsALockedOneNothingAndTheBookTurnsToItsLastUnlockedPage()
+	{
+		// The map and the book owned, the ring not; two bosses beaten, so two pages written.
+		Play(save =>
+		{
+			save.map = 1;
+			save.book = 1;
+			save.savedEventVariables.AddRange(new[] { 1005, 1007 });
+		});
+		ItemPickupGui panel = pause.itemPickup;
+		Tap(KeyCode.Tab);
+		Tap(KeyCode.S, 30);
+		Tap(KeyCode.Return);
+		Assert.True(panel.parentNode.activeInHierarchy);
+		Assert.Contains(Tr("Item_map_Desc"), Host.ScreenTexts());
+		Tap(KeyCode.Escape);
+		Assert.False(panel.parentNode.activeInHierarchy);
+		Assert.True(pause.pauseActive);
+
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		Assert.False(panel.parentNode.activeInHierarchy);
+		Assert.DoesNotContain(Tr("Item_ring"), Host.ScreenTexts());
+
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		Assert.Contains(Tr("Book_Page1"), Host.ScreenTexts());
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.RightArrow);
+		Assert.Contains(Tr("Book_Page2"), Host.ScreenTexts());
+		Assert.DoesNotContain(Tr("Book_Page1"), Host.ScreenTexts());
+		Assert.DoesNotContain(Tr("Book_Page3"), Host.ScreenTexts());
+		Tap(KeyCode.Escape);
+		Assert.False(pause.book.activeSelf);
+		Assert.True(pause.pauseActive);
 	}
 }
