@@ -764,6 +764,7 @@ public class SettingsManager : MonoBehaviour
         SystemSaveSettings.instance.dialogBeepIndex = 10;
         SystemSaveSettings.instance.ambienceIndex = 10;
         SystemSaveSettings.instance.resolutionIndex = 0;
+        changedResolutionIndex = SystemSaveSettings.instance.resolutionIndex;
         SystemSaveSettings.instance.fullscreenIndex = 0;
         SystemSaveSettings.instance.vSyncIndex = 0;
         SystemSaveSettings.instance.vibrationIndex = 10;
