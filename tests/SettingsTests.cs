@@ -1,7 +1,9 @@
 // The settings screen as the main menu's scene holds it: settings (J16), rebinding (J17) and localised labels (J18).
+using System.IO;
 using System.Linq;
 using Rewired;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SettingsTests : Scene
@@ -126,5 +128,85 @@ public class SettingsTests : Scene
 		Assert.Equal(Vector3.zero, SettingsManager.instance.controllerNode.transform.localPosition);
 		Tap(pad, "B");
 		Assert.Equal(Vector3.zero, SettingsManager.instance.mainNode.transform.localPosition);
+	}
+
+	// The value a row shows beside its name.
+	static string Shows(string row)
+	{
+		GameObject go = GameObject.Find(row);
+		return go.GetComponentsInChildren<Text>().First(text => text.gameObject != go && !text.text.StartsWith("<")).text;
+	}
+
+	[Fact]
+	public void VolumesVideoAndResetAreKeptInSettingsDatAndReachTheSources()
+	{
+		OpenSettings();
+		Tap(KeyCode.Return);
+		Tap(KeyCode.RightArrow);
+		Assert.Equal("10", Shows("Settings_Sound"));
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.LeftArrow);
+		Tap(KeyCode.LeftArrow);
+		Assert.Equal("8", Shows("Settings_Music"));
+		Assert.Equal(0.8f, MenuMusicManager.instance.myAudioSource.volume, 3);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.LeftArrow);
+		Assert.Equal("9", Shows("Settings_Ambience"));
+		Tap(KeyCode.Escape);
+
+		// A resolution confirmed stays; one left unconfirmed goes back when its countdown runs out.
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.RightArrow);
+		Assert.Contains("Save and continue", Host.ScreenTexts());
+		Tap(KeyCode.Return);
+		Assert.Equal(1280, Screen.width);
+		Assert.Contains("Confirm 10", Host.ScreenTexts());
+		Tap(KeyCode.Return);
+		Host.Seconds(11f);
+		Assert.Equal(1280, Screen.width);
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		Assert.Equal(1920, Screen.width);
+		Host.Seconds(10.5f);
+		Assert.Equal(1280, Screen.width);
+		Assert.Equal("1280x720", Shows("Settings_Resolution"));
+
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Assert.False(Screen.fullScreen);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Assert.Equal(0, QualitySettings.vSyncCount);
+		Tap(KeyCode.Escape);
+		Tap(KeyCode.Escape);
+		Assert.True(File.Exists(Path.Combine(dataFolder, "Settings.dat")));
+
+		// The next start reads them back: the level's music and ambience play at the volumes set.
+		Restart();
+		Audio.Register();
+		Host.Start(Audio.Town);
+		Host.Seconds(1.5f);
+		Assert.Equal(0.8f * 0.5f, MusicManager.instance.myAudioSource.volume, 3);
+		Assert.Equal(0.9f * 0.5f, AmbienceManager.instance.myAudioSource.volume, 3);
+
+		// Reset puts every setting back to its default.
+		Restart();
+		OpenSettings();
+		Assert.Equal("8", Shows("Settings_Music"));
+		Assert.Equal("1280x720", Shows("Settings_Resolution"));
+		for (int i = 0; i < 4; i++)
+		{
+			Tap(KeyCode.DownArrow);
+		}
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Return);
+		Assert.Equal("10", Shows("Settings_Music"));
+		Assert.Equal("10", Shows("Settings_Ambience"));
+		Assert.Equal("640x360", Shows("Settings_Resolution"));
+		Assert.Equal(1f, MenuMusicManager.instance.myAudioSource.volume, 3);
+		Assert.Equal(640, Screen.width);
+		Assert.True(Screen.fullScreen);
+		Assert.Equal(1, QualitySettings.vSyncCount);
 	}
 }
