@@ -381,14 +381,15 @@ public class CheckpointWarpManager : MonoBehaviour
         if (changeWarp)
             activeCheckpoint.ChangeToWarp(true);
 
+        // Built afresh, so a second call before LeaveMenu (transforming, then choosing Warp)
+        // lists each warp icon once.
+        availableWarpCheckpoints.Clear();
         for (int i = 0; i < SaveManager.instance.warpableCheckpoints.Count; i++)
         {
             for (int j = 0; j < PauseManager.instance.checkpointMapList.Count; j++)
             {
                 if (SaveManager.instance.warpableCheckpoints[i] == PauseManager.instance.checkpointMapList[j].checkpointId)
                 {
-                    // Appends without clearing, so calling this again before LeaveMenu clears the
-                    // list adds each warp icon a second time.
                     availableWarpCheckpoints.Add(PauseManager.instance.checkpointMapList[j].GetComponent<Image>());
 
                     // Sorts again after every add, so the list is always in grid order.

@@ -24,7 +24,8 @@ public static class Areas
 		});
 	}
 
-	// The managers a level scene holds beside Level's: the fade, the game over screen, the music and the translations.
+	// The managers a level scene holds beside Level's: the fade, the game over screen, the music, the cutscene borders,
+	// the HUD's popups with the translations and the closed pause menu.
 	static void Managers()
 	{
 		new GameObject("FadeManager", typeof(RectTransform)).AddComponent<FadeManager>();
@@ -34,27 +35,16 @@ public static class Areas
 		over.texts = new[] { Level.Child("Retry", over.gameOverNode.transform).AddComponent<Text>(), Level.Child("Quit", over.gameOverNode.transform).AddComponent<Text>() };
 		MusicManager music = Level.New<MusicManager>("MusicManager");
 		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
-		Level.New<TranslationsManager>("TranslationsManager");
 		CutsceneBorders borders = Level.New<CutsceneBorders>("CutsceneBorders");
 		borders.parentNode = Level.Child("Borders", borders.transform);
 		borders.topBorder = Level.Child("Top", borders.parentNode.transform);
 		borders.botBorder = Level.Child("Bottom", borders.parentNode.transform);
-		Pause();
+		WorldPieces.Popups();
+		Pause = WorldPieces.Pause();
 	}
 
-	// The pause menu, closed: its map and settings pages and the completion data its checks read.
-	public static PauseManager Pause()
-	{
-		PauseManager pause = Level.New<PauseManager>("PauseManager");
-		pause.enabled = false;
-		pause.pauseNode = Level.Child("PauseNode", pause.transform);
-		pause.hierarchyMapNode = Level.Child("MapParent", pause.transform).transform;
-		pause.hierarchySettingsNode = Level.Child("SettingsParent", pause.transform).transform;
-		pause.mapNode = Level.Prefab("Map");
-		pause.settingsNode = Level.Prefab("Settings");
-		pause.completionistData = ScriptableObject.CreateInstance<CompletionistData>();
-		return pause;
-	}
+	// The pause menu of the scene last built, whose map prefab a job may add pieces to.
+	public static PauseManager Pause { get; private set; }
 
 	// Loads a registered level scene as the game's first, and waits out the fade in, after which she can move.
 	public static void Start(string name)

@@ -13,7 +13,7 @@ public class HealthTests : Scene
 		{
 			Areas.Chain<EventValleyFirstSave>("FirstSave", 46f, 2f);
 			Areas.Zone("Thorns", 52f, 2f, 1f).AddComponent<DamageTrigger>();
-			Areas.Zone("Pool", 70f, 16f, 10f, 4);
+			Level.Water(62f, 78f, 10f);
 		});
 		Areas.Start("Valley");
 		GameObject zoe = pl_Movement.instance.gameObject;
