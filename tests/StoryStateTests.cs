@@ -1,0 +1,80 @@
+// Story and puzzle state that chains record in the save and restore from it (J62).
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StoryStateTests : Scene
+{
+	static T Step<T>(GameObject chain, EventBase next) where T : EventBase
+	{
+		T step = chain.AddComponent<T>();
+		step.nextInLine = next;
+		return step;
+	}
+
+	static EventManageSave Manage(GameObject chain, EventManageSave.Types type, EventBase next = null)
+	{
+		EventManageSave step = Step<EventManageSave>(chain, next);
+		step.type = type;
+		return step;
+	}
+
+	static GemScript Gem(int id)
+	{
+		GemScript gem = new GameObject("Gem" + id).AddComponent<GemScript>();
+		gem.gemId = id;
+		gem.gameObject.AddComponent<SpriteRenderer>();
+		gem.gameObject.AddComponent<BoxCollider2D>();
+		return gem;
+	}
+
+	[Fact]
+	public void SavedGemsEventsAndTheBookComeBackOnceAndResetAndDeleteClearThem()
+	{
+		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
+		Host.Start(FirstScene.Name);
+		Host.Build(() =>
+		{
+			GameObject chain = new GameObject("GemBroken");
+			EventSetSaveEvent saveEvent = Step<EventSetSaveEvent>(chain, Step<EventSaveBookGiven>(chain, Manage(chain, EventManageSave.Types.save)));
+			saveEvent.eventId = 31;
+			GemScript gem = Gem(7);
+			EventSaveGemId again = Step<EventSaveGemId>(chain, saveEvent);
+			again.gem = gem;
+			EventSaveGemId first = Step<EventSaveGemId>(chain, again);
+			first.gem = gem;
+			chain.AddComponent<EventStart>().nextInLine = first;
+		});
+		Host.Frames(2);
+		Restart();
+
+		Host.RegisterScene(FirstScene.Name, () =>
+		{
+			FirstScene.Build();
+			GameObject chain = new GameObject("Continue");
+			chain.AddComponent<EventStart>().nextInLine = Manage(chain, EventManageSave.Types.load);
+		});
+		GemScript loaded = null;
+		Host.RegisterScene("Valley", () =>
+		{
+			loaded = Gem(7);
+			GameObject chain = new GameObject("NewStart");
+			EventStartOnGetKey onKey = Step<EventStartOnGetKey>(chain, Manage(chain, EventManageSave.Types.reset, Manage(chain, EventManageSave.Types.delete)));
+			Inspector(onKey, "otherEventsToTrigger", new EventBase[0]);
+		});
+		Host.Start(FirstScene.Name);
+		Host.Frames(2);
+		Assert.Equal(new[] { 7 }, SaveManager.instance.destroyedGems);
+		Assert.Equal(new[] { 31 }, SaveManager.instance.savedEventVariables);
+		Assert.Equal(1, SaveManager.instance.book);
+		Assert.Contains(25, SaveManager.instance.collectedItems);
+		Host.Start("Valley");
+		Host.Frames(2);
+		Assert.False(loaded.GetComponent<SpriteRenderer>().enabled);
+
+		Tap(KeyCode.I);
+		Assert.Empty(SaveManager.instance.destroyedGems);
+		Assert.Empty(SaveManager.instance.savedEventVariables);
+		Assert.False(File.Exists(Path.Combine(dataFolder, "SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat")));
+	}
+}
