@@ -125,6 +125,7 @@ public class PauseMenuTests : Scene
 	{
 		pause.skillTreeNode = page;
 		pause.movableSkillTreeObject = Menus.Child("SkillTree", page);
+		pause.baseMagicColorIcons = new[] { Level.Sprite("Block"), Level.Sprite("Bubble"), Level.Sprite("Lightning") };
 		string[] magics = { "block", "bubble", "light" };
 		pause.skillRows = new InventoryNavigation[3];
 		for (int row = 0; row < 3; row++)
@@ -275,5 +276,61 @@ public class PauseMenuTests : Scene
 		Tap(KeyCode.Escape);
 		Assert.False(pause.book.activeSelf);
 		Assert.True(pause.pauseActive);
+	}
+
+	// The three magics owned and the orbs to spend, at the wizard: his dialog ends in moving the tree to him.
+	void AtTheWizard(int orbs)
+	{
+		Play(save =>
+		{
+			save.blockMagic = save.bubbleMagic = save.lightningMagic = 1;
+			save.totalOrbCount = save.availableOrbsToSpend = orbs;
+		});
+		toWizard.Trigger();
+		Host.Frames(2);
+	}
+
+	[Fact]
+	public void AtTheWizardStepsSpendTheirCostsRefundAndResetGiveThemBackAndAllStepsGrantTheFeat()
+	{
+		AtTheWizard(4);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		Assert.Equal("01", wizard.availableOrbCountText.text);
+		// The third step costs 3.
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		Assert.Equal("01", wizard.availableOrbCountText.text);
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { SaveManager.instance.skillBlockOne, SaveManager.instance.skillBlockTwo, SaveManager.instance.skillBlockThree });
+
+		// The ability button refunds the step under the cursor, the attack button every step.
+		Tap(KeyCode.LeftArrow);
+		Tap(KeyCode.C);
+		Assert.Equal("03", wizard.availableOrbCountText.text);
+		Assert.Equal(0, SaveManager.instance.skillBlockTwo);
+		Tap(KeyCode.X);
+		Assert.Equal("04", wizard.availableOrbCountText.text);
+		Assert.Equal(0, SaveManager.instance.skillBlockOne);
+		Tap(KeyCode.Escape);
+		Assert.False(wizard.skillTreeActive);
+
+		Restart();
+		AtTheWizard(30);
+		for (int row = 0; row < 3; row++)
+		{
+			Tap(KeyCode.Return);
+			for (int step = 1; step < 4; step++)
+			{
+				Tap(KeyCode.RightArrow);
+				Tap(KeyCode.Return);
+			}
+			Tap(KeyCode.DownArrow);
+			Tap(KeyCode.LeftArrow);
+			Tap(KeyCode.LeftArrow);
+			Tap(KeyCode.LeftArrow);
+		}
+		Assert.Equal("00", wizard.availableOrbCountText.text);
+		Assert.Contains("ACH_ALLORBSUPGRADE", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
 	}
 }
