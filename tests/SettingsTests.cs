@@ -209,4 +209,35 @@ public class SettingsTests : Scene
 		Assert.True(Screen.fullScreen);
 		Assert.Equal(1, QualitySettings.vSyncCount);
 	}
+
+	[Fact]
+	public void LabelsAndPromptsFollowEachLanguagePicked()
+	{
+		string[] newGame = { "New game", "Nytt spel", "Nuova partita", "Nouvelle partie", "Neues Spiel", "Nueva partida" };
+		string[] confirm = { "Confirm", "Bekräfta", "Conferma", "Confirmer", "Bestätigen", "Confirmar" };
+		OpenSettings();
+		Tap(KeyCode.DownArrow);
+		for (int language = 0; language < newGame.Length; language++)
+		{
+			Tap(KeyCode.DownArrow);
+			Tap(KeyCode.Return);
+			for (int i = 0; i < language; i++)
+			{
+				Tap(KeyCode.DownArrow);
+			}
+			Tap(KeyCode.Return);
+			Assert.Equal(newGame[language], GameObject.Find("FileSelect").GetComponent<Text>().text);
+			Assert.Contains("Settings_Audio", Host.ScreenTexts());
+			Tap(KeyCode.Escape);
+
+			// The resolution's confirm prompt, which the settings script names by its id.
+			Tap(KeyCode.UpArrow);
+			Tap(KeyCode.Return);
+			Tap(language % 2 == 0 ? KeyCode.RightArrow : KeyCode.LeftArrow);
+			Tap(KeyCode.Return);
+			Assert.Contains(confirm[language] + " 10", Host.ScreenTexts());
+			Tap(KeyCode.Return);
+			Tap(KeyCode.Escape);
+		}
+	}
 }
