@@ -1,5 +1,8 @@
-// The persistent services and the platform back end: the managers that come up once (J01), achievements (J04).
+// The persistent services and the platform back end: the managers that come up once (J01), achievements (J04), the
+// controller's glyph font and rumble (J05).
 using System.IO;
+using System.Linq;
+using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -96,5 +99,40 @@ public class PlatformTests : Scene
 
 		Chain<EventTriggerAchievement>(step => step.achievementId = "AllPetalsTears");
 		Assert.Equal(new[] { "ACH_SERPENT", "ACH_BRIDGESNEAK" }, File.ReadAllLines(unlocked));
+	}
+
+	// The font of the settings rows' labels.
+	static string[] Fonts()
+	{
+		return SettingsManager.instance.mainNodeList.Concat(SettingsManager.instance.audioNodeList).Select(row => row.GetComponent<Text>().font.name).Distinct().ToArray();
+	}
+
+	[Fact]
+	public void ThePluggedPadPicksTheSettingsGlyphFontAndTheVibrationRowRumblesIt()
+	{
+		SettingsTests.OpenSettings();
+		Assert.Equal(new[] { "Keyboard" }, Fonts());
+		Joystick pad = ReInput.controllers.AttachJoystick("Sony DualShock 4");
+		Host.Frames(1);
+		Assert.Equal(new[] { "Playstation" }, Fonts());
+		ReInput.controllers.DetachJoystick(pad);
+		pad = ReInput.controllers.AttachJoystick("XInput Gamepad 1");
+		Host.Frames(1);
+		Assert.Equal(new[] { "Xbox" }, Fonts());
+
+		Tap(KeyCode.Return);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.LeftArrow);
+		Host.Tap(KeyCode.LeftArrow);
+		Host.Frames(2);
+		Assert.Equal(8, SystemSaveSettings.instance.vibrationIndex);
+		Assert.Equal((0, 0.8f, 0.1f), InputManager.instance.rewiredPlayer.vibrations.Last());
+		Assert.Equal(0.8f, pad.GetVibration(0));
+
+		ReInput.controllers.DetachJoystick(pad);
+		Host.Frames(1);
+		Assert.Equal(new[] { "Keyboard" }, Fonts());
 	}
 }

@@ -45,6 +45,7 @@ public static class SettingsScreen
 		Adjust(settings.audioNodeList, settings.audioNode, PressAdjustValues.AdjustTypes.soundEffects, "Settings_Sound", click);
 		Adjust(settings.audioNodeList, settings.audioNode, PressAdjustValues.AdjustTypes.musicEffects, "Settings_Music", click);
 		Adjust(settings.audioNodeList, settings.audioNode, PressAdjustValues.AdjustTypes.ambienceEffects, "Settings_Ambience", click);
+		Adjust(settings.audioNodeList, settings.audioNode, PressAdjustValues.AdjustTypes.vibration, "Settings_Vibration", click);
 		Adjust(settings.videoNodeList, settings.videoNode, PressAdjustValues.AdjustTypes.resolution, "Settings_Resolution", click).buttonType = PressAdjustValues.ButtonTypes.resolution;
 		foreach (PressOnOff.TypeOfOnOffs type in new[] { PressOnOff.TypeOfOnOffs.fullscreen, PressOnOff.TypeOfOnOffs.vSync })
 		{

@@ -9,7 +9,7 @@ using Xunit;
 public class SettingsTests : Scene
 {
 	// A later start of the program: the main menu, its press-start screen, then Settings.
-	static void OpenSettings()
+	public static void OpenSettings()
 	{
 		MainMenuTests.ToMainMenu();
 		Tap(KeyCode.Return);
