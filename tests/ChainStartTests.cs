@@ -1,0 +1,91 @@
+// How event chains start, gate and branch (J58): at load, once per save, on the player walking in or out, on an
+// inventory flag, on a key and on Up at an interact point.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ChainStartTests : Scene
+{
+	// A chain that marks the save with the id when it runs.
+	static EventSetSaveEvent Marks(int id)
+	{
+		EventSetSaveEvent mark = new GameObject("Mark" + id).AddComponent<EventSetSaveEvent>();
+		mark.eventId = id;
+		return mark;
+	}
+
+	// A zone on the floor from x to x + width.
+	static T Zone<T>(float x, float width, EventBase next) where T : EventBase
+	{
+		GameObject zone = new GameObject(typeof(T).Name);
+		zone.transform.position = new Vector2(x + width / 2f, 1.5f);
+		zone.AddComponent<BoxCollider2D>().size = new Vector2(width, 3f);
+		T step = zone.AddComponent<T>();
+		step.nextInLine = next;
+		return step;
+	}
+
+	static int Count(int id)
+	{
+		return SaveManager.instance.savedEventVariables.Count(saved => saved == id);
+	}
+
+	[Fact]
+	public void ChainsStartAtLoadOnThePlayerOnAKeyAndOnInteractAndGateAndBranch()
+	{
+		Host.Build(() =>
+		{
+			Level.Build(5f);
+			new GameObject("AtLoad").AddComponent<EventStart>().nextInLine = Marks(1);
+			for (int i = 2; i <= 3; i++)
+			{
+				EventSaveRoot root = Zone<EventSaveRoot>(7f, 1f, null);
+				root.eventId = i * 10;
+				root.gameObject.AddComponent<EventTriggerEnter>().nextInLine = Marks(i);
+			}
+			Zone<EventTriggerExit>(3f, 4f, Marks(4));
+			EventCheckOrbInventory branch = Zone<EventCheckOrbInventory>(9f, 1f, null);
+			branch.ifEnough = Marks(5);
+			branch.ifNotEnough = Marks(6);
+			branch.gameObject.AddComponent<EventTriggerEnter>().nextInLine = branch;
+			GameObject crate = new GameObject("Crate");
+			crate.transform.position = new Vector2(25f, 6f);
+			crate.AddComponent<BoxCollider2D>();
+			crate.AddComponent<Rigidbody2D>();
+			Zone<EventTriggerEnter>(24f, 2f, Marks(7));
+			EventStartOnGetKey onKey = new GameObject("OnKey").AddComponent<EventStartOnGetKey>();
+			Inspector(onKey, "otherEventsToTrigger", new EventBase[0]);
+			onKey.nextInLine = Marks(8);
+			EventTriggerOnInteract interact = Zone<EventTriggerOnInteract>(12f, 6f, Marks(9));
+			interact.turnColliderOffOnTrigger = true;
+			Inspector(interact, "delayBeforeCanTriggerAgain", 0f);
+		});
+		SaveManager.instance.savedEventVariables.Add(20);
+		SaveManager.instance.bossOne = 1;
+		Host.Seconds(1f);
+		Assert.Equal(1, Count(1));
+		Assert.Equal(0, Count(7));
+
+		Host.Press(KeyCode.RightArrow);
+		while (pl_Movement.instance.transform.position.x < 13f)
+		{
+			Host.Frame();
+		}
+		Host.Release(KeyCode.RightArrow);
+		Host.Seconds(0.5f);
+		Assert.Equal(0, Count(2));
+		Assert.NotEqual(0, Count(3));
+		Assert.NotEqual(0, Count(4));
+		Assert.NotEqual(0, Count(5));
+		Assert.Equal(0, Count(6));
+
+		Tap(KeyCode.I);
+		Tap(KeyCode.I);
+		Assert.Equal(1, Count(8));
+		Assert.Equal(0, Count(9));
+		Tap(KeyCode.UpArrow);
+		Tap(KeyCode.UpArrow);
+		Assert.Equal(1, Count(9));
+		Assert.Equal(0, Count(7));
+	}
+}
