@@ -26,13 +26,7 @@ public class LightingTests : Scene
 		noLanternLight = new GameObject("NoLanternLight");
 
 		WorldPieces.Marker("Orb", 1, 9.5f, 1f);
-		GameObject entry = new GameObject("CatacombsEntry");
-		entry.transform.position = new Vector2(20f, 3f);
-		entry.AddComponent<BoxCollider2D>().size = new Vector2(2f, 6f);
-		EventTriggerEnter enter = entry.AddComponent<EventTriggerEnter>();
-		enter.turnColliderOffOnTrigger = true;
-		EventCatacombsSettings settings = entry.AddComponent<EventCatacombsSettings>();
-		enter.nextInLine = settings;
+		EventCatacombsSettings settings = WorldPieces.Zone<EventCatacombsSettings>("CatacombsEntry", 20f, 2f);
 		settings.lightCamera = lightCamera;
 		settings.lightSource = lanternLight;
 		settings.noLanternLightSource = noLanternLight;

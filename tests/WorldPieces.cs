@@ -100,6 +100,19 @@ public static class WorldPieces
 		return prefab;
 	}
 
+	// A zone over the floor at x that runs the step after it once, when Zoe walks in.
+	public static T Zone<T>(string name, float x, float width) where T : EventBase
+	{
+		GameObject zone = new GameObject(name);
+		zone.transform.position = new Vector2(x, 3f);
+		zone.AddComponent<BoxCollider2D>().size = new Vector2(width, 6f);
+		EventTriggerEnter enter = zone.AddComponent<EventTriggerEnter>();
+		enter.turnColliderOffOnTrigger = true;
+		T step = zone.AddComponent<T>();
+		enter.nextInLine = step;
+		return step;
+	}
+
 	// The level's catalogue of what its markers spawn.
 	public static LevelDataHolder Holder()
 	{

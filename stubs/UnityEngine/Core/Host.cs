@@ -55,6 +55,7 @@ namespace UnityEngine
 			Time.unscaledTime = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
+			Screen.SetResolution(1920, 1080, true);
 			fixedAccumulator = 0f;
 			Application.isQuitting = false;
 			Log.Clear();
