@@ -7,8 +7,8 @@ public class PlayerTests : Scene
 {
 	static Transform Zoe => pl_Movement.instance.transform;
 
-	// A fresh level with Zoe at x, and what the part needs besides; she lands first.
-	void Start(float x, Action more = null, float floor = 0f)
+	// A fresh level with Zoe at x, what the part needs besides, and what the loaded save holds; she lands first.
+	void Start(float x, Action more = null, float floor = 0f, Action<SaveManager> save = null)
 	{
 		Restart();
 		Host.Build(() =>
@@ -16,6 +16,34 @@ public class PlayerTests : Scene
 			Level.Build(x, floor);
 			more?.Invoke();
 		});
+		save?.Invoke(SaveManager.instance);
+		Host.Seconds(0.5f);
+	}
+
+	// A fly that hovers around its place, with the health given.
+	static FlyEnemy Fly(float x, float y, int health)
+	{
+		GameObject go = new GameObject("Fly");
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = new Vector2(x, y);
+		go.AddComponent<BoxCollider2D>().isTrigger = true;
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Animator>();
+		FlyEnemy fly = go.AddComponent<FlyEnemy>();
+		fly.healthValue = health;
+		fly.explosionEffect = Level.Prefab("Explosion");
+		return fly;
+	}
+
+	// A swing of the staff: the key, then the message the swing's clip sends (the stand-in fires no clip events).
+	static void Swing()
+	{
+		Host.Tap(KeyCode.X);
+		Host.Frames(2);
+		if (pl_States.instance.state == pl_States.ZoeStates.usingStaff)
+		{
+			pl_Movement.instance.SendMessage("StartActualAttack");
+		}
 		Host.Seconds(0.5f);
 	}
 
@@ -98,5 +126,35 @@ public class PlayerTests : Scene
 		Assert.True(pl_Movement.instance.inWater);
 		Hold(1f, KeyCode.RightArrow);
 		Assert.InRange(Zoe.position.x, 8f, 10f);
+	}
+
+	[Fact]
+	public void TheStaffHitsInFrontAndBehindAndBreaksABarrelButNotWhileCrouched()
+	{
+		FlyEnemy front = null, behind = null;
+		GameObject barrel = null;
+		Start(10f, () =>
+		{
+			front = Fly(11.3f, 1.25f, 2);
+			behind = Fly(8.4f, 1.25f, 2);
+			barrel = Level.Ground(8.5f, 0.5f, 1f, 1f, "Barrel");
+			barrel.layer = LayerMask.NameToLayer("Punchable");
+			barrel.AddComponent<Destroyable>();
+		}, save: save => save.staff = 1);
+
+		Swing();
+		Assert.Equal(1, front.healthValue);
+		Assert.Equal(2, behind.healthValue);
+		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
+
+		Tap(KeyCode.LeftArrow, 2);
+		Swing();
+		Assert.Equal(1, behind.healthValue);
+		Assert.False(barrel);
+
+		Host.Press(KeyCode.DownArrow);
+		Tap(KeyCode.X, 2);
+		Assert.True(pl_Movement.instance.crouching);
+		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
 	}
 }
