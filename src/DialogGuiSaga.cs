@@ -302,7 +302,7 @@ public class DialogGuiSaga : MonoBehaviour
         // otherwise the continue arrow is shown.
         if (myDialogIndex == df.dialogs.Count - 1 && df.endWithQuestion)
         {
-            ManageQuestion(0);
+            objectInDialog.GetComponent<NpcScriptSaga>().BringUpTheQuestions();
         }
         else
             arrowDot.SetActive(true);
@@ -337,7 +337,7 @@ public class DialogGuiSaga : MonoBehaviour
 
         if (myDialogIndex == df.dialogs.Count - 1 && df.endWithQuestion)
         {
-            ManageQuestion(0);
+            objectInDialog.GetComponent<NpcScriptSaga>().BringUpTheQuestions();
         }
         else
             arrowDot.SetActive(true);

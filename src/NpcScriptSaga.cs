@@ -159,7 +159,7 @@ public class NpcScriptSaga : MonoBehaviour
             }
 
             // Past the last page: files ending in a question stay open here, and
-            // BringUpTheQuestions is expected to take over from the GUI.
+            // the GUI hands the question over through BringUpTheQuestions.
             if (dialogIndex == dialogFile.dialogs.Count)
             {
                 if (!dialogFile.endWithQuestion)

@@ -1,4 +1,5 @@
-// Talking: an NPC's typed dialog with speakers, portraits, beeps and a yes/no question (J41).
+// Talking: an NPC's typed dialog with speakers, portraits, beeps and a yes/no question (J41), and Saga's talks with
+// the villagers on her walk (J42).
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,11 +15,11 @@ public class DialogTests : Scene
 		return new Dialog { id = id, speaker = speaker, portrait = portrait };
 	}
 
-	static DialogFiles File(string name, bool endWithQuestion, params Dialog[] lines)
+	static DialogFiles File(string npc, string name, bool endWithQuestion, params Dialog[] lines)
 	{
 		DialogFiles file = ScriptableObject.CreateInstance<DialogFiles>();
 		file.name = name;
-		file.npcName = "Farmer";
+		file.npcName = npc;
 		file.endWithQuestion = endWithQuestion;
 		file.dialogs.AddRange(lines);
 		return file;
@@ -50,17 +51,85 @@ public class DialogTests : Scene
 		farmer.playerHeightPosition = 1f;
 		farmer.playerPlacementPosition = new GameObject("FarmerPlayerPosition").transform;
 		farmer.playerPlacementPosition.position = new Vector2(13f, Level.StandY(0f));
-		farmer.dialogFiles.Add(File("FarmerFirst", true,
+		farmer.dialogFiles.Add(File("Farmer", "FarmerFirst", true,
 			Line("Farmer_Hello", Dialog.Speakers.npc, farmerFace),
 			Line("Farmer_ZoeAnswers", Dialog.Speakers.zoe, zoeFace),
 			Line("Farmer_WillYouHelp", Dialog.Speakers.npc, farmerFace)));
-		farmer.dialogFiles.Add(File("FarmerAgain", false, Line("Farmer_Again", Dialog.Speakers.npc, farmerFace)));
-		EventSetSaveEvent yes = Level.New<EventSetSaveEvent>("OnYes");
-		yes.eventId = 1;
-		farmer.eventOnYesAnswer = yes;
-		EventSetSaveEvent no = Level.New<EventSetSaveEvent>("OnNo");
-		no.eventId = 2;
-		farmer.eventOnNoAnswer = no;
+		farmer.dialogFiles.Add(File("Farmer", "FarmerAgain", false, Line("Farmer_Again", Dialog.Speakers.npc, farmerFace)));
+		farmer.eventOnYesAnswer = SaveEvent(1);
+		farmer.eventOnNoAnswer = SaveEvent(2);
+	}
+
+	// A step that records its event id in the save.
+	static EventSetSaveEvent SaveEvent(int id)
+	{
+		EventSetSaveEvent step = Level.New<EventSetSaveEvent>("SaveEvent" + id);
+		step.eventId = id;
+		return step;
+	}
+
+	// The IntroSequence scene: Saga at x 3 on the ground, walked with the arrows once the opening cards are done, the
+	// camera on the room, the fade and Saga's dialog box; the miller at x 10 has two talks, the baker at x 20 one that
+	// ends with a question (yes saves event 1, no saves event 2).
+	static void SagaLevel()
+	{
+		Level.Services();
+		Level.New<TranslationsManager>("TranslationsManager");
+		Level.Ground(20f, -1f, 40f, 2f);
+		Camera camera = Level.New<Camera>("Main Camera");
+		camera.tag = "MainCamera";
+		camera.orthographicSize = 11f;
+		camera.transform.position = new Vector3(20f, 10f, -10f);
+		Transform canvas = Level.New<Canvas>("Canvas").transform;
+		Menus.Child("Fade", canvas).AddComponent<FadeManager>();
+
+		GameObject saga = Level.New<Animator>("Saga").gameObject;
+		saga.transform.position = new Vector2(3f, 1f);
+		IntroSequence intro = Level.New<IntroSequence>("IntroSequence");
+		intro.sagaObject = saga;
+		intro.wallChecks = new[] { Level.Child("WallCheckTop", saga.transform).transform, Level.Child("WallCheckBottom", saga.transform).transform };
+		intro.wallChecks[0].localPosition = new Vector2(0.6f, 0.5f);
+		intro.wallChecks[1].localPosition = new Vector2(0.6f, -0.5f);
+		Rigidbody2D body = saga.AddComponent<Rigidbody2D>();
+		body.bodyType = RigidbodyType2D.Kinematic;
+		Level.Inspector(intro, "sagaRigidBody", body);
+		intro.myCam = camera;
+		Menus.Fill(intro);
+		Menus.Fill(Level.New<DialogGuiSaga>("DialogGuiSaga"), 2).objectInDialog = null;
+
+		NpcScriptSaga miller = Villager("Miller", 10f, saga);
+		miller.dialogFiles.Add(File("Miller", "MillerFirst", false, Line("Miller_Hello", Dialog.Speakers.npc, farmerFace), Line("Miller_SagaAnswers", Dialog.Speakers.zoe, zoeFace)));
+		miller.dialogFiles.Add(File("Miller", "MillerAgain", false, Line("Miller_Again", Dialog.Speakers.npc, farmerFace)));
+		NpcScriptSaga baker = Villager("Baker", 20f, saga);
+		baker.dialogFiles.Add(File("Baker", "BakerAsks", true, Line("Baker_WillYouHelp", Dialog.Speakers.npc, farmerFace)));
+		baker.eventOnYesAnswer = SaveEvent(1);
+		baker.eventOnNoAnswer = SaveEvent(2);
+	}
+
+	static NpcScriptSaga Villager(string name, float x, GameObject saga)
+	{
+		NpcScriptSaga villager = Level.New<NpcScriptSaga>(name);
+		villager.gameObject.AddComponent<SpriteRenderer>();
+		villager.transform.position = new Vector2(x, 1f);
+		Level.Inspector(villager, "sagaGo", saga);
+		return villager;
+	}
+
+	// A key pressed in a talk, and the line the box shows a second later.
+	static void Shows(KeyCode key, string line, Text box)
+	{
+		Tap(key);
+		Host.Seconds(1f);
+		Assert.Contains(line, box.text);
+	}
+
+	// Saga walks right for the given seconds.
+	static void Walk(float seconds)
+	{
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(seconds);
+		Host.Release(KeyCode.RightArrow);
+		Host.Frames(2);
 	}
 
 	// The settings' sounds that the answer's navigation and confirm play.
@@ -102,9 +171,7 @@ public class DialogTests : Scene
 		Assert.Equal("Zoe", gui.speakerName.text);
 		Assert.Same(zoeFace, gui.portrait.sprite);
 
-		Tap(KeyCode.Return);
-		Host.Seconds(1f);
-		Assert.Contains("Farmer_WillYouHelp", gui.dialogText.text);
+		Shows(KeyCode.Return, "Farmer_WillYouHelp", gui.dialogText);
 		Assert.True(gui.questionNode.activeSelf);
 		Tap(KeyCode.DownArrow);
 		Assert.Equal(Color.white, gui.yesNoTexts[1].color);
@@ -115,8 +182,45 @@ public class DialogTests : Scene
 		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
 
 		// The next talk is the next file.
+		Shows(KeyCode.UpArrow, "Farmer_Again", gui.dialogText);
+	}
+
+	[Fact]
+	public void SagaTalksWithTheVillagersInOrderAndAnswersTheBakersQuestion()
+	{
+		Host.Build(SagaLevel);
+		SettingsSounds();
+		DialogGuiSaga gui = DialogGuiSaga.instance;
+		Transform saga = GameObject.Find("Saga").transform;
+		// The opening cards come first; then she walks.
+		Host.Seconds(7f);
+		Walk(1.5f);
+		Assert.InRange(saga.position.x, 6.6f, 9f);
+
+		Shows(KeyCode.UpArrow, "Miller_Hello", gui.dialogText);
+		Assert.Equal("Miller", gui.speakerName.text);
+		Shows(KeyCode.Return, "Miller_SagaAnswers", gui.dialogText);
+		Tap(KeyCode.Return);
+		Assert.False(gui.parentNode.activeSelf);
+		Shows(KeyCode.UpArrow, "Miller_Again", gui.dialogText);
+		Tap(KeyCode.Return);
+
+		Walk(3.4f);
+		Assert.InRange(saga.position.x, 16.6f, 19f);
+		Shows(KeyCode.UpArrow, "Baker_WillYouHelp", gui.dialogText);
+		Assert.True(gui.questionNode.activeSelf);
+		Tap(KeyCode.DownArrow);
+		Assert.Equal(Color.white, gui.yesNoTexts[1].color);
+		// Up talks to her again: the line is typed anew and the question comes back on yes.
 		Tap(KeyCode.UpArrow);
 		Host.Seconds(1f);
-		Assert.Contains("Farmer_Again", gui.dialogText.text);
+		Assert.Equal(Color.white, gui.yesNoTexts[0].color);
+		Tap(KeyCode.Return);
+		Assert.Equal(new[] { 1 }, SaveManager.instance.savedEventVariables);
+		Assert.False(gui.parentNode.activeSelf);
+
+		float x = saga.position.x;
+		Walk(0.5f);
+		Assert.True(saga.position.x > x + 1f);
 	}
 }
