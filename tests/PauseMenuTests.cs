@@ -163,7 +163,8 @@ public class PauseMenuTests : Scene
 	// The level starts from the slot the file select loaded: what the save holds is set before the first frame.
 	void Play(System.Action<SaveManager> save)
 	{
-		Host.Build(Valley);
+		Host.RegisterScene(Level.Name, Valley);
+		Host.Start(Level.Name);
 		save(SaveManager.instance);
 		Host.Seconds(0.5f);
 	}
@@ -332,5 +333,46 @@ public class PauseMenuTests : Scene
 		}
 		Assert.Equal("00", wizard.availableOrbCountText.text);
 		Assert.Contains("ACH_ALLORBSUPGRADE", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
+	}
+
+	// Playing from a slot that holds no file yet: to the pause menu's settings page, down to an entry, pressing it.
+	void PressSettingsEntry(int slot, int entry)
+	{
+		Play(save =>
+		{
+			save.cp_area = "Valley";
+			save.totalOrbCount = 7;
+		});
+		SystemSaveSettings.instance.saveFileIndex = slot;
+		Tap(KeyCode.Tab);
+		for (int page = 1; page <= 3; page++)
+		{
+			Tap(KeyCode.S, 30);
+		}
+		for (int i = 0; i < entry; i++)
+		{
+			Tap(KeyCode.DownArrow);
+		}
+		Assert.False(File.Exists(Path.Combine(dataFolder, "SaveSlot" + slot + ".dat")));
+		Tap(KeyCode.Return);
+	}
+
+	[Fact]
+	public void QuitToMenuSavesTheSlotAndLoadsTheMenuAndTheCreditsEntryLoadsThemWithoutSaving()
+	{
+		PressSettingsEntry(2, 1);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Restart();
+		Host.Build(Level.Managers);
+		SystemSaveSettings.instance.saveFileIndex = 2;
+		SaveManager.instance.Load();
+		Assert.Equal("Valley", SaveManager.instance.cp_area);
+		Assert.Equal(7, SaveManager.instance.totalOrbCount);
+		Assert.InRange(SaveManager.instance.gameplayTimer, 2f, 10f);
+
+		Restart();
+		PressSettingsEntry(3, 2);
+		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
+		Assert.False(File.Exists(Path.Combine(dataFolder, "SaveSlot3.dat")));
 	}
 }
