@@ -48,6 +48,7 @@ public class MainMenuTests : Scene
 		}
 		MenuMusicManager music = New<MenuMusicManager>("MenuMusicManager");
 		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
+		music.myAudioSource.loop = true;
 		music.mainMenuSong = ScriptableObject.CreateInstance<MusicFiles>();
 		music.mainMenuSong.introMusic = AudioClip.Create("MenuIntro", 44100, 1, 44100, false);
 		music.mainMenuSong.levelMusic = AudioClip.Create("MenuLoop", 44100, 1, 44100, false);
