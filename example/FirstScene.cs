@@ -67,7 +67,7 @@ public static class FirstScene
 		return new GameObject(name).AddComponent<T>();
 	}
 
-	public static GameObject Child(string name, Transform parent)
+	static GameObject Child(string name, Transform parent)
 	{
 		GameObject child = new GameObject(name, typeof(RectTransform));
 		child.transform.SetParent(parent, false);
@@ -86,7 +86,7 @@ public static class FirstScene
 	}
 
 	// Art is missing: a blank clip of the given length.
-	public static AudioFiles Sound(string name, float seconds)
+	static AudioFiles Sound(string name, float seconds)
 	{
 		AudioFiles file = ScriptableObject.CreateInstance<AudioFiles>();
 		file.name = name;

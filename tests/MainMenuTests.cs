@@ -8,7 +8,7 @@ using Xunit;
 
 public class MainMenuTests : Scene
 {
-	static readonly string[] entries = { "Continue", "FileSelect", "Settings", "Extras", "Exit" };
+	static readonly string[] entries = { "Game_Continue", "Game_FileSelect", "Game_Settings", "Game_Extras", "Game_Exit" };
 
 	// A later start of the program: the language and the brightness were set before, slot n + 1 holds the area
 	// areas[n] (null: empty) and the last game was played on the last slot given. The splash loads the main menu.
@@ -39,79 +39,79 @@ public class MainMenuTests : Scene
 	// with three slots and the loading screen, the settings prefab's place, the extras and the version label.
 	static void MainMenu()
 	{
-		New<InputManager>("InputManager");
-		New<Camera>("Main Camera").tag = "MainCamera";
-		SoundEffectManager sounds = New<SoundEffectManager>("SoundEffectManager");
+		Level.New<InputManager>("InputManager");
+		Level.New<Camera>("Main Camera").tag = "MainCamera";
+		SoundEffectManager sounds = Level.New<SoundEffectManager>("SoundEffectManager");
 		for (int i = 0; i < 4; i++)
 		{
-			sounds.availableSoundHolders.Add(Node("SoundHolder", sounds.transform).AddComponent<AudioSource>());
+			sounds.availableSoundHolders.Add(Menus.Child("SoundHolder", sounds.transform).AddComponent<AudioSource>());
 		}
-		MenuMusicManager music = New<MenuMusicManager>("MenuMusicManager");
+		MenuMusicManager music = Level.New<MenuMusicManager>("MenuMusicManager");
 		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
 		music.myAudioSource.loop = true;
 		music.mainMenuSong = ScriptableObject.CreateInstance<MusicFiles>();
 		music.mainMenuSong.introMusic = AudioClip.Create("MenuIntro", 44100, 1, 44100, false);
 		music.mainMenuSong.levelMusic = AudioClip.Create("MenuLoop", 44100, 1, 44100, false);
 
-		Transform canvas = New<Canvas>("Canvas").transform;
-		BrightnessSetting brightness = New<BrightnessSetting>("BrightnessSetting");
+		Transform canvas = Level.New<Canvas>("Canvas").transform;
+		BrightnessSetting brightness = Level.New<BrightnessSetting>("BrightnessSetting");
 		brightness.brightnessScene = BrightnessSetting.BrightnessScenes.inGame;
 		brightness.iconsToSpawn = new GameObject[0];
 		brightness.backgroundToSpawn = Host.NewPrefab("BrightnessBackground");
-		brightness.parentNode = Node("BrightnessNode", canvas).transform;
+		brightness.parentNode = Menus.Child("BrightnessNode", canvas).transform;
 		brightness.canvasMoveNode = canvas;
-		New<FeatsScript>("FeatsScript").featsNode = Node("FeatsNode", canvas).transform;
+		Level.New<FeatsScript>("FeatsScript").featsNode = Menus.Child("FeatsNode", canvas).transform;
 
-		MainMenuScript menu = New<MainMenuScript>("MainMenuScript");
+		MainMenuScript menu = Level.New<MainMenuScript>("MainMenuScript");
 		menu.anim = menu.gameObject.AddComponent<Animator>();
 		menu.textWobble = new AnimationCurve(new Keyframe(0f, 1.2f), new Keyframe(0.2f, 1f));
-		menu.fadeImage = Node("Fade", canvas);
+		menu.fadeImage = Menus.Child("Fade", canvas);
 		menu.fadeImage.AddComponent<Image>();
-		menu.startNode = Node("PressStart", canvas);
-		Label("Game_PressStart", menu.startNode.transform);
-		menu.mainNode = Node("MainNode", canvas);
+		menu.startNode = Menus.Child("PressStart", canvas);
+		Menus.Label("Game_PressStart", menu.startNode.transform);
+		menu.mainNode = Menus.Child("MainNode", canvas);
 		foreach (string entry in entries)
 		{
-			menu.saveFileMenuTexts.Add(Label("Game_" + entry, menu.mainNode.transform, entry).gameObject.AddComponent<OrderNode>());
+			menu.saveFileMenuTexts.Add(Menus.Label(entry, menu.mainNode.transform).gameObject.AddComponent<OrderNode>());
 		}
 		menu.noSaveFileMenuTexts.AddRange(menu.saveFileMenuTexts.GetRange(1, 4));
 		LabelLocalization newGame = menu.saveFileMenuTexts[1].GetComponent<LabelLocalization>();
 		newGame.id = "Game_NewGame";
 		newGame.multipleStrings = new[] { "Game_NewGame", "Game_FileSelect" };
-		menu.settingsParent = Node("SettingsParent", canvas).transform;
+		menu.settingsParent = Menus.Child("SettingsParent", canvas).transform;
 		menu.settingsPrefab = SettingsScreen.Prefab();
-		menu.menuNavAudio = FirstScene.Sound("MenuNavigate", 0.2f);
-		menu.startAudio = FirstScene.Sound("MenuStart", 0.5f);
-		menu.confirmAudio = FirstScene.Sound("MenuConfirm", 0.5f);
-		menu.backAudio = FirstScene.Sound("MenuBack", 0.3f);
-		menu.extraNode = Node("ExtraNode", canvas).transform;
-		menu.mainExtraNode = Node("MainExtraNode", menu.extraNode).transform;
-		menu.aboutNode = Node("AboutNode", canvas).transform;
-		Label("Game_AboutText", menu.aboutNode);
-		foreach (string entry in new[] { "About", "Credits", "Feats" })
+		menu.menuNavAudio = Menus.Sound("MenuNavigate");
+		menu.startAudio = Menus.Sound("MenuStart");
+		menu.confirmAudio = Menus.Sound("MenuConfirm");
+		menu.backAudio = Menus.Sound("MenuBack");
+		menu.extraNode = Menus.Child("ExtraNode", canvas).transform;
+		menu.mainExtraNode = Menus.Child("MainExtraNode", menu.extraNode).transform;
+		menu.aboutNode = Menus.Child("AboutNode", canvas).transform;
+		Menus.Label("Game_AboutText", menu.aboutNode);
+		foreach (string entry in new[] { "Game_About", "Game_Credits", "Game_Feats" })
 		{
-			menu.mainExtraTexts.Add(Label("Game_" + entry, menu.mainExtraNode, entry).gameObject.AddComponent<OrderNode>());
+			menu.mainExtraTexts.Add(Menus.Label(entry, menu.mainExtraNode).gameObject.AddComponent<OrderNode>());
 		}
-		menu.fileSelectNode = Node("FileSelectNode", canvas);
+		menu.fileSelectNode = Menus.Child("FileSelectNode", canvas);
 		FileSelectPanel(menu.fileSelectNode.transform);
 
-		ChangesetReader version = New<ChangesetReader>("ChangesetReader");
+		ChangesetReader version = Level.New<ChangesetReader>("ChangesetReader");
 		version.GameAsset = new TextAsset(System.Text.Encoding.UTF8.GetBytes("<StatusOutput><WorkspaceStatus><Status><Changeset>345</Changeset></Status></WorkspaceStatus></StatusOutput>"));
 		version.version = "1";
 		version.patch = "4";
 		version.myFont = new Font("Version");
-		version.changeLogText = Node("Version", canvas).AddComponent<Text>();
+		version.changeLogText = Menus.Child("Version", canvas).AddComponent<Text>();
 		version.buildDate = ScriptableObject.CreateInstance<BuildDate>();
 		version.buildDate.currentBuildDate = "2021-03-14";
-		version.buildDateText = Node("BuildDate", canvas).AddComponent<Text>();
+		version.buildDateText = Menus.Child("BuildDate", canvas).AddComponent<Text>();
 	}
 
 	// The three slots, each with its picture, chapter, orbs, time, completion, hearts and pacifist badge; the copy and
 	// delete prompts, the delete, copy and pacifist popups and the loading screen.
 	static void FileSelectPanel(Transform panel)
 	{
-		FileSelect files = New<FileSelect>("FileSelect");
-		files.navMarker = Node("NavMarker", panel);
+		FileSelect files = Level.New<FileSelect>("FileSelect");
+		files.navMarker = Menus.Child("NavMarker", panel);
 		files.areaText = new Text[3];
 		files.newAdventureText = new Text[3];
 		files.orbText = new Text[3];
@@ -126,61 +126,42 @@ public class MainMenuTests : Scene
 		Image[][] hearts = { files.fileOneHealth = new Image[6], files.fileTwoHealth = new Image[6], files.fileThreeHealth = new Image[6] };
 		for (int i = 0; i < 3; i++)
 		{
-			Transform slot = Node("Slot" + (i + 1), panel).transform;
+			Transform slot = Menus.Child("Slot" + (i + 1), panel).transform;
 			files.navigationList.Add(slot.gameObject);
-			files.areaText[i] = Node("Area", slot).AddComponent<Text>();
-			files.newAdventureText[i] = Node("NewAdventure", slot).AddComponent<Text>();
-			files.orbText[i] = Node("Orbs", slot).AddComponent<Text>();
-			files.timeText[i] = Node("Time", slot).AddComponent<Text>();
-			files.percentageText[i] = Node("Percentage", slot).AddComponent<Text>();
-			files.areaImages[i] = Node("AreaImage", slot).AddComponent<Image>();
-			files.orbImages[i] = Node("OrbImage", slot).AddComponent<Image>();
-			files.timeImages[i] = Node("TimeImage", slot).AddComponent<Image>();
-			files.percentageImages[i] = Node("PercentageImage", slot).AddComponent<Image>();
-			files.pacifistImages[i] = Node("PacifistImage", slot).AddComponent<Image>();
-			files.heartImages[i] = Node("HeartImage", slot).AddComponent<Image>();
+			files.areaText[i] = Menus.Child("Area", slot).AddComponent<Text>();
+			files.newAdventureText[i] = Menus.Child("NewAdventure", slot).AddComponent<Text>();
+			files.orbText[i] = Menus.Child("Orbs", slot).AddComponent<Text>();
+			files.timeText[i] = Menus.Child("Time", slot).AddComponent<Text>();
+			files.percentageText[i] = Menus.Child("Percentage", slot).AddComponent<Text>();
+			files.areaImages[i] = Menus.Child("AreaImage", slot).AddComponent<Image>();
+			files.orbImages[i] = Menus.Child("OrbImage", slot).AddComponent<Image>();
+			files.timeImages[i] = Menus.Child("TimeImage", slot).AddComponent<Image>();
+			files.percentageImages[i] = Menus.Child("PercentageImage", slot).AddComponent<Image>();
+			files.pacifistImages[i] = Menus.Child("PacifistImage", slot).AddComponent<Image>();
+			files.heartImages[i] = Menus.Child("HeartImage", slot).AddComponent<Image>();
 			for (int h = 0; h < hearts[i].Length; h++)
 			{
-				hearts[i][h] = Node("Health" + (h + 1), slot).AddComponent<Image>();
+				hearts[i][h] = Menus.Child("Health" + (h + 1), slot).AddComponent<Image>();
 			}
 		}
-		files.newAdventureReferenceText = Label("FileSelect_NewAdventure", panel);
+		files.newAdventureReferenceText = Menus.Label("FileSelect_NewAdventure", panel);
 		files.newAdventureReferenceText.enabled = false;
 		files.areaSprites = new Sprite[17];
 		files.completionistData = ScriptableObject.CreateInstance<CompletionistData>();
 		files.completionistData.valleyMapPieces.Add(1);
-		files.copytext = Label("FileSelect_Copy", panel);
-		files.deleteText = Label("FileSelect_Delete", panel);
-		files.popupNode = Node("DeletePopup", panel);
-		Label("FileSelect_DeleteSure", files.popupNode.transform);
-		files.copyPopupNode = Node("CopyPopup", panel);
-		files.pacifistNode = Node("PacifistPopup", panel);
-		files.pacifistTexts = new[] { Label("FileSelect_Normal", files.pacifistNode.transform), Label("FileSelect_Pacifist", files.pacifistNode.transform) };
-		files.descriptionText = Label("FileSelect_ModeDescription", files.pacifistNode.transform);
-		files.descriptionText.GetComponent<LabelLocalization>().multipleStrings = new[] { "FileSelect_NormalDescription", "FileSelect_PacifistDescription" };
-		files.loadingScreenNode = Node("LoadingScreen", panel.parent);
+		files.copytext = Menus.Label("FileSelect_Copy", panel);
+		files.deleteText = Menus.Label("FileSelect_Delete", panel);
+		files.popupNode = Menus.Child("DeletePopup", panel);
+		Menus.Label("FileSelect_DeleteSure", files.popupNode.transform);
+		files.copyPopupNode = Menus.Child("CopyPopup", panel);
+		files.pacifistNode = Menus.Child("PacifistPopup", panel);
+		files.pacifistTexts = new[] { Menus.Label("FileSelect_Normal", files.pacifistNode.transform), Menus.Label("FileSelect_Pacifist", files.pacifistNode.transform) };
+		files.descriptionText = Menus.Label("FileSelect_ModeDescription", files.pacifistNode.transform, "FileSelect_NormalDescription", "FileSelect_PacifistDescription");
+		files.loadingScreenNode = Menus.Child("LoadingScreen", panel.parent);
 		files.loadingScreenNode.transform.localPosition = new Vector2(0, 360);
-		files.loadingIcon = Node("LoadingIcon", files.loadingScreenNode.transform).AddComponent<Image>();
-		files.menuNavAudio = FirstScene.Sound("FileNavigate", 0.2f);
-		files.startAudio = FirstScene.Sound("FileStart", 0.5f);
-	}
-
-	static T New<T>(string name) where T : Component
-	{
-		return new GameObject(name).AddComponent<T>();
-	}
-
-	static GameObject Node(string name, Transform parent)
-	{
-		return FirstScene.Child(name, parent);
-	}
-
-	static Text Label(string id, Transform parent, string name = null)
-	{
-		Text text = Node(name ?? id, parent).AddComponent<Text>();
-		text.text = id;
-		text.gameObject.AddComponent<LabelLocalization>().id = id;
-		return text;
+		files.loadingIcon = Menus.Child("LoadingIcon", files.loadingScreenNode.transform).AddComponent<Image>();
+		files.menuNavAudio = Menus.Sound("FileNavigate");
+		files.startAudio = Menus.Sound("FileStart");
 	}
 
 	static Vector3 At(string node)
@@ -200,43 +181,43 @@ public class MainMenuTests : Scene
 		Assert.Equal(new Vector3(0, -16), At("PressStart"));
 		Tap(KeyCode.Return);
 		Assert.Equal(Vector3.zero, At("MainNode"));
-		Assert.True(Lit("Continue"));
+		Assert.True(Lit("Game_Continue"));
 
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("FileSelect"));
+		Assert.True(Lit("Game_FileSelect"));
 		Tap(KeyCode.Return);
 		Assert.Equal(new Vector3(0, -10), At("FileSelectNode"));
 		Tap(KeyCode.Escape);
 		Assert.Equal(Vector3.zero, At("MainNode"));
 
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Settings"));
+		Assert.True(Lit("Game_Settings"));
 		Tap(KeyCode.Return);
 		Assert.Equal(new Vector3(0, 20), At("SettingsParent"));
 		Tap(KeyCode.Escape);
 		Assert.Equal(Vector3.zero, At("MainNode"));
 
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Extras"));
+		Assert.True(Lit("Game_Extras"));
 		Tap(KeyCode.Return);
-		Assert.True(Lit("About"));
+		Assert.True(Lit("Game_About"));
 		Tap(KeyCode.Return);
 		Assert.Equal(Vector3.zero, At("AboutNode"));
 		Tap(KeyCode.Escape);
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Credits"));
+		Assert.True(Lit("Game_Credits"));
 		Tap(KeyCode.Return);
 		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
 
 		// The credits end on the main menu; the press-start screen shows once a session.
 		SceneManager.LoadScene("MainMenu");
 		Host.Seconds(0.5f);
-		Assert.True(Lit("Continue"));
+		Assert.True(Lit("Game_Continue"));
 		for (int i = 0; i < 4; i++)
 		{
 			Tap(KeyCode.DownArrow);
 		}
-		Assert.True(Lit("Exit"));
+		Assert.True(Lit("Game_Exit"));
 		Tap(KeyCode.Return);
 		Assert.True(Application.isQuitting);
 	}
@@ -246,12 +227,12 @@ public class MainMenuTests : Scene
 	{
 		ToMainMenu();
 		Tap(KeyCode.Return);
-		Assert.True(Lit("FileSelect"));
+		Assert.True(Lit("Game_FileSelect"));
 		for (int i = 0; i < 5; i++)
 		{
 			Tap(KeyCode.DownArrow);
 		}
-		Assert.True(Lit("Exit"));
+		Assert.True(Lit("Game_Exit"));
 		Tap(KeyCode.Return);
 		Assert.True(Application.isQuitting);
 	}
@@ -335,7 +316,7 @@ public class MainMenuTests : Scene
 		Tap(KeyCode.Return);
 		Host.Seconds(0.3f);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-		Assert.True(Lit("Continue"));
+		Assert.True(Lit("Game_Continue"));
 		Assert.False(FileSelect.instance.fileSelectActive);
 		Host.Seconds(0.25f);
 		Assert.Equal("Valley", SceneManager.GetActiveScene().name);
