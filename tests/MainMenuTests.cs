@@ -8,7 +8,7 @@ using Xunit;
 
 public class MainMenuTests : Scene
 {
-	static readonly string[] entries = { "Game_Continue", "Game_FileSelect", "Game_Settings", "Game_Extras", "Game_Exit" };
+	static readonly string[] entries = { "Continue", "FileSelect", "Settings", "Extras", "Exit" };
 
 	// A later start of the program: the language and the brightness were set before, slot n + 1 holds the area
 	// areas[n] (null: empty) and the last game was played on the last slot given. The splash loads the main menu.
@@ -72,7 +72,7 @@ public class MainMenuTests : Scene
 		menu.mainNode = Menus.Child("MainNode", canvas);
 		foreach (string entry in entries)
 		{
-			menu.saveFileMenuTexts.Add(Menus.Label(entry, menu.mainNode.transform).gameObject.AddComponent<OrderNode>());
+			menu.saveFileMenuTexts.Add(Entry(entry, menu.mainNode.transform));
 		}
 		menu.noSaveFileMenuTexts.AddRange(menu.saveFileMenuTexts.GetRange(1, 4));
 		LabelLocalization newGame = menu.saveFileMenuTexts[1].GetComponent<LabelLocalization>();
@@ -88,9 +88,9 @@ public class MainMenuTests : Scene
 		menu.mainExtraNode = Menus.Child("MainExtraNode", menu.extraNode).transform;
 		menu.aboutNode = Menus.Child("AboutNode", canvas).transform;
 		Menus.Label("Game_AboutText", menu.aboutNode);
-		foreach (string entry in new[] { "Game_About", "Game_Credits", "Game_Feats" })
+		foreach (string entry in new[] { "About", "Credits", "Feats" })
 		{
-			menu.mainExtraTexts.Add(Menus.Label(entry, menu.mainExtraNode).gameObject.AddComponent<OrderNode>());
+			menu.mainExtraTexts.Add(Entry(entry, menu.mainExtraNode));
 		}
 		menu.fileSelectNode = Menus.Child("FileSelectNode", canvas);
 		FileSelectPanel(menu.fileSelectNode.transform);
@@ -110,7 +110,7 @@ public class MainMenuTests : Scene
 	// delete prompts, the delete, copy and pacifist popups and the loading screen.
 	static void FileSelectPanel(Transform panel)
 	{
-		FileSelect files = Level.New<FileSelect>("FileSelect");
+		FileSelect files = Level.New<FileSelect>("FileSelectManager");
 		files.navMarker = Menus.Child("NavMarker", panel);
 		files.areaText = new Text[3];
 		files.newAdventureText = new Text[3];
@@ -164,6 +164,14 @@ public class MainMenuTests : Scene
 		files.startAudio = Menus.Sound("FileStart");
 	}
 
+	// A menu entry named by what it does, labelled Game_<entry>.
+	static OrderNode Entry(string entry, Transform parent)
+	{
+		Text text = Menus.Label("Game_" + entry, parent);
+		text.gameObject.name = entry;
+		return text.gameObject.AddComponent<OrderNode>();
+	}
+
 	static Vector3 At(string node)
 	{
 		return GameObject.Find(node).transform.localPosition;
@@ -181,43 +189,43 @@ public class MainMenuTests : Scene
 		Assert.Equal(new Vector3(0, -16), At("PressStart"));
 		Tap(KeyCode.Return);
 		Assert.Equal(Vector3.zero, At("MainNode"));
-		Assert.True(Lit("Game_Continue"));
+		Assert.True(Lit("Continue"));
 
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Game_FileSelect"));
+		Assert.True(Lit("FileSelect"));
 		Tap(KeyCode.Return);
 		Assert.Equal(new Vector3(0, -10), At("FileSelectNode"));
 		Tap(KeyCode.Escape);
 		Assert.Equal(Vector3.zero, At("MainNode"));
 
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Game_Settings"));
+		Assert.True(Lit("Settings"));
 		Tap(KeyCode.Return);
 		Assert.Equal(new Vector3(0, 20), At("SettingsParent"));
 		Tap(KeyCode.Escape);
 		Assert.Equal(Vector3.zero, At("MainNode"));
 
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Game_Extras"));
+		Assert.True(Lit("Extras"));
 		Tap(KeyCode.Return);
-		Assert.True(Lit("Game_About"));
+		Assert.True(Lit("About"));
 		Tap(KeyCode.Return);
 		Assert.Equal(Vector3.zero, At("AboutNode"));
 		Tap(KeyCode.Escape);
 		Tap(KeyCode.DownArrow);
-		Assert.True(Lit("Game_Credits"));
+		Assert.True(Lit("Credits"));
 		Tap(KeyCode.Return);
 		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
 
 		// The credits end on the main menu; the press-start screen shows once a session.
 		SceneManager.LoadScene("MainMenu");
 		Host.Seconds(0.5f);
-		Assert.True(Lit("Game_Continue"));
+		Assert.True(Lit("Continue"));
 		for (int i = 0; i < 4; i++)
 		{
 			Tap(KeyCode.DownArrow);
 		}
-		Assert.True(Lit("Game_Exit"));
+		Assert.True(Lit("Exit"));
 		Tap(KeyCode.Return);
 		Assert.True(Application.isQuitting);
 	}
@@ -227,12 +235,12 @@ public class MainMenuTests : Scene
 	{
 		ToMainMenu();
 		Tap(KeyCode.Return);
-		Assert.True(Lit("Game_FileSelect"));
+		Assert.True(Lit("FileSelect"));
 		for (int i = 0; i < 5; i++)
 		{
 			Tap(KeyCode.DownArrow);
 		}
-		Assert.True(Lit("Game_Exit"));
+		Assert.True(Lit("Exit"));
 		Tap(KeyCode.Return);
 		Assert.True(Application.isQuitting);
 	}
@@ -316,7 +324,7 @@ public class MainMenuTests : Scene
 		Tap(KeyCode.Return);
 		Host.Seconds(0.3f);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-		Assert.True(Lit("Game_Continue"));
+		Assert.True(Lit("Continue"));
 		Assert.False(FileSelect.instance.fileSelectActive);
 		Host.Seconds(0.25f);
 		Assert.Equal("Valley", SceneManager.GetActiveScene().name);
