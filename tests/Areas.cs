@@ -13,7 +13,10 @@ public static class Areas
 	{
 		Host.RegisterScene(name, () =>
 		{
-			Level.Build(1f);
+			Level.Managers();
+			Level.Ground(20f, -1f, 40f, 2f);
+			Level.Camera(Room(0));
+			Zoe = Level.Zoe(new Vector2(1f, Level.StandY(0f)));
 			for (int room = 1; room < rooms; room++)
 			{
 				Level.Ground(20f + 40f * room, -1f, 40f, 2f);
@@ -42,6 +45,9 @@ public static class Areas
 		WorldPieces.Popups();
 		Pause = WorldPieces.Pause();
 	}
+
+	// Zoe in the scene last built, whose parts a job may set as her scene does.
+	public static GameObject Zoe { get; private set; }
 
 	// The pause menu of the scene last built, whose map prefab a job may add pieces to.
 	public static PauseManager Pause { get; private set; }
