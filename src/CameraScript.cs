@@ -416,12 +416,12 @@ public class CameraScript : MonoBehaviour {
             case cameraStates.camHorizontal:
                 // Following starts only once the slide has finished, so it cannot fight the slide
                 // lerp.
-                if(perc >= 1){
+                if(curLerp >= lerpTime){
                     HorizontalFollow();
                 }
                 break;
             case cameraStates.camVertical:
-                if(perc >= 1){
+                if(curLerp >= lerpTime){
                     VerticalFollow();
                 }
                 break;

@@ -13,10 +13,16 @@ public class CameraTests : Scene
 	// that a zone moves when Zoe walks through it, and a chain that runs after every swipe.
 	static void TwoRooms()
 	{
-		Level.Build(28f);
+		Level.Managers();
+		Level.Ground(40f, -1f, 120f, 2f);
+		Level.Zoe(new Vector2(28f, Level.StandY(0f)));
+		// The far background moves a quarter of the camera's slide.
+		CameraScript camera = Level.Camera(new Vector2(20f, 10f));
+		camera.parallaxObject = new GameObject("BackgroundGFX1");
+		camera.parallaxObject.transform.position = new Vector2(20f, 10f);
+		Level.New<ParallaxSystem>("ParallaxSystem").parallaxHorizontalDivider = 4f;
 		WorldPieces.Popups();
 		WorldPieces.Pause();
-		Level.Ground(80f, -1f, 80f, 2f, "SecondRoomGround");
 		Room(101, new Vector2(20f, 10f), 40f, ScrollCamRoom.cameraStatesRoom.camStatic);
 		ScrollCamRoom following = Room(102, new Vector2(80f, 10f), 80f, ScrollCamRoom.cameraStatesRoom.camHorizontal);
 		following.minX = 60f;
@@ -90,6 +96,7 @@ public class CameraTests : Scene
 		Assert.Empty(SaveManager.instance.savedEventVariables);
 		Host.Seconds(0.6f);
 		Assert.Equal(60f, CameraX);
+		Assert.Equal(new Vector2(30f, 10f), (Vector2)CameraScript.instance.parallaxObject.transform.position);
 		Assert.InRange(ZoeX, 40.5f, 42f);
 		Assert.Equal(new[] { 101, 102 }, SaveManager.instance.visibleMapPieces);
 		Assert.Equal(new[] { 3 }, SaveManager.instance.areasVisited);
@@ -112,6 +119,7 @@ public class CameraTests : Scene
 		Walk(KeyCode.LeftArrow, 6f);
 		Host.Seconds(0.6f);
 		Assert.Equal(20f, CameraX);
+		Assert.Equal(new Vector2(20f, 10f), (Vector2)CameraScript.instance.parallaxObject.transform.position);
 		Assert.Equal(new Vector2(30f, 6f), (Vector2)boulder.transform.position);
 	}
 }
