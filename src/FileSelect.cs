@@ -725,6 +725,7 @@ public class FileSelect : MonoBehaviour
 
         SaveManager.instance.Save();
         FillFiles();
+        SaveManager.instance.ResetCurrentSave();
     }
 
     void EnterPacifist()

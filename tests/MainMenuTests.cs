@@ -283,6 +283,21 @@ public class MainMenuTests : Scene
 		Assert.Contains(22, SaveManager.instance.collectedItems);
 	}
 
+	[Fact]
+	public void ANewGameOnAnUnusedSlotAfterACopyStartsTheIntro()
+	{
+		ToMainMenu("Valley");
+		Tap(KeyCode.Return);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.C);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Host.Seconds(1f);
+		Assert.Equal("IntroSequence", SceneManager.GetActiveScene().name);
+	}
+
 	// An event chain's delete step, and the platform's reset of the save, remove the file the save wrote.
 	[Theory]
 	[InlineData(true)]
