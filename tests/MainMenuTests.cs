@@ -37,7 +37,7 @@ public class MainMenuTests : Scene
 
 	// The main menu scene as its file would hold it: the scene's managers, the menu with its entries, the file select
 	// with three slots and the loading screen, the settings prefab's place, the extras and the version label.
-	static void MainMenu()
+	public static void MainMenu()
 	{
 		Level.New<InputManager>("InputManager");
 		Level.New<Camera>("Main Camera").tag = "MainCamera";
@@ -54,12 +54,7 @@ public class MainMenuTests : Scene
 		music.mainMenuSong.levelMusic = AudioClip.Create("MenuLoop", 44100, 1, 44100, false);
 
 		Transform canvas = Level.New<Canvas>("Canvas").transform;
-		BrightnessSetting brightness = Level.New<BrightnessSetting>("BrightnessSetting");
-		brightness.brightnessScene = BrightnessSetting.BrightnessScenes.inGame;
-		brightness.iconsToSpawn = new GameObject[0];
-		brightness.backgroundToSpawn = Host.NewPrefab("BrightnessBackground");
-		brightness.parentNode = Menus.Child("BrightnessNode", canvas).transform;
-		brightness.canvasMoveNode = canvas;
+		Calibration.Build(BrightnessSetting.BrightnessScenes.inGame, canvas);
 		Level.New<FeatsScript>("FeatsScript").featsNode = Menus.Child("FeatsNode", canvas).transform;
 
 		MainMenuScript menu = Level.New<MainMenuScript>("MainMenuScript");

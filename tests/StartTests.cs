@@ -1,4 +1,5 @@
-// The start's jobs: the splash screen with its one-time language picker (J06) and the first-start routing (J07).
+// The start's jobs: the splash screen with its one-time language picker (J06) and the first start through the
+// brightness calibration (J07).
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -44,6 +45,57 @@ public class StartTests : Scene
 		Assert.Equal(FirstScene.Name, SceneManager.GetActiveScene().name);
 		Host.Seconds(3f);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+	}
+
+	// The Brightness scene of the first start: the calibration, the scene's input and camera.
+	static void Brightness()
+	{
+		new GameObject("InputManager").AddComponent<InputManager>();
+		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+		Calibration.Build(BrightnessSetting.BrightnessScenes.startUp);
+	}
+
+	static void Taps(KeyCode key, int times)
+	{
+		for (int i = 0; i < times; i++)
+		{
+			Tap(key);
+		}
+	}
+
+	[Fact]
+	public void TheFirstStartCalibratesBrightnessTwiceWithinZeroToNineThenGoesStraightToTheMenu()
+	{
+		Host.RegisterScene("Brightness", Brightness);
+		Host.RegisterScene("MainMenu", MainMenuTests.MainMenu);
+		Boot();
+		Chain<EventCheckFirstStart>();
+		Host.Frames(1);
+		Assert.Equal("Brightness", SceneManager.GetActiveScene().name);
+		Assert.Equal(5, Calibration.Shown());
+		Taps(KeyCode.RightArrow, 6);
+		Assert.Equal(9, Calibration.Shown());
+		Taps(KeyCode.LeftArrow, 12);
+		Assert.Equal(0, Calibration.Shown());
+		Tap(KeyCode.Return);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+
+		// The main menu opens the calibration once more, at the middle, and records that the first start is done.
+		Assert.True(BrightnessSetting.instance.allowNavigating);
+		Assert.Equal(5, Calibration.Shown());
+		Assert.Equal(1, SystemSaveSettings.instance.firstEverStart);
+		Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		Assert.False(BrightnessSetting.instance.allowNavigating);
+		Assert.Equal(6, SystemSaveSettings.instance.brightnessIndex);
+		Restart();
+
+		Host.RegisterScene("MainMenu", MainMenuTests.MainMenu);
+		Boot();
+		Chain<EventCheckFirstStart>();
+		Host.Seconds(0.5f);
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Assert.False(BrightnessSetting.instance.allowNavigating);
 	}
 
 	[Theory]
