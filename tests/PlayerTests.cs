@@ -157,4 +157,47 @@ public class PlayerTests : Scene
 		Assert.True(pl_Movement.instance.crouching);
 		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
 	}
+
+	// The name of the magic icon the HUD shows in colour.
+	static string MagicShown()
+	{
+		HudManager hud = HudManager.instance;
+		return Array.Find(hud.myMagicIcons, icon => Array.IndexOf(hud.magicSprites, icon.sprite) >= 0).sprite.name;
+	}
+
+	[Fact]
+	public void TheShoulderSwitchesMagicAndTheCastKeyCastsWhatManaAllows()
+	{
+		FlyEnemy fly = null;
+		Start(5f, () => fly = Fly(11f, 1.5f, 1), save: save =>
+		{
+			save.blockMagic = 1;
+			save.bubbleMagic = 1;
+			save.lightningMagic = 1;
+		});
+		pl_AttackMagic magic = pl_AttackMagic.instance;
+		Assert.Equal("Magic0", MagicShown());
+		Tap(KeyCode.A, 2);
+		Assert.Equal("Magic1", MagicShown());
+		Tap(KeyCode.A, 2);
+		Assert.Equal("Magic2", MagicShown());
+
+		Tap(KeyCode.Escape, 20);
+		Assert.Single(magic.spawnedLightnings);
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, fly.enemyState);
+		Assert.InRange(HudManager.instance.manaAmount, 1f, 20f);
+
+		Tap(KeyCode.Escape, 2);
+		Assert.True(Level.Playing("NotEnoughMana"));
+		Assert.Single(magic.spawnedLightnings);
+
+		Tap(KeyCode.A, 2);
+		Assert.Equal("Magic0", MagicShown());
+		Host.Seconds(2.5f);
+		Assert.Null(magic.spawnedBlock);
+		Tap(KeyCode.Escape, 1);
+		Assert.InRange(HudManager.instance.manaAmount, 51f, 53f);
+		Host.Seconds(1f);
+		Assert.Equal(new Vector2(6.6f, 1f), (Vector2)magic.spawnedBlock.transform.position);
+	}
 }
