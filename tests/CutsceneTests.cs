@@ -1,0 +1,85 @@
+// A chain that scripts the player in a cutscene (J60): she walks to her mark, plays and pauses an animation, hides,
+// teleports with the camera and gets control back; a kill step kills her.
+using UnityEngine;
+using Xunit;
+
+public class CutsceneTests : Scene
+{
+	static T Then<T>(EventBase step) where T : EventBase
+	{
+		T next = step.gameObject.AddComponent<T>();
+		step.nextInLine = next;
+		return next;
+	}
+
+	static EventStartOnGetKey OnKey(KeyCode key)
+	{
+		EventStartOnGetKey start = new GameObject("On" + key).AddComponent<EventStartOnGetKey>();
+		Inspector(start, "keyToPress", key);
+		Inspector(start, "otherEventsToTrigger", new EventBase[0]);
+		return start;
+	}
+
+	static Transform Mark(string name, Vector2 at)
+	{
+		Transform mark = new GameObject(name).transform;
+		mark.position = at;
+		return mark;
+	}
+
+	[Fact]
+	public void SheWalksToHerMarkHidesTeleportsWithTheCameraAndGetsControlBack()
+	{
+		GameObject inside = null;
+		Areas.Register(Level.Name, 2, new[] { Areas.Entrance(5f, 0) }, () =>
+		{
+			EventTogglePlayerMovementScript stop = Areas.Chain<EventTogglePlayerMovementScript>("Cutscene", 10f, 1f);
+			stop.GetComponent<EventTriggerEnter>().turnColliderOffOnTrigger = true;
+			EventMovePlayer walk = Then<EventMovePlayer>(stop);
+			walk.playerPlacementPosition = Mark("Mark", new Vector2(16f, 0f));
+			walk.triggerNextAfterMoveIsDone = true;
+			Then<EventPlayZoeAnimation>(walk).zoeAnimationToPlay = EventPlayZoeAnimation.ZoeAnimations.attack;
+			Then<EventHidePlayerSprite>(Then<EventPauseAnimation>(walk.nextInLine));
+
+			EventTeleportPlayer teleport = Then<EventTeleportPlayer>(OnKey(KeyCode.T));
+			teleport.teleportPos = Mark("Inside", new Vector2(50f, Level.StandY(0f)));
+			teleport.cameraPos = Mark("InsideCamera", Areas.Room(1));
+			teleport.teleportsInside = true;
+			inside = teleport.parallaxObject = new GameObject("Parallax");
+			EventHidePlayerSprite show = Then<EventHidePlayerSprite>(Then<EventPauseAnimation>(teleport));
+			Inspector(teleport.nextInLine, "play", true);
+			Inspector(show, "enable", true);
+			Inspector(Then<EventTogglePlayerMovementScript>(show), "toggleOn", true);
+
+			Then<EventKillPlayer>(OnKey(KeyCode.K));
+		});
+		Areas.Start(Level.Name);
+		Transform zoe = Areas.Zoe.transform;
+
+		Areas.WalkRightTo(10f);
+		Host.Seconds(2f);
+		Assert.InRange(zoe.position.x, 15f, 16.5f);
+		Assert.Equal(-1f, zoe.localScale.x);
+		Assert.False(pl_Movement.instance.enabled);
+		Animator animator = Areas.Zoe.GetComponent<Animator>();
+		Assert.True(animator.GetBool("SwingStaff"));
+		Assert.Equal(0f, animator.speed);
+		Assert.False(Areas.Zoe.GetComponent<SpriteRenderer>().enabled);
+
+		Tap(KeyCode.T);
+		Host.Seconds(1.5f);
+		Assert.Equal(new Vector3(50f, Level.StandY(0f), 0f), zoe.position);
+		Assert.Equal(new Vector3(60f, 10f, -10f), Camera.main.transform.position);
+		Assert.False(inside.activeSelf);
+		Assert.Equal(1f, animator.speed);
+		Assert.True(Areas.Zoe.GetComponent<SpriteRenderer>().enabled);
+		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
+		Areas.WalkRightTo(55f);
+		Assert.True(zoe.position.x >= 55f);
+
+		int deaths = SaveManager.instance.deathCount;
+		Tap(KeyCode.K);
+		Assert.True(pl_Health.instance.healthValue <= 0);
+		Assert.Equal(deaths + 1, SaveManager.instance.deathCount);
+	}
+}
