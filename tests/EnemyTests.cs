@@ -1,0 +1,131 @@
+// The enemies' jobs: melee patrollers (J43), ranged shooters (J44), flyers (J45), slimes and rats (J46) and animals (J47).
+using System;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : Scene
+{
+	static Transform Zoe => pl_Movement.instance.transform;
+
+	static int Health => pl_Health.instance.healthValue;
+
+	// A level with Zoe at x holding the staff, and the enemies that more builds; she lands first.
+	void Start(float x, Action more)
+	{
+		Restart();
+		Host.Build(() =>
+		{
+			Level.Build(x);
+			more();
+		});
+		SaveManager.instance.staff = 1;
+		Host.Seconds(0.5f);
+	}
+
+	// The X key swings the staff; its clip would then send StartActualAttack, which the test sends as the clip would.
+	static void Swing()
+	{
+		Tap(KeyCode.X, 2);
+		pl_AttackMagic.instance.SendMessage("StartActualAttack");
+		Host.Seconds(0.5f);
+	}
+
+	// An enemy on the Enemy layer at (x, y), its body a trigger, with a sprite, an animator and the explosion it leaves.
+	static T Enemy<T>(string name, float x, float y, float width = 1f, float height = 2f) where T : EnemyBaseManager
+	{
+		GameObject go = new GameObject(name);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = new Vector2(x, y);
+		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(width, height);
+		box.isTrigger = true;
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Animator>();
+		T enemy = go.AddComponent<T>();
+		enemy.explosionEffect = Level.Prefab(name + "Explosion");
+		return enemy;
+	}
+
+	// A point of an enemy's, placed relative to it.
+	static Transform Point(Component enemy, string name, float x, float y)
+	{
+		Transform point = Level.Child(name, enemy.transform).transform;
+		point.localPosition = new Vector2(x, y);
+		return point;
+	}
+
+	// A skeleton or a shielder walking on the floor at x: its wall, ledge and reach checks ahead of it, the collider
+	// that meets blocks, the strike it leaves 1.9 ahead and its clips.
+	static T Patroller<T>(string name, float x, bool right, float speed) where T : EnemyBaseManager
+	{
+		T enemy = Enemy<T>(name, x, 1f);
+		enemy.startDirection = right;
+		enemy.movementSpeed = speed;
+		enemy.healthValue = 2;
+		enemy.attackAudio = Level.Sound(name + "Attack");
+		Level.Child("WillCollide", enemy.transform).AddComponent<BoxCollider2D>().isTrigger = true;
+		Inspector(enemy, "wallchecks", new[] { Point(enemy, "WallCheck", 0.5f, 0f), Point(enemy, "WallCheckEnd", 1f, 0f) });
+		Inspector(enemy, "edgeChecks", new[] { Point(enemy, "EdgeCheck", 1f, -0.5f), Point(enemy, "EdgeCheckEnd", 1f, -1.5f) });
+		Inspector(enemy, "attackChecks", new[] { Point(enemy, "Reach", 0f, 0f), Point(enemy, "ReachEnd", 1.8f, 0f) });
+		Inspector(enemy, "collisionMask", (LayerMask)LayerMask.GetMask("Ground"));
+		GameObject strike = Level.Prefab(name + "Strike");
+		BoxCollider2D box = strike.AddComponent<BoxCollider2D>();
+		box.isTrigger = true;
+		box.size = new Vector2(1.5f, 2f);
+		strike.AddComponent<DamageTrigger>().destroyAfterDamage = true;
+		Inspector(enemy, "damageTrigger", strike);
+		foreach (string clip in new[] { "walkClip", "attackClip", "dieClip", "stunnedClip" })
+		{
+			Inspector(enemy, clip, new AnimationClip(clip, 0.5f));
+		}
+		Inspector(enemy, "takeDamageClip", new AnimationClip("takeDamageClip", 0.8f));
+		return enemy;
+	}
+
+	[Fact]
+	public void ASkeletonWalksUpAndStrikesTwoSwingsKillItAndAShielderBlocksFromTheFrontOnly()
+	{
+		SkeletonEnemy skeleton = null;
+		Start(5f, () => skeleton = Patroller<SkeletonEnemy>("Skeleton", 12f, false, 3f));
+		int health = Health;
+		Host.Seconds(1.5f);
+		Assert.InRange(skeleton.transform.position.x, 7f, 7.6f);
+		Assert.Equal(health - 1, Health);
+
+		Host.Seconds(0.6f);
+		Swing();
+		Assert.Equal(1, skeleton.healthValue);
+		Host.Seconds(0.35f);
+		Swing();
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, skeleton.enemyState);
+		Assert.NotNull(GameObject.Find("SkeletonExplosion(Clone)"));
+
+		ShielderEnemy front = null, back = null;
+		Start(10f, () =>
+		{
+			front = Shielder(12.6f, false);
+			back = Shielder(7.4f, false);
+		});
+		Swing();
+		Assert.Equal(2, front.healthValue);
+		Assert.True(Level.Playing("ShieldHit"));
+		Assert.Null(GameObject.Find("Shield(Clone)"));
+
+		Tap(KeyCode.LeftArrow, 2);
+		Swing();
+		Assert.Equal(1, back.healthValue);
+		Assert.True(GameObject.Find("Shield(Clone)").transform.position.x < back.transform.position.x);
+		Assert.False(back.blocking);
+	}
+
+	// A shielder standing on the floor at x facing the way given, with its shield that a hit from behind knocks off.
+	static ShielderEnemy Shielder(float x, bool right)
+	{
+		ShielderEnemy shielder = Patroller<ShielderEnemy>("Shielder", x, right, 0f);
+		shielder.shieldHitSound = Level.Sound("ShieldHit", 2f);
+		shielder.shield = Level.Prefab("Shield");
+		shielder.shield.AddComponent<SpriteRenderer>();
+		shielder.shield.AddComponent<ShielderShield>();
+		return shielder;
+	}
+}
