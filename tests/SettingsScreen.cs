@@ -47,7 +47,7 @@ public static class SettingsScreen
 		Adjust(settings.audioNodeList, settings.audioNode, PressAdjustValues.AdjustTypes.ambienceEffects, "Settings_Ambience", click);
 		Adjust(settings.audioNodeList, settings.audioNode, PressAdjustValues.AdjustTypes.vibration, "Settings_Vibration", click);
 		Adjust(settings.videoNodeList, settings.videoNode, PressAdjustValues.AdjustTypes.resolution, "Settings_Resolution", click).buttonType = PressAdjustValues.ButtonTypes.resolution;
-		foreach (PressOnOff.TypeOfOnOffs type in new[] { PressOnOff.TypeOfOnOffs.fullscreen, PressOnOff.TypeOfOnOffs.vSync })
+		foreach (PressOnOff.TypeOfOnOffs type in new[] { PressOnOff.TypeOfOnOffs.fullscreen, PressOnOff.TypeOfOnOffs.vSync, PressOnOff.TypeOfOnOffs.adjustBrightness })
 		{
 			PressOnOff row = Row<PressOnOff>(settings.videoNodeList, settings.videoNode, "Settings_" + type, OrderNode.ParentNodes.video, OrderNode.NodesToEnter.main);
 			row.onOffs = type;
