@@ -21,6 +21,8 @@ public class PressQuitToMenu : SettPressNode {
         }
 		else
         {
+            // The pause menu stopped time; the credits roll on it.
+            Time.timeScale = 1;
             SceneManager.LoadScene("Credits");
         }
 	}

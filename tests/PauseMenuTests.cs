@@ -222,6 +222,8 @@ public class PauseMenuTests : Scene
 		Restart();
 		PressSettingsEntry(3, 2);
 		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
+		// The roll moves, and its skip fills, with game time: the pause's stop must not come along.
+		Assert.Equal(1f, Time.timeScale);
 		Assert.False(File.Exists(Path.Combine(dataFolder, "SaveSlot3.dat")));
 	}
 }
