@@ -1,6 +1,7 @@
 // The player's jobs: moving (J20), the staff (J21), magic (J22), the ability ring (J23) and pacifist mode (J26).
 using System;
 using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
 using Xunit;
 
 public class PlayerTests : Scene
@@ -199,5 +200,77 @@ public class PlayerTests : Scene
 		Assert.InRange(HudManager.instance.manaAmount, 51f, 53f);
 		Host.Seconds(1f);
 		Assert.Equal(new Vector2(6.6f, 1f), (Vector2)magic.spawnedBlock.transform.position);
+	}
+
+	// Opens the ring with the shoulder, picks the slot with the arrow and uses it.
+	static void UseAbility(KeyCode slot)
+	{
+		Host.Press(KeyCode.S);
+		Host.Frames(2);
+		Tap(slot, 2);
+		Host.Release(KeyCode.S);
+		Host.Frames(2);
+		Tap(KeyCode.C, 5);
+	}
+
+	// Holds the ability key standing still until the charge comes back.
+	static void Recharge()
+	{
+		Hold(2.6f, KeyCode.C);
+		Assert.True(pl_MagicCircle.instance.recharged);
+		Assert.Equal(Color.white, HudManager.instance.specialMagicIcon.color);
+	}
+
+	[Fact]
+	public void EachRingSlotAppliesItsAbilityOnceUntilRecharged()
+	{
+		FlyEnemy fly = null;
+		GameObject wall = null;
+		Start(5f, () =>
+		{
+			fly = Fly(30f, 5f, 1);
+			wall = Level.Ground(6.28f, 2f, 1.4f, 4f, "Wall");
+			wall.transform.SetParent(new GameObject("Walls").AddComponent<SuperTiled2Unity.SuperObjectLayer>().transform);
+		}, save: save =>
+		{
+			save.ring = 1;
+			save.necklace = 1;
+			save.medallion = 1;
+			save.slowdown = 1;
+		});
+		pl_MagicCircle ring = pl_MagicCircle.instance;
+		PostProcessVolume screen = UnityEngine.Object.FindObjectOfType<PostProcessVolume>();
+
+		UseAbility(KeyCode.LeftArrow);
+		Host.Seconds(1f);
+		Assert.Equal(Color.grey, HudManager.instance.specialMagicIcon.color);
+		Assert.Equal(0.5f, fly.anim.speed);
+		Assert.True(screen.enabled && screen.sharedProfile.GetSetting<ColorGrading>().saturation.value < -50f);
+		Host.Seconds(5f);
+		Assert.Equal(1f, fly.anim.speed);
+		Tap(KeyCode.C, 30);
+		Assert.Equal(1f, fly.anim.speed);
+		Assert.False(ring.recharged);
+		Recharge();
+
+		UseAbility(KeyCode.UpArrow);
+		Assert.Equal(pl_MagicCircle.SpecialMagicStates.ironFeet, ring.specialMagicState);
+		Assert.True(ring.feetGlow.activeSelf);
+		Host.Seconds(6f);
+		Assert.False(ring.feetGlow.activeSelf);
+		Recharge();
+
+		UseAbility(KeyCode.DownArrow);
+		AttackAbility orbs = UnityEngine.Object.FindObjectOfType<AttackAbility>();
+		Assert.Equal(1, orbs.GetComponentsInChildren<AttackAbilityOrb>().Length);
+		Host.Seconds(6f);
+		Assert.False(orbs);
+		Recharge();
+
+		UseAbility(KeyCode.RightArrow);
+		Host.Seconds(1.5f);
+		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
+		Assert.InRange(Zoe.position.x, 7.5f, 8.5f);
+		Assert.False(ring.recharged);
 	}
 }
