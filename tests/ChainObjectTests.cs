@@ -4,20 +4,6 @@ using Xunit;
 
 public class ChainObjectTests : Scene
 {
-	static T Step<T>(GameObject chain, EventBase next) where T : EventBase
-	{
-		T step = chain.AddComponent<T>();
-		step.nextInLine = next;
-		return step;
-	}
-
-	static Transform Mark(string name, float x, float y)
-	{
-		Transform mark = new GameObject(name).transform;
-		mark.position = new Vector2(x, y);
-		return mark;
-	}
-
 	[Fact]
 	public void AChainActivatesMovesParentsAnimatesSpawnsShakesLerpsAndSlowsTimeInOrder()
 	{
@@ -36,34 +22,34 @@ public class ChainObjectTests : Scene
 			bird = new GameObject("Bird");
 
 			GameObject chain = new GameObject("Chain");
-			EventSetSaveEvent done = Step<EventSetSaveEvent>(chain, null);
+			EventSetSaveEvent done = Chains.Step<EventSetSaveEvent>(chain, null);
 			done.eventId = 9;
-			EventActivate nothing = Step<EventActivate>(chain, done);
-			EventSetTimeScale slow = Step<EventSetTimeScale>(chain, nothing);
+			EventActivate nothing = Chains.Step<EventActivate>(chain, done);
+			EventSetTimeScale slow = Chains.Step<EventSetTimeScale>(chain, nothing);
 			Inspector(slow, "newTimeScale", 0.5f);
-			EventLerpObject lerp = Step<EventLerpObject>(chain, slow);
+			EventLerpObject lerp = Chains.Step<EventLerpObject>(chain, slow);
 			lerp.objectToMove = bird;
-			lerp.startPosition = Mark("From", 0f, 10f);
-			lerp.endPosition = Mark("To", 10f, 10f);
+			lerp.startPosition = Chains.Mark("From", new Vector2(0f, 10f));
+			lerp.endPosition = Chains.Mark("To", new Vector2(10f, 10f));
 			lerp.howLongShouldItTake = 1f;
-			EventShakeCamera shake = Step<EventShakeCamera>(chain, lerp);
+			EventShakeCamera shake = Chains.Step<EventShakeCamera>(chain, lerp);
 			Inspector(shake, "finishBeforeTriggeringNext", true);
 			Inspector(shake, "timeBetweenPositionChange", 0.1f);
-			EventTurnOffCameraScript cameraOff = Step<EventTurnOffCameraScript>(chain, shake);
-			EventInstantiatePrefab spawn = Step<EventInstantiatePrefab>(chain, cameraOff);
+			EventTurnOffCameraScript cameraOff = Chains.Step<EventTurnOffCameraScript>(chain, shake);
+			EventInstantiatePrefab spawn = Chains.Step<EventInstantiatePrefab>(chain, cameraOff);
 			Inspector(spawn, "gameObject", prefab);
-			EventTriggerAnimation open = Step<EventTriggerAnimation>(chain, spawn);
+			EventTriggerAnimation open = Chains.Step<EventTriggerAnimation>(chain, spawn);
 			open.targetAnimator = gate.GetComponent<Animator>();
 			open.animationTrigger = "Open";
-			EventParentObject parent = Step<EventParentObject>(chain, open);
+			EventParentObject parent = Chains.Step<EventParentObject>(chain, open);
 			parent.objectToBeParented = crate.transform;
 			parent.parentToBe = platform.transform;
-			EventMoveObjectToPosition move = Step<EventMoveObjectToPosition>(chain, parent);
+			EventMoveObjectToPosition move = Chains.Step<EventMoveObjectToPosition>(chain, parent);
 			move.objectToMove = crate;
-			move.movePosition = Mark("CrateMark", 20f, 3f);
-			EventActivate activate = Step<EventActivate>(chain, move);
+			move.movePosition = Chains.Mark("CrateMark", new Vector2(20f, 3f));
+			EventActivate activate = Chains.Step<EventActivate>(chain, move);
 			activate.myObject = bridge;
-			Step<EventStart>(chain, activate);
+			Chains.Step<EventStart>(chain, activate);
 		});
 		Vector3 camera = Camera.main.transform.position;
 		Host.Frames(1);

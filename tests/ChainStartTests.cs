@@ -6,14 +6,6 @@ using Xunit;
 
 public class ChainStartTests : Scene
 {
-	// A chain that marks the save with the id when it runs.
-	static EventSetSaveEvent Marks(int id)
-	{
-		EventSetSaveEvent mark = new GameObject("Mark" + id).AddComponent<EventSetSaveEvent>();
-		mark.eventId = id;
-		return mark;
-	}
-
 	// A zone on the floor from x to x + width.
 	static T Zone<T>(float x, float width, EventBase next) where T : EventBase
 	{
@@ -36,27 +28,25 @@ public class ChainStartTests : Scene
 		Host.Build(() =>
 		{
 			Level.Build(5f);
-			new GameObject("AtLoad").AddComponent<EventStart>().nextInLine = Marks(1);
+			new GameObject("AtLoad").AddComponent<EventStart>().nextInLine = Chains.Marks(1);
 			for (int i = 2; i <= 3; i++)
 			{
 				EventSaveRoot root = Zone<EventSaveRoot>(7f, 1f, null);
 				root.eventId = i * 10;
-				root.gameObject.AddComponent<EventTriggerEnter>().nextInLine = Marks(i);
+				root.gameObject.AddComponent<EventTriggerEnter>().nextInLine = Chains.Marks(i);
 			}
-			Zone<EventTriggerExit>(3f, 4f, Marks(4));
+			Zone<EventTriggerExit>(3f, 4f, Chains.Marks(4));
 			EventCheckOrbInventory branch = Zone<EventCheckOrbInventory>(9f, 1f, null);
-			branch.ifEnough = Marks(5);
-			branch.ifNotEnough = Marks(6);
+			branch.ifEnough = Chains.Marks(5);
+			branch.ifNotEnough = Chains.Marks(6);
 			branch.gameObject.AddComponent<EventTriggerEnter>().nextInLine = branch;
 			GameObject crate = new GameObject("Crate");
 			crate.transform.position = new Vector2(25f, 6f);
 			crate.AddComponent<BoxCollider2D>();
 			crate.AddComponent<Rigidbody2D>();
-			Zone<EventTriggerEnter>(24f, 2f, Marks(7));
-			EventStartOnGetKey onKey = new GameObject("OnKey").AddComponent<EventStartOnGetKey>();
-			Inspector(onKey, "otherEventsToTrigger", new EventBase[0]);
-			onKey.nextInLine = Marks(8);
-			EventTriggerOnInteract interact = Zone<EventTriggerOnInteract>(12f, 6f, Marks(9));
+			Zone<EventTriggerEnter>(24f, 2f, Chains.Marks(7));
+			Chains.OnKey(KeyCode.I, Chains.Marks(8));
+			EventTriggerOnInteract interact = Zone<EventTriggerOnInteract>(12f, 6f, Chains.Marks(9));
 			interact.turnColliderOffOnTrigger = true;
 			Inspector(interact, "delayBeforeCanTriggerAgain", 0f);
 		});

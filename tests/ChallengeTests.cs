@@ -5,28 +5,6 @@ using Xunit;
 
 public class ChallengeTests : Scene
 {
-	static T Step<T>(string name, EventBase next = null) where T : EventBase
-	{
-		T step = new GameObject(name).AddComponent<T>();
-		step.nextInLine = next;
-		return step;
-	}
-
-	static EventStartOnGetKey OnKey(KeyCode key, EventBase next)
-	{
-		EventStartOnGetKey start = Step<EventStartOnGetKey>("On" + key, next);
-		Inspector(start, "keyToPress", key);
-		Inspector(start, "otherEventsToTrigger", new EventBase[0]);
-		return start;
-	}
-
-	static EventSetSaveEvent Saves(int id)
-	{
-		EventSetSaveEvent save = Step<EventSetSaveEvent>("Save" + id);
-		save.eventId = id;
-		return save;
-	}
-
 	[Fact]
 	public void TheDoorAndTheRaceKeepTheirTwoMinutesAndTheBridgeSneakIsGrantedOnTheSecondBox()
 	{
@@ -40,29 +18,28 @@ public class ChallengeTests : Scene
 			new GameObject("InventoryManager").AddComponent<InventoryManager>();
 			new GameObject("SettingsManager").AddComponent<SettingsManager>().enabled = false;
 			new GameObject("EventBridgeManager").AddComponent<EventBridgeManager>();
-			Step<EventStart>("AtStart", Step<EventDomKyrkan>("BellRung"));
-			EventDomkyrkanManager cathedral = Step<EventDomkyrkanManager>("Cathedral");
+			Chains.Step<EventStart>(new GameObject("AtStart"), Chains.Step<EventDomKyrkan>(new GameObject("BellRung")));
+			EventDomkyrkanManager cathedral = Chains.Step<EventDomkyrkanManager>(new GameObject("Cathedral"));
 			door = new GameObject("Door");
 			door.transform.position = new Vector2(10f, 0f);
 			cathedral.doorObject = door;
-			cathedral.closeDoorSfx = ScriptableObject.CreateInstance<AudioFiles>();
-			cathedral.closeDoorSfx.audioClip = new[] { AudioClip.Create("Close", 4410, 1, 44100, false) };
+			cathedral.closeDoorSfx = Level.Sound("Close");
 
-			won = Step<EventNinjaRaceManager>("RaceWon");
-			won.loseRaceEvent = Saves(1);
-			lost = Step<EventNinjaRaceManager>("RaceLost");
-			lost.loseRaceEvent = Saves(2);
-			EventNinjaRace startWon = Step<EventNinjaRace>("StartWon");
+			won = Chains.Step<EventNinjaRaceManager>(new GameObject("RaceWon"));
+			won.loseRaceEvent = Chains.Marks(1);
+			lost = Chains.Step<EventNinjaRaceManager>(new GameObject("RaceLost"));
+			lost.loseRaceEvent = Chains.Marks(2);
+			EventNinjaRace startWon = Chains.Step<EventNinjaRace>(new GameObject("StartWon"));
 			startWon.ninjaManager = won;
-			EventNinjaRace startLost = Step<EventNinjaRace>("StartLost", startWon);
+			EventNinjaRace startLost = Chains.Step<EventNinjaRace>(new GameObject("StartLost"), startWon);
 			startLost.ninjaManager = lost;
-			OnKey(KeyCode.R, startLost);
-			OnKey(KeyCode.F, won);
+			Chains.OnKey(KeyCode.R, startLost);
+			Chains.OnKey(KeyCode.F, won);
 			for (int i = 0; i < 2; i++)
 			{
-				boxes[i] = Step<EventBridgeAchievement>("Box" + i);
+				boxes[i] = Chains.Step<EventBridgeAchievement>(new GameObject("Box" + i));
 				boxes[i].boxColToSend = boxes[i].gameObject.AddComponent<BoxCollider2D>();
-				OnKey(KeyCode.Alpha1 + i, boxes[i]);
+				Chains.OnKey(KeyCode.Alpha1 + i, boxes[i]);
 			}
 		});
 		Host.Frames(2);

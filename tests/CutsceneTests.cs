@@ -5,28 +5,6 @@ using Xunit;
 
 public class CutsceneTests : Scene
 {
-	static T Then<T>(EventBase step) where T : EventBase
-	{
-		T next = step.gameObject.AddComponent<T>();
-		step.nextInLine = next;
-		return next;
-	}
-
-	static EventStartOnGetKey OnKey(KeyCode key)
-	{
-		EventStartOnGetKey start = new GameObject("On" + key).AddComponent<EventStartOnGetKey>();
-		Inspector(start, "keyToPress", key);
-		Inspector(start, "otherEventsToTrigger", new EventBase[0]);
-		return start;
-	}
-
-	static Transform Mark(string name, Vector2 at)
-	{
-		Transform mark = new GameObject(name).transform;
-		mark.position = at;
-		return mark;
-	}
-
 	[Fact]
 	public void SheWalksToHerMarkHidesTeleportsWithTheCameraAndGetsControlBack()
 	{
@@ -35,23 +13,23 @@ public class CutsceneTests : Scene
 		{
 			EventTogglePlayerMovementScript stop = Areas.Chain<EventTogglePlayerMovementScript>("Cutscene", 10f, 1f);
 			stop.GetComponent<EventTriggerEnter>().turnColliderOffOnTrigger = true;
-			EventMovePlayer walk = Then<EventMovePlayer>(stop);
-			walk.playerPlacementPosition = Mark("Mark", new Vector2(16f, 0f));
+			EventMovePlayer walk = Chains.Then<EventMovePlayer>(stop);
+			walk.playerPlacementPosition = Chains.Mark("Mark", new Vector2(16f, 0f));
 			walk.triggerNextAfterMoveIsDone = true;
-			Then<EventPlayZoeAnimation>(walk).zoeAnimationToPlay = EventPlayZoeAnimation.ZoeAnimations.attack;
-			Then<EventHidePlayerSprite>(Then<EventPauseAnimation>(walk.nextInLine));
+			Chains.Then<EventPlayZoeAnimation>(walk).zoeAnimationToPlay = EventPlayZoeAnimation.ZoeAnimations.attack;
+			Chains.Then<EventHidePlayerSprite>(Chains.Then<EventPauseAnimation>(walk.nextInLine));
 
-			EventTeleportPlayer teleport = Then<EventTeleportPlayer>(OnKey(KeyCode.T));
-			teleport.teleportPos = Mark("Inside", new Vector2(50f, Level.StandY(0f)));
-			teleport.cameraPos = Mark("InsideCamera", Areas.Room(1));
+			EventTeleportPlayer teleport = Chains.Then<EventTeleportPlayer>(Chains.OnKey(KeyCode.T));
+			teleport.teleportPos = Chains.Mark("Inside", new Vector2(50f, Level.StandY(0f)));
+			teleport.cameraPos = Chains.Mark("InsideCamera", Areas.Room(1));
 			teleport.teleportsInside = true;
 			inside = teleport.parallaxObject = new GameObject("Parallax");
-			EventHidePlayerSprite show = Then<EventHidePlayerSprite>(Then<EventPauseAnimation>(teleport));
+			EventHidePlayerSprite show = Chains.Then<EventHidePlayerSprite>(Chains.Then<EventPauseAnimation>(teleport));
 			Inspector(teleport.nextInLine, "play", true);
 			Inspector(show, "enable", true);
-			Inspector(Then<EventTogglePlayerMovementScript>(show), "toggleOn", true);
+			Inspector(Chains.Then<EventTogglePlayerMovementScript>(show), "toggleOn", true);
 
-			Then<EventKillPlayer>(OnKey(KeyCode.K));
+			Chains.Then<EventKillPlayer>(Chains.OnKey(KeyCode.K));
 		});
 		Areas.Start(Level.Name);
 		Transform zoe = Areas.Zoe.transform;

@@ -4,14 +4,6 @@ using Xunit;
 
 public class EventAudioTests : Scene
 {
-	static AudioFiles Sound(string name)
-	{
-		AudioFiles file = ScriptableObject.CreateInstance<AudioFiles>();
-		file.audioClip = new[] { AudioClip.Create(name, 44100 * 30, 1, 44100, false) };
-		file.volume = 0.5f;
-		return file;
-	}
-
 	static MusicFiles Song(string name)
 	{
 		MusicFiles file = ScriptableObject.CreateInstance<MusicFiles>();
@@ -19,18 +11,12 @@ public class EventAudioTests : Scene
 		return file;
 	}
 
-	static T Step<T>(GameObject chain, EventBase next) where T : EventBase
-	{
-		T step = chain.AddComponent<T>();
-		step.nextInLine = next;
-		return step;
-	}
-
 	[Fact]
 	public void AChainPlaysStopsAndMutesMusicSoundsAndAmbience()
 	{
 		MusicFiles first = Song("First"), second = Song("Second");
-		AudioFiles door = Sound("Door"), town = Sound("Town");
+		AudioFiles door = Level.Sound("Door", 30f), town = Level.Sound("Town", 30f);
+		door.volume = 0.5f;
 		AudioSource music = null, ambience = null, fountain = null;
 		Host.Build(() =>
 		{
@@ -44,26 +30,26 @@ public class EventAudioTests : Scene
 			fountain = new GameObject("Fountain").AddComponent<AudioSource>();
 
 			GameObject atStart = new GameObject("AtStart");
-			EventPlayAmbience toTown = Step<EventPlayAmbience>(atStart, null);
+			EventPlayAmbience toTown = Chains.Step<EventPlayAmbience>(atStart, null);
 			Inspector(toTown, "sceneAmbienceToPlay", "Town");
 			Inspector(toTown, "setToCorrectVolume", true);
-			EventToggleAudioSource mute = Step<EventToggleAudioSource>(atStart, toTown);
+			EventToggleAudioSource mute = Chains.Step<EventToggleAudioSource>(atStart, toTown);
 			mute.audioSource = fountain;
 			mute.mute = true;
-			EventPlaySound sound = Step<EventPlaySound>(atStart, mute);
+			EventPlaySound sound = Chains.Step<EventPlaySound>(atStart, mute);
 			sound.soundEffect = door;
-			EventPlayMusic ifQuiet = Step<EventPlayMusic>(atStart, sound);
+			EventPlayMusic ifQuiet = Chains.Step<EventPlayMusic>(atStart, sound);
 			ifQuiet.musicFile = second;
 			Inspector(ifQuiet, "onlyPlayIfNoMusicIsPlaying", true);
-			EventPlayMusic play = Step<EventPlayMusic>(atStart, ifQuiet);
+			EventPlayMusic play = Chains.Step<EventPlayMusic>(atStart, ifQuiet);
 			play.musicFile = first;
-			Step<EventStart>(atStart, play);
+			Chains.Step<EventStart>(atStart, play);
 
 			GameObject onKey = new GameObject("OnKey");
-			EventPlayMusic afterStop = Step<EventPlayMusic>(onKey, null);
+			EventPlayMusic afterStop = Chains.Step<EventPlayMusic>(onKey, null);
 			afterStop.musicFile = second;
 			Inspector(afterStop, "onlyPlayIfNoMusicIsPlaying", true);
-			Step<EventStartOnGetKey>(onKey, Step<EventStopMusic>(onKey, afterStop));
+			Chains.OnKey(KeyCode.I, Chains.Step<EventStopMusic>(onKey, afterStop));
 		});
 		Host.Frames(2);
 

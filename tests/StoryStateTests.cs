@@ -5,16 +5,9 @@ using Xunit;
 
 public class StoryStateTests : Scene
 {
-	static T Step<T>(GameObject chain, EventBase next) where T : EventBase
-	{
-		T step = chain.AddComponent<T>();
-		step.nextInLine = next;
-		return step;
-	}
-
 	static EventManageSave Manage(GameObject chain, EventManageSave.Types type, EventBase next = null)
 	{
-		EventManageSave step = Step<EventManageSave>(chain, next);
+		EventManageSave step = Chains.Step<EventManageSave>(chain, next);
 		step.type = type;
 		return step;
 	}
@@ -36,12 +29,12 @@ public class StoryStateTests : Scene
 		Host.Build(() =>
 		{
 			GameObject chain = new GameObject("GemBroken");
-			EventSetSaveEvent saveEvent = Step<EventSetSaveEvent>(chain, Step<EventSaveBookGiven>(chain, Manage(chain, EventManageSave.Types.save)));
+			EventSetSaveEvent saveEvent = Chains.Step<EventSetSaveEvent>(chain, Chains.Step<EventSaveBookGiven>(chain, Manage(chain, EventManageSave.Types.save)));
 			saveEvent.eventId = 31;
 			GemScript gem = Gem(7);
-			EventSaveGemId again = Step<EventSaveGemId>(chain, saveEvent);
+			EventSaveGemId again = Chains.Step<EventSaveGemId>(chain, saveEvent);
 			again.gem = gem;
-			EventSaveGemId first = Step<EventSaveGemId>(chain, again);
+			EventSaveGemId first = Chains.Step<EventSaveGemId>(chain, again);
 			first.gem = gem;
 			chain.AddComponent<EventStart>().nextInLine = first;
 		});
@@ -59,8 +52,7 @@ public class StoryStateTests : Scene
 		{
 			loaded = Gem(7);
 			GameObject chain = new GameObject("NewStart");
-			EventStartOnGetKey onKey = Step<EventStartOnGetKey>(chain, Manage(chain, EventManageSave.Types.reset, Manage(chain, EventManageSave.Types.delete)));
-			Inspector(onKey, "otherEventsToTrigger", new EventBase[0]);
+			Chains.OnKey(KeyCode.I, Manage(chain, EventManageSave.Types.reset, Manage(chain, EventManageSave.Types.delete)));
 		});
 		Host.Start(FirstScene.Name);
 		Host.Frames(2);
