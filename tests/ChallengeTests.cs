@@ -11,8 +11,7 @@ public class ChallengeTests : Scene
 		GameObject door = null;
 		EventNinjaRaceManager won = null, lost = null;
 		EventBridgeAchievement[] boxes = new EventBridgeAchievement[2];
-		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
-		Host.Start(FirstScene.Name);
+		Boot();
 		Host.Build(() =>
 		{
 			new GameObject("InventoryManager").AddComponent<InventoryManager>();

@@ -24,8 +24,7 @@ public class StoryStateTests : Scene
 	[Fact]
 	public void SavedGemsEventsAndTheBookComeBackOnceAndResetAndDeleteClearThem()
 	{
-		Host.RegisterScene(FirstScene.Name, FirstScene.Build);
-		Host.Start(FirstScene.Name);
+		Boot();
 		Host.Build(() =>
 		{
 			GameObject chain = new GameObject("GemBroken");
