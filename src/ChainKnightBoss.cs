@@ -234,7 +234,13 @@ public class ChainKnightBoss : BossBaseManager
             case (BossStates.dead):
                 {
                     UpdateHealthBar();
-                    PlatformScript.instance.RewardAchievement("KilledChainKnight");
+                    // A kill through the base class's Die lands here: the knight's own death step runs once.
+                    myState = ChainKnightState.dead;
+                    if (StateUpdated())
+                    {
+                        anim.SetTrigger(animTriggerDie);
+                        PlatformScript.instance.RewardAchievement("KilledChainKnight");
+                    }
                     break;
                 }
         }

@@ -1,0 +1,89 @@
+// A boss room as its scene holds it, for the boss tests: a level scene (tests/Areas.cs) whose first room has the boss's
+// manager with the boss, a door at each side, open until the fight starts, the zone at x 8 whose chain starts the
+// fight, and the banner that names the boss. Zoe enters at x 4 facing right.
+using System;
+using UnityEngine;
+
+public static class BossRoom
+{
+	public const string Name = "BossRoom";
+
+	// Registers the room; boss builds the boss object (inactive until the fight starts) and what else the room holds.
+	public static void Register(int bossId, Func<GameObject> boss)
+	{
+		Areas.Register(Name, 1, new[] { Areas.Entrance(4f, 0) }, () => Build(bossId, boss));
+	}
+
+	// The room's parts, inside a scene's build.
+	public static BossManager Build(int bossId, Func<GameObject> boss)
+	{
+		Menus.Fill(Level.New<EnterAreaScript>("EnterAreaScript"));
+		BossManager manager = Level.New<BossManager>("BossManager");
+		manager.bossId = bossId;
+		manager.bossDoors = new[] { Door(1f), Door(39f) };
+		manager.roomTrigger = Areas.Chain<EventTriggerBossStart>("BossRoomTrigger", 8f, 2f).gameObject;
+		manager.roomTrigger.GetComponent<EventTriggerEnter>().turnColliderOffOnTrigger = true;
+		manager.bossObject = boss();
+		return manager;
+	}
+
+	// Loads the room with what the save holds (the staff at least), walks Zoe into the trigger and waits out the
+	// banner's fade in.
+	public static void Enter(Action<SaveManager> save = null)
+	{
+		Host.Start(Name);
+		SaveManager.instance.staff = 1;
+		save?.Invoke(SaveManager.instance);
+		Host.Seconds(1.5f);
+		Areas.WalkRightTo(8f);
+		Host.Seconds(2.5f);
+	}
+
+	// A door of two pieces that part to let her through; it waits open (awaitClose) until the fight closes it.
+	static BossDoorScript Door(float x)
+	{
+		GameObject go = new GameObject("BossDoor");
+		go.transform.position = new Vector2(x, 2f);
+		BossDoorScript door = Menus.Fill(go.AddComponent<BossDoorScript>());
+		door.doorState = BossDoorScript.DoorStates.awaitClose;
+		door.topPiece.transform.localPosition = new Vector2(0f, 1f);
+		door.bottomPiece.transform.localPosition = new Vector2(0f, -1f);
+		foreach (GameObject piece in new[] { door.topPiece, door.bottomPiece })
+		{
+			piece.layer = Level.GroundLayer;
+			piece.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
+		}
+		door.leftEyes = new[] { Level.Sprite("EyeLeft0"), Level.Sprite("EyeLeft1") };
+		door.rightEyes = new[] { Level.Sprite("EyeRight0"), Level.Sprite("EyeRight1") };
+		return door;
+	}
+
+	// Whether the door stops her: both pieces back in place with their colliders on.
+	public static bool Closed(BossDoorScript door)
+	{
+		return door.bottomPiece.GetComponent<BoxCollider2D>().enabled && door.topPiece.transform.localPosition.y < 1.01f;
+	}
+
+	// A swing of the staff at what stands in front of her: the key, then the message the swing's clip sends (the
+	// stand-in fires no clip events), and the swing's end.
+	public static void Swing()
+	{
+		Host.Tap(KeyCode.X);
+		Host.Frames(2);
+		if (pl_States.instance.state == pl_States.ZoeStates.usingStaff)
+		{
+			pl_Movement.instance.SendMessage("StartActualAttack");
+		}
+		Host.Seconds(0.5f);
+	}
+
+	// Frames until the condition holds, at most the seconds given; whether it held.
+	public static bool Until(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 60 && !condition(); i++)
+		{
+			Host.Frame();
+		}
+		return condition();
+	}
+}

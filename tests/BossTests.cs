@@ -1,0 +1,128 @@
+// The bosses of the dungeons and the Protectors (J48 to J52), each fought in its room (tests/BossRoom.cs).
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BossTests : Scene
+{
+	static GameObject Point(string name, Transform parent, float x, float y)
+	{
+		GameObject point = Level.Child(name, parent);
+		point.transform.position = new Vector2(x, y);
+		return point;
+	}
+
+	// The Chain Knight as its room holds it: the knight (trigger body on the enemy layer, 6 health, its timed state
+	// list beside it) standing right of the room's centre at x 20, the points it flies, shoots and smashes to, the
+	// floor of twelve blocks, the cloud tiles, its health bar, its pooled orb, its explosion and its item, whose
+	// pickup saves the defeat and opens the doors.
+	static ChainKnightBoss knight;
+
+	static GameObject ChainKnight()
+	{
+		Transform room = new GameObject("ChainKnightRoom").transform;
+		GameObject go = Point("ChainKnight", room, 28f, 1.5f);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Animator>();
+		BoxCollider2D body = go.AddComponent<BoxCollider2D>();
+		body.size = new Vector2(2f, 3f);
+		body.isTrigger = true;
+		Level.Child("Canvas", go.transform).AddComponent<Canvas>();
+		knight = Menus.Fill(go.AddComponent<ChainKnightBoss>());
+		knight.healthBar.transform.SetParent(go.GetComponentInChildren<Canvas>().transform);
+		knight.healthValue = 6;
+		knight.movementSpeed = 8f;
+		knight.smashSpeed = 20f;
+		knight.normalMaterial = new Material(Shader.Find("Sprites/Default"));
+		knight.hitMaterial = new Material(Shader.Find("FlashWhite"));
+		Transform points = knight.worldPointsHolder.transform;
+		knight.flyPoints = new[] { Point("FlyLeft", points, 10f, 8f).transform, Point("FlyRight", points, 30f, 8f).transform };
+		Place(points, knight.groundPositionLeft, 12f, 1.5f);
+		Place(points, knight.groundPositionRight, 28f, 1.5f);
+		Place(points, knight.flyShootPositionLeft, 6f, 8f);
+		Place(points, knight.flyShootPositionRight, 34f, 8f);
+		Place(points, knight.roomCenterPosition, 20f, 0f);
+		knight.screenShake = go.AddComponent<EventShakeCamera>();
+		knight.bossRoomGround = Level.Child("RoomGround", go.transform).AddComponent<CKRoomGround>();
+		for (int i = 0; i < 12; i++)
+		{
+			Point("Block" + i, knight.bossRoomGround.transform, 1.5f + 3f * i, -1f).AddComponent<GroundBlock>().gameObject.AddComponent<SpriteRenderer>();
+		}
+		knight.cloudTiles = Level.Child("CloudTiles", go.transform).AddComponent<CKCloudTiles>();
+		knight.cloudTiles.updateRate = 2;
+		knight.projectile = Level.Prefab("EnergyOrb");
+		knight.projectile.AddComponent<CircleCollider2D>().isTrigger = true;
+		knight.projectile.AddComponent<EnergyOrb>();
+		knight.bossExplode = Level.Prefab("BossExplosion");
+		knight.bossItem = Level.Prefab("ChainKnightItem");
+		knight.bossItem.AddComponent<BoxCollider2D>().isTrigger = true;
+		knight.bossItem.AddComponent<BossItemPickup>().bossItem = BossItemPickup.BossItems.bossOne;
+		knight.eventOnPickupToBePlacedOnBossItem = room.gameObject.AddComponent<EventSaveBossDefeated>();
+		go.AddComponent<ChainKnightController>().boss = knight;
+		return go;
+	}
+
+	static void Place(Transform parent, Transform point, float x, float y)
+	{
+		point.SetParent(parent);
+		point.position = new Vector2(x, y);
+	}
+
+	// Zoe walks to x, then faces right.
+	static void WalkTo(float x)
+	{
+		if (pl_Movement.instance.transform.position.x > x)
+		{
+			Host.Press(KeyCode.LeftArrow);
+			BossRoom.Until(() => pl_Movement.instance.transform.position.x < x - 1f, 10f);
+			Host.Release(KeyCode.LeftArrow);
+		}
+		Areas.WalkRightTo(x);
+	}
+
+	[Fact]
+	public void TheChainKnightFightsThroughItsPhasesDiesLeavesItsItemAndGrantsItsAchievement()
+	{
+		BossRoom.Register(1, ChainKnight);
+		BossRoom.Enter(save => DebugManager.instance.godModeActive = true);
+		BossManager room = BossManager.instance;
+		Assert.Contains("The Chain Knight", Host.ScreenTexts());
+		Assert.All(room.bossDoors, door => Assert.True(BossRoom.Closed(door)));
+
+		HashSet<ChainKnightBoss.ChainKnightState> seen = new HashSet<ChainKnightBoss.ChainKnightState>();
+		void Hit(int times)
+		{
+			Assert.True(BossRoom.Until(() => { seen.Add(knight.myState); return knight.myState == ChainKnightBoss.ChainKnightState.vulnerable; }, 40f));
+			WalkTo(knight.transform.position.x - 3f);
+			for (int i = 0; i < times; i++)
+			{
+				BossRoom.Swing();
+				Host.Seconds(1f);
+			}
+		}
+		Hit(3);
+		Assert.Equal(3, knight.healthValue);
+		Assert.Equal(0.5f, knight.healthBar.fillAmount, 0.01);
+		Assert.True(BossRoom.Until(() => knight.phaseState == ChainKnightBoss.ChainKnightPhaseState.second, 10f));
+		Hit(2);
+		Assert.True(BossRoom.Until(() => knight.phaseState == ChainKnightBoss.ChainKnightPhaseState.third, 30f));
+		Hit(1);
+		Assert.Equal(BossBaseManager.BossStates.dead, knight.bossState);
+		Assert.True(knight.anim.GetBool("Die"));
+		Assert.Contains(ChainKnightBoss.ChainKnightState.flyAttack, seen);
+		Assert.Contains(ChainKnightBoss.ChainKnightState.shootFlyFire, seen);
+		Assert.Contains(ChainKnightBoss.ChainKnightState.smash, seen);
+
+		Host.Seconds(3f);
+		Assert.False(knight.gameObject.activeSelf);
+		Areas.WalkRightTo(knight.transform.position.x);
+		Host.Seconds(2f);
+		Assert.Equal(1, SaveManager.instance.bossOne);
+		Assert.Contains(1, SaveManager.instance.bossesDefeated);
+		Assert.All(room.bossDoors, door => Assert.False(BossRoom.Closed(door)));
+		Assert.Contains("ACH_CHAINKNIGHT", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
+	}
+}
