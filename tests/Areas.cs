@@ -15,7 +15,11 @@ public static class Areas
 		{
 			Level.Managers();
 			Level.Ground(20f, -1f, 40f, 2f);
-			Level.Camera(Room(0));
+			// The far background moves a quarter of the camera's slide.
+			GameObject background = new GameObject("BackgroundGFX1");
+			background.transform.position = Background(0);
+			Level.Camera(Room(0)).parallaxObject = background;
+			Level.New<ParallaxSystem>("ParallaxSystem").parallaxHorizontalDivider = 4f;
 			Zoe = Level.Zoe(new Vector2(1f, Level.StandY(0f)));
 			for (int room = 1; room < rooms; room++)
 			{
@@ -62,7 +66,7 @@ public static class Areas
 	// An entrance in a room: Zoe standing at x facing right (1) or left (-1), the camera on that room.
 	public static Entrances Entrance(float x, int room, int direction = 1, bool save = false)
 	{
-		return new Entrances { playerPosition = new Vector2(x, Level.StandY(0f)), cameraPosition = Room(room), startDirection = direction, saveGameWhenEntering = save };
+		return new Entrances { playerPosition = new Vector2(x, Level.StandY(0f)), cameraPosition = Room(room), parallaxPosition = Background(room), startDirection = direction, saveGameWhenEntering = save };
 	}
 
 	// The camera's place on room n.
@@ -81,6 +85,12 @@ public static class Areas
 		}
 		Host.Release(KeyCode.RightArrow);
 		Host.Frame();
+	}
+
+	// Where the background stands when the camera is on room n.
+	public static Vector2 Background(int room)
+	{
+		return new Vector2(20f + 10f * room, 10f);
 	}
 
 	// A trigger box on the ground centred at x, as the scene's event and hazard zones are.

@@ -50,6 +50,7 @@ public class AssistTests : Scene
 		Assert.Equal("Valley", SceneManager.GetActiveScene().name);
 		Assert.Equal(snapshot, (Vector2)pl_Movement.instance.transform.position);
 		Assert.Equal(new Vector3(60f, 10f, -10f), CameraScript.instance.transform.position);
+		Assert.Equal(Areas.Background(1), (Vector2)CameraScript.instance.parallaxObject.transform.position);
 		Vector2 block = pl_AttackMagic.instance.spawnedBlock.transform.position;
 		Assert.Equal(snapshot.x, block.x, 2);
 		Assert.Equal(0.75f, block.y, 2);

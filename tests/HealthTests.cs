@@ -41,6 +41,7 @@ public class HealthTests : Scene
 		Assert.NotSame(zoe, pl_Movement.instance.gameObject);
 		Assert.Equal(new Vector2(savedAt, Level.StandY(0f)), (Vector2)pl_Movement.instance.transform.position);
 		Assert.Equal(new Vector3(60f, 10f, -10f), CameraScript.instance.transform.position);
+		Assert.Equal(Areas.Background(1), (Vector2)CameraScript.instance.parallaxObject.transform.position);
 		Assert.Equal(3, pl_Health.instance.healthValue);
 		Assert.Same(HudManager.instance.healthNumberSprites[3], HudManager.instance.healthNumber.sprite);
 	}

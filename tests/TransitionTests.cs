@@ -55,9 +55,17 @@ public class TransitionTests : Scene
 		Assert.Equal(new Vector2(45f, Level.StandY(0f)), (Vector2)zoe.position);
 		Assert.Equal(-1f, zoe.localScale.x);
 		Assert.Equal(new Vector3(60f, 10f, -10f), CameraScript.instance.transform.position);
+		Assert.Equal(Areas.Background(1), (Vector2)CameraScript.instance.parallaxObject.transform.position);
 		Assert.Equal(2, pl_Health.instance.healthValue);
 		Assert.Contains("First Dungeon", Host.ScreenTexts());
 		Assert.NotEmpty(Directory.GetFiles(dataFolder, "SaveSlot*"));
+
+		// Back into the first room, the background slides on from where the entrance put it.
+		Host.Press(KeyCode.LeftArrow);
+		Host.Seconds(1f);
+		Host.Release(KeyCode.LeftArrow);
+		Host.Seconds(0.5f);
+		Assert.Equal(Areas.Background(0), (Vector2)CameraScript.instance.parallaxObject.transform.position);
 	}
 
 	// A door Zoe stands in front of, and the room its other door is in.
