@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -74,15 +73,6 @@ public abstract class Scene : IDisposable
 	// The Inspector's part: sets a serialized field of a component, a private one too.
 	protected static void Inspector(object target, string field, object value)
 	{
-		for (Type type = target.GetType(); type != null; type = type.BaseType)
-		{
-			FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (info != null)
-			{
-				info.SetValue(target, value);
-				return;
-			}
-		}
-		throw new ArgumentException(target.GetType().Name + " has no field " + field);
+		Level.Inspector(target, field, value);
 	}
 }
