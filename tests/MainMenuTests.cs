@@ -55,7 +55,7 @@ public class MainMenuTests : Scene
 
 		Transform canvas = Level.New<Canvas>("Canvas").transform;
 		Calibration.Build(BrightnessSetting.BrightnessScenes.inGame, canvas);
-		Level.New<FeatsScript>("FeatsScript").featsNode = Menus.Child("FeatsNode", canvas).transform;
+		Menus.Feats(canvas);
 
 		MainMenuScript menu = Level.New<MainMenuScript>("MainMenuScript");
 		menu.anim = menu.gameObject.AddComponent<Animator>();

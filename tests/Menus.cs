@@ -1,5 +1,5 @@
-// Builders the menu tests share: the Inspector's part of a scene file (every object field it sets) and the settings
-// menu prefab that the main menu and the pause menu each put in their scene.
+// Builders the menu tests share: the Inspector's part of a scene file (every object field it sets), labels, sounds
+// and the main menu's feats screen.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -100,27 +100,30 @@ public static class Menus
 		return file;
 	}
 
-	// The settings menu prefab: its main page (audio, then quit to menu and credits, which only the game keeps), a
-	// video page with one entry, and the accept prompt.
-	public static GameObject Settings()
+	// The main menu's feats screen: two pages of three feats, the middle one of the first hidden while locked, and the
+	// count of completed feats beside them.
+	public static FeatsScript Feats(Transform canvas)
 	{
-		GameObject prefab = Host.NewPrefab("Settings");
-		SettingsManager settings = prefab.AddComponent<SettingsManager>();
-		settings.mainNode = Child("MainNode", prefab.transform);
-		settings.videoNode = Child("VideoNode", prefab.transform);
-		settings.allNodes = new[] { settings.mainNode, settings.videoNode };
-		settings.mainNodeList.Add(Label("Settings_Audio", settings.mainNode.transform).gameObject.AddComponent<OrderNode>());
-		foreach (bool credits in new[] { false, true })
+		FeatsScript feats = Child("Feats", canvas).AddComponent<FeatsScript>();
+		feats.pages = new[]
 		{
-			GameObject entry = Label(credits ? "Settings_Credits" : "Settings_QuitToMenu", settings.mainNode.transform).gameObject;
-			entry.AddComponent<PressQuitToMenu>().creditsInstead = credits;
-			OrderNode node = entry.AddComponent<OrderNode>();
-			node.settingsConditions = new[] { new SettingsConditions { removeIfRequirementMet = SettingsConditions.SettConditions.removeIfInMenu } };
-			settings.mainNodeList.Add(node);
-		}
-		settings.videoNodeList.Add(Label("Settings_Resolution", settings.videoNode.transform).gameObject.AddComponent<OrderNode>());
-		settings.acceptButton = Label("Game_SaveContinue", prefab.transform);
-		Fill(settings);
-		return prefab;
+			Page(FeatsPages.AchievementType.killedSerpent, FeatsPages.AchievementType.bridgeSneak, FeatsPages.AchievementType.catacombsAllLit),
+			Page(FeatsPages.AchievementType.finishedGame, FeatsPages.AchievementType.dieInValleyWater, FeatsPages.AchievementType.ghostFallThreeTimes),
+		};
+		feats.pages[0].midHidden = true;
+		Fill(feats);
+		Label("Ach_Completed", feats.featsNode).gameObject.AddComponent<FeatsCompleted>();
+		return feats;
+	}
+
+	// A page of three feats, each named by its type.
+	static FeatsPages Page(FeatsPages.AchievementType top, FeatsPages.AchievementType mid, FeatsPages.AchievementType bot)
+	{
+		return new FeatsPages
+		{
+			topAchievement = top, topFeatNameId = "Ach_" + top, topFeatDescriptionId = "Ach_" + top + "_Desc",
+			midAchievement = mid, midFeatNameId = "Ach_" + mid, midFeatDescriptionId = "Ach_" + mid + "_Desc",
+			botAchievement = bot, botFeatNameId = "Ach_" + bot, botFeatDescriptionId = "Ach_" + bot + "_Desc",
+		};
 	}
 }

@@ -184,7 +184,8 @@ public class PauseMenuTests : Scene
 		Assert.Contains("ACH_ALLORBSUPGRADE", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
 	}
 
-	// Playing from a slot that holds no file yet: to the pause menu's settings page, down to an entry, pressing it.
+	// Playing from a slot that holds no file yet: to the pause menu's settings page, down to an entry (audio, video,
+	// language, controls, reset, quit to menu, credits), pressing it.
 	void PressSettingsEntry(int slot, int entry)
 	{
 		Play(save =>
@@ -209,7 +210,7 @@ public class PauseMenuTests : Scene
 	[Fact]
 	public void QuitToMenuSavesTheSlotAndLoadsTheMenuAndTheCreditsEntryLoadsThemWithoutSaving()
 	{
-		PressSettingsEntry(2, 1);
+		PressSettingsEntry(2, 5);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Restart();
 		Host.Build(Level.Managers);
@@ -220,7 +221,7 @@ public class PauseMenuTests : Scene
 		Assert.InRange(SaveManager.instance.gameplayTimer, 2f, 10f);
 
 		Restart();
-		PressSettingsEntry(3, 2);
+		PressSettingsEntry(3, 6);
 		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
 		// The roll moves, and its skip fills, with game time: the pause's stop must not come along.
 		Assert.Equal(1f, Time.timeScale);

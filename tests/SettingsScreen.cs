@@ -76,6 +76,21 @@ public static class SettingsScreen
 		return prefab;
 	}
 
+	// The pause menu's settings prefab: the rows that only the game keeps end its main page, quit to the menu and the
+	// credits.
+	public static GameObject InGame()
+	{
+		GameObject prefab = Prefab();
+		SettingsManager settings = prefab.GetComponent<SettingsManager>();
+		foreach (bool credits in new[] { false, true })
+		{
+			PressQuitToMenu row = Row<PressQuitToMenu>(settings.mainNodeList, settings.mainNode, credits ? "Settings_Credits" : "Settings_QuitToMenu", OrderNode.ParentNodes.main, OrderNode.NodesToEnter.none);
+			row.creditsInstead = credits;
+			row.GetComponent<OrderNode>().settingsConditions = new[] { new SettingsConditions { removeIfRequirementMet = SettingsConditions.SettConditions.removeIfInMenu } };
+		}
+		return prefab;
+	}
+
 	// A row of the main page that opens a page; the controls page's rows open the remap pages.
 	static void Open(SettingsManager settings, PressOpenCloseNodes.NodesToEnter page, string id, AudioFiles click)
 	{

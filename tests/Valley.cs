@@ -68,7 +68,7 @@ public class Valley
 		pause.hierarchyMapNode = pause.mapSlideNode.transform;
 		pause.hierarchySettingsNode = pause.settingSlideNode.transform;
 		pause.headerTexts = new[] { "Pause_Map", "Pause_Inventory", "Pause_SkillTree", "Pause_Settings", "Pause_Book" }.Select(id => Menus.Label(id, pause.pauseNode.transform)).ToArray();
-		pause.settingsNode = Menus.Settings();
+		pause.settingsNode = SettingsScreen.InGame();
 		Map();
 		Inventory(pause.inventorySlideNode.transform);
 		SkillTree(pause.skillSlideNode.transform);
