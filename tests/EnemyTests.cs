@@ -128,4 +128,82 @@ public class EnemyTests : Scene
 		shielder.shield.AddComponent<ShielderShield>();
 		return shielder;
 	}
+
+	// An eye on the wall at (x, y) with its backing, the shot its pool fires and its timings, shut as it starts.
+	static EyeEnemy Eye(float x, float y)
+	{
+		EyeEnemy eye = Enemy<EyeEnemy>("Eye", x, y, 1f, 1f);
+		Level.Child("Background", eye.transform).AddComponent<SpriteRenderer>();
+		eye.projectile = Level.Prefab("EyeShot");
+		eye.projectile.AddComponent<BoxCollider2D>().isTrigger = true;
+		eye.projectile.AddComponent<KlokiProjectile>().speed = 8f;
+		eye.attackAudio = Level.Sound("EyeFire");
+		eye.lookRange = 8f;
+		eye.lookTime = 3f;
+		eye.closedTime = 1.5f;
+		eye.myState = EyeEnemy.EyeState.closed;
+		return eye;
+	}
+
+	// A Torne on the floor at x facing the way given, looking along the floor for her, with its shot, parked in front.
+	static TorneEnemy Torne(float x, bool right)
+	{
+		TorneEnemy torne = Enemy<TorneEnemy>("Torne", x, 1f);
+		torne.startDirection = right;
+		torne.lookRange = 12f;
+		torne.collisionMask = LayerMask.GetMask("Player", "Ground");
+		torne.smoke = Level.Child("Smoke", torne.transform).AddComponent<SpriteRenderer>();
+		torne.attackAudio = Level.Sound("TorneFire");
+		GameObject shot = Level.Child("Shot", torne.transform);
+		shot.transform.localPosition = new Vector2(1.5f, 0f);
+		CircleCollider2D ball = shot.AddComponent<CircleCollider2D>();
+		ball.isTrigger = true;
+		ball.radius = 0.4f;
+		ball.enabled = false;
+		shot.AddComponent<SpriteRenderer>().enabled = false;
+		shot.AddComponent<Animator>();
+		torne.projectile = shot.AddComponent<TorneProjectile>();
+		torne.projectile.speed = 10f;
+		GameObject glow = Level.Child("Glow", shot.transform);
+		glow.AddComponent<SpriteRenderer>();
+		Inspector(torne.projectile, "glow", glow.AddComponent<Glow>());
+		return torne;
+	}
+
+	[Fact]
+	public void EyesHoldFireWhileSheCrouchesAndHitHerStandingATorneShootsAlongTheFloorAndTakesNoHit()
+	{
+		Start(5f, () =>
+		{
+			Eye(10f, 5f);
+			Eye(1f, 6f);
+		});
+		int health = Health;
+		Tap(KeyCode.RightArrow);
+		Host.Press(KeyCode.DownArrow);
+		Host.Seconds(4f);
+		Assert.Equal(health, Health);
+		Host.Release(KeyCode.DownArrow);
+		Host.Seconds(3f);
+		Assert.Equal(health - 1, Health);
+
+		TorneEnemy near = null, far = null;
+		Start(5f, () =>
+		{
+			near = Torne(7f, true);
+			far = Torne(14f, false);
+		});
+		health = Health;
+		Swing();
+		Assert.Equal(EnemyBaseManager.EnemyStates.normal, near.enemyState);
+		Assert.Equal(1, near.healthValue);
+		Host.Seconds(0.5f);
+		Vector3 shot = far.projectile.transform.position;
+		Assert.True(far.projectile.active);
+		Assert.InRange(shot.x, 6f, 12.5f);
+		Assert.Equal(0.8f, shot.y, 0.01);
+		Host.Seconds(1f);
+		Assert.Equal(health - 1, Health);
+		Assert.False(near.projectile.active);
+	}
 }
