@@ -125,4 +125,85 @@ public class BossTests : Scene
 		Assert.All(room.bossDoors, door => Assert.False(BossRoom.Closed(door)));
 		Assert.Contains("ACH_CHAINKNIGHT", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
 	}
+
+	// The Stone Face as its room holds it: the face in the wall at x 20, its eyes a box on the enemy layer at her
+	// height that is there only while they are open, 6 health (the time zone at 5, the third phase at 2), its lids,
+	// lasers and projectile, its item, and the dungeon's time-zone manager with a past and a present layer.
+	static StoneFaceBossScript face;
+	static EventDungeonThreeManager dungeon;
+
+	static GameObject StoneFace()
+	{
+		dungeon = Level.New<EventDungeonThreeManager>("DungeonThreeManager");
+		dungeon.pastLayer = new[] { new GameObject("PastLayer") };
+		dungeon.presentLayer = new[] { new GameObject("PresentLayer") };
+		dungeon.triggerPast = dungeon.gameObject.AddComponent<EventToggleSprite>();
+		dungeon.triggerPresent = dungeon.triggerPast;
+		Level.Inspector(dungeon.triggerPast, "spriteRenderer", dungeon.pastLayer[0].AddComponent<SpriteRenderer>());
+
+		GameObject go = Point("StoneFace", null, 20f, 0.25f);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		BoxCollider2D eyes = go.AddComponent<BoxCollider2D>();
+		eyes.isTrigger = true;
+		eyes.enabled = false;
+		face = go.AddComponent<StoneFaceBossScript>();
+		face.healthValue = 6;
+		face.eyeLidsAnimCtrl = new[] { Level.Child("LidLeft", go.transform).AddComponent<Animator>(), Level.Child("LidRight", go.transform).AddComponent<Animator>() };
+		face.eyeSprites = new[] { Level.Child("EyeLeft", go.transform).AddComponent<SpriteRenderer>(), Level.Child("EyeRight", go.transform).AddComponent<SpriteRenderer>() };
+		Level.Inspector(face, "eyeLidSprites", new[] { face.eyeLidsAnimCtrl[0].gameObject.AddComponent<SpriteRenderer>(), face.eyeLidsAnimCtrl[1].gameObject.AddComponent<SpriteRenderer>() });
+		Level.Inspector(face, "eyeIrisPositions", new[] { face.eyeSprites[0].transform, face.eyeSprites[1].transform });
+		Level.Inspector(face, "normalMaterial", new Material(Shader.Find("Sprites/Default")));
+		Level.Inspector(face, "hitMaterial", new Material(Shader.Find("FlashWhite")));
+		face.pathInwalls = new PathInWallScript[0];
+		Menus.Fill(face);
+		face.spinObject.AddComponent<Animator>();
+		face.pastFace = Level.Sprite("PastFace");
+		face.laserMask = LayerMask.GetMask("Ground", "Player");
+		face.onlyGroundMask = LayerMask.GetMask("Ground");
+		face.dungeonThreeManager = dungeon;
+		face.projectile = Level.Prefab("StoneFaceProjectile");
+		face.projectile.AddComponent<SpriteRenderer>();
+		face.projectile.AddComponent<BoxCollider2D>().isTrigger = true;
+		face.projectile.AddComponent<OneClipSpriteAnimationScript>().sprites = new[] { Level.Sprite("Projectile0"), Level.Sprite("Projectile1") };
+		face.projectile.AddComponent<StoneFaceProjectile>();
+		face.bossExplode = Level.Prefab("BossExplosion");
+		face.bossItem = Level.Prefab("StoneFaceItem");
+		return go;
+	}
+
+	[Fact]
+	public void TheStoneFaceIsHitOnlyWithOpenEyesMovesTheTimeZoneAndGrantsItsAchievement()
+	{
+		BossRoom.Register(3, StoneFace);
+		BossRoom.Enter(save => DebugManager.instance.godModeActive = true);
+		Assert.Contains("The Stone Face", Host.ScreenTexts());
+		BoxCollider2D eyes = face.GetComponent<BoxCollider2D>();
+		Areas.WalkRightTo(15f);
+		Assert.True(BossRoom.Until(() => !eyes.enabled, 5f));
+		BossRoom.Swing();
+		Assert.Equal(6, face.healthValue);
+
+		void HitTo(int health)
+		{
+			while (face.healthValue > health && BossRoom.Until(() => eyes.enabled && !face.invincible && face.bossState == BossBaseManager.BossStates.normal, 30f))
+			{
+				BossRoom.Swing();
+			}
+			Assert.Equal(health, face.healthValue);
+		}
+		HitTo(5);
+		Assert.Equal(StoneFaceBossScript.StoneFacePhases.TimeZone, face.stoneFacePhase);
+		Assert.True(BossRoom.Until(() => face.stoneFacePhase == StoneFaceBossScript.StoneFacePhases.PhaseTwo, 10f));
+		Assert.Equal(1, dungeon.currentState);
+		Assert.True(dungeon.pastLayer[0].activeSelf);
+		Assert.False(dungeon.presentLayer[0].activeSelf);
+		Assert.Same(face.pastFace, face.stoneFace.sprite);
+		HitTo(2);
+		Assert.Equal(StoneFaceBossScript.StoneFacePhases.PhaseThree, face.stoneFacePhase);
+		HitTo(0);
+		Host.Frames(2);
+		Assert.Equal(StoneFaceBossScript.StoneFacePhases.dead, face.stoneFacePhase);
+		Assert.False(face.healthBar.gameObject.activeSelf);
+		Assert.Contains("ACH_STONEFACE", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
+	}
 }
