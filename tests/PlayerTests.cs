@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.UI;
 using Xunit;
 
 public class PlayerTests : Scene
@@ -272,5 +273,61 @@ public class PlayerTests : Scene
 		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
 		Assert.InRange(Zoe.position.x, 7.5f, 8.5f);
 		Assert.False(ring.recharged);
+	}
+
+	// A pacifist game with the staff: two flies, one to hit and one to kill, the popups, the HUD's rose and the ending's
+	// zone that checks the run.
+	PacifistRoseActive Pacifist(out FlyEnemy front, out FlyEnemy behind)
+	{
+		FlyEnemy hit = null, kill = null;
+		PacifistRoseActive rose = null;
+		Start(10f, () =>
+		{
+			hit = Fly(11.3f, 1.25f, 2);
+			kill = Fly(8.4f, 1.25f, 1);
+			WorldPieces.Popups();
+			rose = Level.Child("Rose", Level.New<Canvas>("HUD").transform).AddComponent<PacifistRoseActive>();
+			Level.Inspector(rose, "roseSprite", rose.gameObject.AddComponent<Image>());
+			Level.Inspector(rose, "roseSpriteWithered", Level.Child("Withered", rose.transform).AddComponent<Image>());
+			WorldPieces.Zone<EventFinishPacifistTrigger>("Ending", 25f, 2f);
+		}, save: save =>
+		{
+			save.staff = 1;
+			save.rose = 1;
+			save.pacifistModeEnabled = 1;
+		});
+		front = hit;
+		behind = kill;
+		return rose;
+	}
+
+	[Fact]
+	public void AKillBreaksThePacifistRoseAndARunWithoutOneGrantsFinishedPacifist()
+	{
+		string achievements = System.IO.Path.Combine(dataFolder, "achievements.txt");
+		PacifistRoseActive rose = Pacifist(out FlyEnemy front, out FlyEnemy behind);
+		Assert.True(rose.GetComponent<Image>().enabled);
+		Tap(KeyCode.LeftArrow, 2);
+		Swing();
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, behind.enemyState);
+		Assert.Contains("Pacifist mode failed", Host.ScreenTexts());
+		Assert.True(Level.Playing("FailedPacifist"));
+		Assert.Equal(1, SaveManager.instance.brokenRose);
+		Host.Seconds(2f);
+		Assert.False(rose.GetComponent<Image>().enabled);
+		Hold(3f, KeyCode.RightArrow);
+		Assert.Equal(0, SaveManager.instance.pacifistComplete);
+		Assert.False(System.IO.File.Exists(achievements));
+
+		rose = Pacifist(out front, out behind);
+		Swing();
+		Assert.Equal(1, front.healthValue);
+		Assert.Equal(0, SaveManager.instance.brokenRose);
+		Assert.True(rose.GetComponent<Image>().enabled);
+		Assert.DoesNotContain("Pacifist mode failed", Host.ScreenTexts());
+		Hold(3f, KeyCode.RightArrow);
+		Assert.Equal(1, SaveManager.instance.pacifistComplete);
+		Assert.Contains("You beat Pacifist mode!", Host.ScreenTexts());
+		Assert.Equal(new[] { "ACH_FINISHPACIFIST" }, System.IO.File.ReadAllLines(achievements));
 	}
 }
