@@ -1,6 +1,7 @@
 // Level scenes as the game loads them into one another: each holds Level's parts, the scene's fade, game over screen,
 // music and translations, and a LevelStartScript with the level's entrances, which places Zoe, the camera and the
 // background when the scene loads. Rooms are 40 wide: room n has its camera at (20 + 40 n, 10) and ground under it.
+// Her block and bubble spells' prefabs are here too, for the levels where she casts them.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -111,5 +112,59 @@ public static class Areas
 		GameObject zone = Zone(name, x, width);
 		zone.AddComponent<EventTriggerEnter>().nextInLine = zone.AddComponent<T>();
 		return zone.GetComponent<T>();
+	}
+
+	// Her block spell as its prefab holds it: a box 1.5 wide that falls, its checks around it.
+	public static GameObject Block()
+	{
+		GameObject prefab = Spell("Block", new Vector2(1.5f, 1.5f));
+		Rigidbody2D body = prefab.GetComponent<Rigidbody2D>();
+		body.gravityScale = 5f;
+		body.constraints = RigidbodyConstraints2D.FreezeRotation;
+		GenericBlockScript script = prefab.AddComponent<GenericBlockScript>();
+		script.groundBelowMask = LayerMask.GetMask("Ground");
+		script.rightCheck = Point(prefab, 0.8f, 0f);
+		script.leftCheck = Point(prefab, -0.8f, 0f);
+		script.groundChecks = new[] { Point(prefab, -0.7f, -0.8f), Point(prefab, 0.7f, -0.8f) };
+		script.playerChecks = new[] { Point(prefab, -0.7f, 0.85f), Point(prefab, 0.7f, 0.85f) };
+		script.playerBelowChecks = new[] { Point(prefab, -0.7f, -0.85f), Point(prefab, 0.7f, -0.85f) };
+		script.allSideChecks = new[] { Point(prefab, -0.8f, 0.7f), Point(prefab, -0.8f, -0.7f), Point(prefab, 0.8f, 0.7f), Point(prefab, 0.8f, -0.7f) };
+		script.waterChecks = new[] { Point(prefab, 0f, 0.7f), Point(prefab, 0f, -0.7f) };
+		script.waterPlayerChecks = new[] { Point(prefab, -0.7f, 0.9f), Point(prefab, 0.7f, 0.9f) };
+		Menus.Fill(script, 2);
+		return prefab;
+	}
+
+	// Her bubble spell as its prefab holds it, with its trap.
+	public static GameObject Bubble()
+	{
+		GameObject prefab = Spell("Bubble", new Vector2(1.5f, 1f));
+		prefab.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+		BubbleScript bubble = prefab.AddComponent<BubbleScript>();
+		bubble.destroyLayers = LayerMask.GetMask("Ground");
+		Level.Child("Trap", prefab.transform).AddComponent<BubbleTrapScript>();
+		Menus.Fill(bubble, 2);
+		// Nothing is trapped in a new bubble.
+		bubble.trappedObject = null;
+		return prefab;
+	}
+
+	// A spell's prefab: a solid body on the ground layer, which she stands on.
+	static GameObject Spell(string name, Vector2 size)
+	{
+		GameObject prefab = Host.NewPrefab(name);
+		prefab.layer = Level.GroundLayer;
+		prefab.AddComponent<SpriteRenderer>();
+		prefab.AddComponent<Animator>();
+		prefab.AddComponent<BoxCollider2D>().size = size;
+		prefab.AddComponent<Rigidbody2D>();
+		return prefab;
+	}
+
+	static Transform Point(GameObject spell, float x, float y)
+	{
+		Transform point = Level.Child("Check", spell.transform).transform;
+		point.localPosition = new Vector2(x, y);
+		return point;
 	}
 }

@@ -11,7 +11,7 @@ public class AssistTests : Scene
 		// Valley: she enters near the end of the first room; spikes wait in the second.
 		Areas.Register("Valley", 2, new[] { Areas.Entrance(37.5f, 0) }, () =>
 		{
-			Areas.Zoe.GetComponent<pl_AttackMagic>().magicList[0] = Block();
+			Areas.Zoe.GetComponent<pl_AttackMagic>().magicList[0] = Areas.Block();
 			Popup();
 			Areas.Zone("Spikes", 50f, 2f, 1f).AddComponent<DamageTrigger>().damageValue = 3;
 		});
@@ -67,37 +67,5 @@ public class AssistTests : Scene
 		}
 		popup.descriptionText = Menus.Label("Assist_Description", popup.transform, "Assist_QuickRespawnDescription", "Assist_ItemsOnMapDescription");
 		Menus.Fill(popup);
-	}
-
-	// The block spell as its prefab holds it: a solid box 1.5 wide on the ground layer, its checks around it.
-	static GameObject Block()
-	{
-		GameObject prefab = Host.NewPrefab("Block");
-		prefab.layer = Level.GroundLayer;
-		prefab.AddComponent<SpriteRenderer>();
-		prefab.AddComponent<Animator>();
-		prefab.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
-		Rigidbody2D body = prefab.AddComponent<Rigidbody2D>();
-		body.gravityScale = 5f;
-		body.constraints = RigidbodyConstraints2D.FreezeRotation;
-		GenericBlockScript script = prefab.AddComponent<GenericBlockScript>();
-		script.groundBelowMask = LayerMask.GetMask("Ground");
-		script.rightCheck = Point(prefab, 0.8f, 0f);
-		script.leftCheck = Point(prefab, -0.8f, 0f);
-		script.groundChecks = new[] { Point(prefab, -0.7f, -0.8f), Point(prefab, 0.7f, -0.8f) };
-		script.playerChecks = new[] { Point(prefab, -0.7f, 0.85f), Point(prefab, 0.7f, 0.85f) };
-		script.playerBelowChecks = new[] { Point(prefab, -0.7f, -0.85f), Point(prefab, 0.7f, -0.85f) };
-		script.allSideChecks = new[] { Point(prefab, -0.8f, 0.7f), Point(prefab, -0.8f, -0.7f), Point(prefab, 0.8f, 0.7f), Point(prefab, 0.8f, -0.7f) };
-		script.waterChecks = new[] { Point(prefab, 0f, 0.7f), Point(prefab, 0f, -0.7f) };
-		script.waterPlayerChecks = new[] { Point(prefab, -0.7f, 0.9f), Point(prefab, 0.7f, 0.9f) };
-		Menus.Fill(script, 2);
-		return prefab;
-	}
-
-	static Transform Point(GameObject block, float x, float y)
-	{
-		Transform point = Level.Child("Check", block.transform).transform;
-		point.localPosition = new Vector2(x, y);
-		return point;
 	}
 }

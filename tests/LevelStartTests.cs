@@ -57,4 +57,45 @@ public class LevelStartTests : Scene
 		Assert.Equal(new Vector3(60f, 10f, -10f), CameraScript.instance.transform.position);
 		Assert.Equal(("", 0), (save.nextArea, save.comingFromMenu));
 	}
+
+	// A snapshot taken on a ladder puts her back on it; one taken on her bubble brings the bubble back under her.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TheAssistSnapshotPutsHerBackOnHerLadderOrBubble(bool ladder)
+	{
+		Areas.Register("Valley", 1, new[] { Areas.Entrance(5f, 0) }, () =>
+		{
+			Level.Ladder(30f, 10f);
+			Areas.Zoe.GetComponent<pl_AttackMagic>().magicList[1] = Areas.Bubble();
+		});
+		Areas.Start("Valley");
+		SaveManager save = SaveManager.instance;
+		SystemSaveSettings.instance.assistModeRespawn = 1;
+		save.assistArea = "Valley";
+		(save.assistPlayerStartX, save.assistPlayerStartY, save.assistCameraStartX, save.assistCameraStartY, save.assistDirection) = (31f, 4f, 20f, 10f, 1);
+		save.assistClimbing = ladder;
+		save.assistBubble = !ladder;
+		save.assistBubblePosition = new Vector2(31f, 2.3f);
+
+		SceneManager.LoadScene("Valley");
+		Host.Frames(10);
+		Transform zoe = pl_Movement.instance.transform;
+		if (ladder)
+		{
+			// She is held two above the snapshot until the ladder takes her.
+			Assert.True(pl_Movement.instance.climbing);
+			Assert.Equal(pl_States.ZoeStates.climbing, pl_States.instance.state);
+			Assert.Equal(31f, zoe.position.x);
+			Assert.Equal(6f, zoe.position.y, 0.1f);
+		}
+		else
+		{
+			BubbleScript bubble = pl_AttackMagic.instance.spawnedBubble.GetComponent<BubbleScript>();
+			Assert.True(bubble.spawnedByAssist);
+			Assert.Equal(31f, bubble.transform.position.x);
+			Assert.Equal(2.3f, bubble.transform.position.y, 0.1f);
+			Assert.Equal(Level.StandY(2.8f), zoe.position.y, 0.1f);
+		}
+	}
 }
