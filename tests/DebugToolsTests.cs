@@ -1,4 +1,4 @@
-// The developer tools: the music debug (J70).
+// The developer tools: the music debug (J70) and the bug report (J71).
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -43,5 +43,33 @@ public class DebugToolsTests : Scene
 		Tap(KeyCode.Alpha0);
 		Assert.False(debug.playingSong.isPlaying);
 		Assert.Contains("No Song", Host.ScreenTexts());
+	}
+
+	[Fact]
+	public void ClosingTheBugReportHidesItAndRunsTimeUnlessThePauseMenuIsOpen()
+	{
+		BugReportManager report = null;
+		new Valley().Play(save => { }, () =>
+		{
+			report = Level.New<BugReportManager>("BugReportManager");
+			report.tool = Level.Child("Tool", report.transform);
+			report.uiManager = Level.Child("UiManager", report.transform);
+		});
+		// The outside report tool is open, as it leaves the game (nothing in src opens it): time stopped, the cursor shown.
+		Time.timeScale = 0f;
+		Cursor.visible = true;
+		report.CloseDebugManager();
+		Assert.False(report.tool.activeSelf);
+		Assert.False(Cursor.visible);
+		Assert.Equal(1f, Time.timeScale);
+
+		Host.Seconds(0.5f);
+		Tap(KeyCode.Tab);
+		Assert.True(PauseManager.instance.pauseActive);
+		Assert.Equal(0f, Time.timeScale);
+		report.tool.SetActive(true);
+		report.CloseDebugManager();
+		Assert.False(report.tool.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
 	}
 }
