@@ -9,41 +9,12 @@ public class DialogTests : Scene
 	static readonly Sprite farmerFace = Level.Sprite("FarmerFace");
 	static readonly Sprite zoeFace = Level.Sprite("ZoeFace");
 
-	// A line of a dialog file, as the asset holds it.
-	static Dialog Line(string id, Dialog.Speakers speaker, Sprite portrait)
-	{
-		return new Dialog { id = id, speaker = speaker, portrait = portrait };
-	}
-
-	static DialogFiles File(string npc, string name, bool endWithQuestion, params Dialog[] lines)
-	{
-		DialogFiles file = ScriptableObject.CreateInstance<DialogFiles>();
-		file.name = name;
-		file.npcName = npc;
-		file.endWithQuestion = endWithQuestion;
-		file.dialogs.AddRange(lines);
-		return file;
-	}
-
-	// The dialog box with its yes/no labels, and the language texts it shows.
-	static DialogGui Gui()
-	{
-		Level.New<TranslationsManager>("TranslationsManager");
-		DialogGui gui = Menus.Fill(Level.New<DialogGui>("DialogGui"), 2);
-		gui.objectInDialog = null;
-		foreach (Text answer in gui.yesNoTexts)
-		{
-			answer.gameObject.AddComponent<LabelLocalization>().id = answer.name;
-		}
-		return gui;
-	}
-
 	// A level with Zoe at x 5 and, facing left at x 15, a farmer with two dialog files: a talk that ends with a
 	// question (yes saves event 1, no saves event 2), then another.
 	static void FarmerLevel()
 	{
 		Level.Build(5f);
-		Gui();
+		Dialogs.Gui();
 		NpcScript farmer = Level.New<NpcScript>("Farmer");
 		farmer.gameObject.AddComponent<SpriteRenderer>();
 		farmer.transform.position = new Vector2(15f, Level.StandY(0f));
@@ -51,11 +22,11 @@ public class DialogTests : Scene
 		farmer.playerHeightPosition = 1f;
 		farmer.playerPlacementPosition = new GameObject("FarmerPlayerPosition").transform;
 		farmer.playerPlacementPosition.position = new Vector2(13f, Level.StandY(0f));
-		farmer.dialogFiles.Add(File("Farmer", "FarmerFirst", true,
-			Line("Farmer_Hello", Dialog.Speakers.npc, farmerFace),
-			Line("Farmer_ZoeAnswers", Dialog.Speakers.zoe, zoeFace),
-			Line("Farmer_WillYouHelp", Dialog.Speakers.npc, farmerFace)));
-		farmer.dialogFiles.Add(File("Farmer", "FarmerAgain", false, Line("Farmer_Again", Dialog.Speakers.npc, farmerFace)));
+		farmer.dialogFiles.Add(Dialogs.File("Farmer", "FarmerFirst", true,
+			Dialogs.Line("Farmer_Hello", Dialog.Speakers.npc, farmerFace),
+			Dialogs.Line("Farmer_ZoeAnswers", Dialog.Speakers.zoe, zoeFace),
+			Dialogs.Line("Farmer_WillYouHelp", Dialog.Speakers.npc, farmerFace)));
+		farmer.dialogFiles.Add(Dialogs.File("Farmer", "FarmerAgain", false, Dialogs.Line("Farmer_Again", Dialog.Speakers.npc, farmerFace)));
 		farmer.eventOnYesAnswer = SaveEvent(1);
 		farmer.eventOnNoAnswer = SaveEvent(2);
 	}
@@ -98,10 +69,10 @@ public class DialogTests : Scene
 		Menus.Fill(Level.New<DialogGuiSaga>("DialogGuiSaga"), 2).objectInDialog = null;
 
 		NpcScriptSaga miller = Villager("Miller", 10f, saga);
-		miller.dialogFiles.Add(File("Miller", "MillerFirst", false, Line("Miller_Hello", Dialog.Speakers.npc, farmerFace), Line("Miller_SagaAnswers", Dialog.Speakers.zoe, zoeFace)));
-		miller.dialogFiles.Add(File("Miller", "MillerAgain", false, Line("Miller_Again", Dialog.Speakers.npc, farmerFace)));
+		miller.dialogFiles.Add(Dialogs.File("Miller", "MillerFirst", false, Dialogs.Line("Miller_Hello", Dialog.Speakers.npc, farmerFace), Dialogs.Line("Miller_SagaAnswers", Dialog.Speakers.zoe, zoeFace)));
+		miller.dialogFiles.Add(Dialogs.File("Miller", "MillerAgain", false, Dialogs.Line("Miller_Again", Dialog.Speakers.npc, farmerFace)));
 		NpcScriptSaga baker = Villager("Baker", 20f, saga);
-		baker.dialogFiles.Add(File("Baker", "BakerAsks", true, Line("Baker_WillYouHelp", Dialog.Speakers.npc, farmerFace)));
+		baker.dialogFiles.Add(Dialogs.File("Baker", "BakerAsks", true, Dialogs.Line("Baker_WillYouHelp", Dialog.Speakers.npc, farmerFace)));
 		baker.eventOnYesAnswer = SaveEvent(1);
 		baker.eventOnNoAnswer = SaveEvent(2);
 	}
