@@ -27,13 +27,13 @@ public static class BossRoom
 		return manager;
 	}
 
-	// Loads the room with what the save holds (the staff at least), walks Zoe into the trigger and waits out the
-	// banner's fade in.
-	public static void Enter(Action<SaveManager> save = null)
+	// Loads the room with the staff in the save, walks Zoe into the trigger and waits out the banner's fade in; a test
+	// that follows the boss rather than her dodging turns on the debug menu's invincibility.
+	public static void Enter(bool invincible = false)
 	{
 		Host.Start(Name);
 		SaveManager.instance.staff = 1;
-		save?.Invoke(SaveManager.instance);
+		DebugManager.instance.godModeActive = invincible;
 		Host.Seconds(1.5f);
 		Areas.WalkRightTo(8f);
 		Host.Seconds(2.5f);

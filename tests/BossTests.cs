@@ -1,4 +1,4 @@
-// The bosses of the dungeons and the Protectors (J48 to J52), each fought in its room (tests/BossRoom.cs).
+// The Chain Knight (J48) and the Stone Face (J50), each fought in its room (tests/BossRoom.cs) with the staff.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -87,7 +87,7 @@ public class BossTests : Scene
 	public void TheChainKnightFightsThroughItsPhasesDiesLeavesItsItemAndGrantsItsAchievement()
 	{
 		BossRoom.Register(1, ChainKnight);
-		BossRoom.Enter(save => DebugManager.instance.godModeActive = true);
+		BossRoom.Enter(invincible: true);
 		BossManager room = BossManager.instance;
 		Assert.Contains("The Chain Knight", Host.ScreenTexts());
 		Assert.All(room.bossDoors, door => Assert.True(BossRoom.Closed(door)));
@@ -175,7 +175,7 @@ public class BossTests : Scene
 	public void TheStoneFaceIsHitOnlyWithOpenEyesMovesTheTimeZoneAndGrantsItsAchievement()
 	{
 		BossRoom.Register(3, StoneFace);
-		BossRoom.Enter(save => DebugManager.instance.godModeActive = true);
+		BossRoom.Enter(invincible: true);
 		Assert.Contains("The Stone Face", Host.ScreenTexts());
 		BoxCollider2D eyes = face.GetComponent<BoxCollider2D>();
 		Areas.WalkRightTo(15f);
