@@ -206,4 +206,49 @@ public class EnemyTests : Scene
 		Assert.Equal(health - 1, Health);
 		Assert.False(near.projectile.active);
 	}
+
+	// A bat at the height of her middle at x, homing in, with its pupil; it drills when she is nearer than radius.
+	static BatEnemy Bat(float x, float radius)
+	{
+		BatEnemy bat = Enemy<BatEnemy>("Bat", x, Level.StandY(0f), 1f, 1f);
+		bat.movementSpeed = 3f;
+		bat.detectionRadius = radius;
+		bat.windUpTime = 0.5f;
+		bat.drillSpeed = 12f;
+		bat.attackAudio = Level.Sound("BatDrill");
+		bat.pupil = Level.Child("Pupil", bat.transform);
+		Level.Child("PupilSprite", bat.pupil.transform).AddComponent<SpriteRenderer>();
+		return bat;
+	}
+
+	[Fact]
+	public void ABatDrillsAtHerAndHurtsHerASwingOutOfReachMissesItAndTheNextKillsItFliesFollowOrIdle()
+	{
+		BatEnemy bat = null;
+		FlyEnemy idle = null, follow = null;
+		Start(5f, () =>
+		{
+			bat = Bat(12f, 5f);
+			idle = Enemy<FlyEnemy>("Fly", 30f, 8f, 1f, 1f);
+			follow = Enemy<FlyEnemy>("Fly", 25f, 8f, 1f, 1f);
+			follow.myState = FlyEnemy.FlyState.follow;
+		});
+		int health = Health;
+		Host.Seconds(1.5f);
+		Assert.Equal(health - 1, Health);
+		Assert.True(bat.transform.position.x < Zoe.position.x);
+		Assert.Equal(Level.StandY(0f), bat.transform.position.y, 0.01);
+		Host.Seconds(2f);
+		Assert.True(Vector2.Distance(idle.transform.position, new Vector2(30f, 8f)) < 1.5f);
+		Assert.True(Vector2.Distance(follow.transform.position, Zoe.position) < 2.5f);
+
+		Start(5f, () => bat = Bat(12f, 2.5f));
+		Swing();
+		Assert.Equal(EnemyBaseManager.EnemyStates.normal, bat.enemyState);
+		Host.Seconds(0.6f);
+		Swing();
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, bat.enemyState);
+		Assert.NotNull(GameObject.Find("BatExplosion(Clone)"));
+		Assert.Equal(health, Health);
+	}
 }
