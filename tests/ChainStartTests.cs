@@ -64,9 +64,9 @@ public class ChainStartTests : Scene
 		Host.Release(KeyCode.RightArrow);
 		Host.Seconds(0.5f);
 		Assert.Equal(0, Count(2));
-		Assert.NotEqual(0, Count(3));
-		Assert.NotEqual(0, Count(4));
-		Assert.NotEqual(0, Count(5));
+		Assert.Equal(1, Count(3));
+		Assert.Equal(1, Count(4));
+		Assert.Equal(1, Count(5));
 		Assert.Equal(0, Count(6));
 
 		Tap(KeyCode.I);
