@@ -360,9 +360,8 @@ public class DebugManager : MonoBehaviour
                     inputDelay = 0.2f;
                     nextIndex --;
                 }
-                // nextNodeImages is the list chosen on entering this level, and it bounds the
-                // cursor. The highlight lookup in each case below assumes it is the same array, or
-                // an index out of range can follow.
+                // nextNodeImages is this level's list, set on entering it or coming back to it from
+                // an inner list, and it bounds the cursor.
                 if( verticalJoy < -0.1f && inputDelay <= 0 && nextIndex < nextNodeImages.Length - 1)
                 {
                     inputDelay = 0.2f;
@@ -797,6 +796,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = gameplayModeImages;
                             for (int i = 0; i < itemsImages.Length; i++)
                             {
                                 itemsImages[i].gameObject.SetActive(false);
@@ -947,6 +947,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = gameplayModeImages;
                             for (int i = 0; i < abilityImages.Length; i++)
                             {
                                 abilityImages[i].gameObject.SetActive(false);
@@ -992,6 +993,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = gameplayModeImages;
                             for (int i = 0; i < collectiblesImages.Length; i++)
                             {
                                 collectiblesImages[i].gameObject.SetActive(false);
@@ -1040,6 +1042,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = gameplayModeImages;
                             for (int i = 0; i < gameImages.Length; i++)
                             {
                                 gameImages[i].gameObject.SetActive(false);
@@ -1114,6 +1117,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = eventsImages;
                             for (int i = 0; i < savedEventImages.Length; i++)
                             {
                                 savedEventImages[i].gameObject.SetActive(false);
@@ -1130,6 +1134,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = teleportModeImages;
                             for (int i = 0; i < mainWarpImages.Length; i++)
                             {
                                 mainWarpImages[i].gameObject.SetActive(false);
@@ -1176,6 +1181,7 @@ public class DebugManager : MonoBehaviour
                         {
                             nextIndex = 0;
                             baseNodes = BaseNodes.nextMode;
+                            nextNodeImages = teleportModeImages;
                             for (int i = 0; i < vortexWarpImages.Length; i++)
                             {
                                 vortexWarpImages[i].gameObject.SetActive(false);

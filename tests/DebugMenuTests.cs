@@ -1,4 +1,4 @@
-// The debug menu (J69): flight and invincibility, and a warp to another area.
+// The debug menu (J69): flight and invincibility, a warp to another area, and the way back from an inner list.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -68,5 +68,27 @@ public class DebugMenuTests : Scene
 		Tap(KeyCode.Return, 2);
 		Assert.Equal("Tower", SceneManager.GetActiveScene().name);
 		Assert.Equal(new Vector2(45f, Level.StandY(0f)), (Vector2)pl_Movement.instance.transform.position);
+	}
+
+	// Back from the main warps, the teleport list's two entries bound the cursor again.
+	[Fact]
+	public void BackFromTheMainWarpsDownStopsAtTheLastOfTheTwoWarpLists()
+	{
+		Areas.Register("Valley", 1, new[] { Areas.Entrance(5f, 0) }, () =>
+		{
+			DebugMenu();
+			DebugManager debug = Object.FindObjectOfType<DebugManager>();
+			debug.teleportModeImages = new[] { debug.teleportModeImages[0], debug.teleportModeImages[1] };
+		});
+		Areas.Start("Valley");
+		Image[] lists = DebugManager.instance.teleportModeImages;
+
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Escape);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Assert.Equal(Color.gray, lists[1].color);
 	}
 }
