@@ -1,4 +1,4 @@
-// The Chain Knight (J48) and the Stone Face (J50), each fought in its room (tests/BossRoom.cs) with the staff.
+// The Chain Knight (J48), the Serpent (J49) and the Stone Face (J50), each fought in its room (tests/BossRoom.cs) with the staff.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -124,6 +124,102 @@ public class BossTests : Scene
 		Assert.Contains(1, SaveManager.instance.bossesDefeated);
 		Assert.All(room.bossDoors, door => Assert.False(BossRoom.Closed(door)));
 		Assert.Contains("ACH_CHAINKNIGHT", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
+	}
+
+	// The Serpent as its room holds it: under the controller at the room's centre, its body first (the wave movement,
+	// which carries the head and four segments that follow one another), 3 health in the head, a box on the enemy
+	// layer at her height when it shows; its three holes, each with the point it shows at (x 6 or 34, y 2) and the
+	// point it leaves by; a damage trigger on each part; its projectile, health bar and item. It starts by hiding.
+	static SerpentController serpent;
+
+	static GameObject Serpent()
+	{
+		GameObject go = Point("Serpent", null, 20f, 0f);
+		SerpentWaveMovement wave = Point("Body", go.transform, 20f, 0f).AddComponent<SerpentWaveMovement>();
+		wave.length = 5f;
+		wave.gapSize = 1f;
+		GameObject head = SerpentPart("Head", wave, null, 0.05f);
+		head.layer = LayerMask.NameToLayer("Enemy");
+		head.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+		head.GetComponent<BoxCollider2D>().isTrigger = true;
+		SerpentBoss boss = Menus.Fill(head.AddComponent<SerpentBoss>());
+		boss.healthValue = 3;
+		boss.bossExplode = Level.Prefab("BossExplosion");
+		boss.bossItem = Level.Prefab("SerpentItem");
+		for (int i = 1; i <= 4; i++)
+		{
+			boss.bodyParts.Add(SerpentPart("Segment" + i, wave, wave.bodyParts[i - 1].transform, 0.2f));
+		}
+		serpent = go.AddComponent<SerpentController>();
+		serpent.serpentBoss = boss;
+		serpent.waveMovement = wave;
+		serpent.myState = SerpentController.SerpentStates.hiding;
+		serpent.damageTriggers = new List<DamageTrigger>();
+		foreach (GameObject part in wave.bodyParts)
+		{
+			serpent.damageTriggers.Add(part.GetComponentInChildren<DamageTrigger>());
+		}
+		serpent.projectile = Level.Prefab("SerpentProjectile");
+		serpent.projectile.AddComponent<CircleCollider2D>().isTrigger = true;
+		KlokiProjectile shot = serpent.projectile.AddComponent<KlokiProjectile>();
+		shot.speed = 8f;
+		shot.damageValue = 1;
+		Menus.Fill(serpent);
+		Hole(serpent.topLeftHole, 2f, 7f, 6f, -8f);
+		Hole(serpent.bottomLeftHole, 2f, -3f, 6f, -8f);
+		Hole(serpent.bottomRightHole, 38f, -3f, 34f, 48f);
+		return go;
+	}
+
+	// A part of the Serpent on its body: its sprite, the part it follows and its damage trigger.
+	static GameObject SerpentPart(string name, SerpentWaveMovement wave, Transform target, float speed)
+	{
+		GameObject part = Level.Child(name, wave.transform);
+		part.AddComponent<SpriteRenderer>();
+		part.AddComponent<Animator>();
+		SmoothFollow follow = part.AddComponent<SmoothFollow>();
+		follow.target = target;
+		follow.maxDistance = speed;
+		follow.minDistance = target == null ? 0f : 1f;
+		BoxCollider2D box = Level.Child("DamageTrigger", part.transform).AddComponent<BoxCollider2D>();
+		box.isTrigger = true;
+		box.gameObject.AddComponent<DamageTrigger>();
+		wave.bodyParts.Add(part);
+		return part;
+	}
+
+	// A hole at (x, y), the point the head shows at and the point it leaves the screen by.
+	static void Hole(Transform hole, float x, float y, float showX, float exitX)
+	{
+		hole.position = new Vector2(x, y);
+		Point("ShowPoint", hole, showX, 2f);
+		Point("ExitPoint", hole, exitX, 2f);
+	}
+
+	[Fact]
+	public void TheSerpentHidesShowsAndAttacksAndHitsOnItsHeadWhileItShowsKillIt()
+	{
+		BossRoom.Register(2, Serpent);
+		BossRoom.Enter(invincible: true);
+		Assert.Contains("The Serpent", Host.ScreenTexts());
+		SerpentBoss head = serpent.serpentBoss;
+		HashSet<SerpentController.SerpentStates> seen = new HashSet<SerpentController.SerpentStates>();
+		for (int health = 3; health > 0; health--)
+		{
+			Assert.True(BossRoom.Until(() => { seen.Add(serpent.myState); return serpent.myState == SerpentController.SerpentStates.showing && !head.invincible && Vector2.Distance(head.transform.position, head.smoothFollow.target.position) < 0.3f; }, 60f));
+			WalkTo(head.transform.position.x - 2.5f);
+			BossRoom.Swing();
+			Assert.Equal(health - 1, head.healthValue);
+			Assert.Equal((health - 1) / 3f, serpent.healthBar.fillAmount, 0.01);
+		}
+		Assert.Contains(SerpentController.SerpentStates.hiding, seen);
+		Assert.Contains(SerpentController.SerpentStates.exitScreen, seen);
+		Assert.Contains(SerpentController.SerpentStates.attackRight, seen);
+		Assert.Contains(SerpentController.SerpentStates.attackLeft, seen);
+		Host.Seconds(3f);
+		Assert.Equal(BossBaseManager.BossStates.dead, head.bossState);
+		Assert.False(serpent.healthBar.enabled);
+		Assert.Contains("ACH_SERPENT", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
 	}
 
 	// The Stone Face as its room holds it: the face in the wall at x 20, its eyes a box on the enemy layer at her
