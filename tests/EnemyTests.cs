@@ -10,7 +10,7 @@ public class EnemyTests : Scene
 	static int Health => pl_Health.instance.healthValue;
 
 	// A level with Zoe at x holding the staff, and the enemies that more builds; she lands first.
-	void Start(float x, Action more)
+	void Start(float x, Action more, Action<SaveManager> save = null)
 	{
 		Restart();
 		Host.Build(() =>
@@ -19,6 +19,7 @@ public class EnemyTests : Scene
 			more();
 		});
 		SaveManager.instance.staff = 1;
+		save?.Invoke(SaveManager.instance);
 		Host.Seconds(0.5f);
 	}
 
@@ -250,5 +251,96 @@ public class EnemyTests : Scene
 		Assert.Equal(EnemyBaseManager.EnemyStates.dead, bat.enemyState);
 		Assert.NotNull(GameObject.Find("BatExplosion(Clone)"));
 		Assert.Equal(health, Health);
+	}
+
+	// A slime on the floor at x crawling the way given, on the layer a bubble traps, its checks ahead of it: the wall and
+	// ledge points, the reach it senses her in, and the form it leaves in a bubble.
+	static SlimeEnemy Slime(float x, bool right)
+	{
+		SlimeEnemy slime = Enemy<SlimeEnemy>("Slime", x, 0.5f, 1f, 1f);
+		slime.gameObject.layer = LayerMask.NameToLayer("Punchable");
+		slime.startDirection = right;
+		slime.movementSpeed = 1f;
+		slime.sprintSpeed = 8f;
+		slime.collisionMask = LayerMask.GetMask("Ground");
+		Inspector(slime, "alignmentMask", slime.collisionMask);
+		slime.wallCheck = Point(slime, "WallCheck", 0.6f, 0f);
+		slime.edgeCheck = Point(slime, "EdgeCheck", 0.6f, -0.6f);
+		slime.playerCheck = Point(slime, "PlayerCheck", 6f, 0f);
+		slime.stickableWallCheck = Point(slime, "StickableWallCheck", 0.6f, 0.3f);
+		slime.anotherWallCloseBelowEdgeCheck = Point(slime, "WallBelowEdgeCheck", 0.6f, -1.6f);
+		Inspector(slime, "alignmentCheckForEdge", new[] { Point(slime, "AlignFrom", 0.6f, -0.6f), Point(slime, "AlignTo", -0.6f, -0.6f) });
+		slime.trappedVisuals = Level.Prefab("TrappedSlime");
+		slime.trappedVisuals.AddComponent<Animator>();
+		return slime;
+	}
+
+	// A rat hole in the floor at x.
+	static RatHole Hole(float x)
+	{
+		RatHole hole = Level.New<RatHole>("RatHole");
+		hole.transform.position = new Vector2(x, 0.5f);
+		hole.gameObject.AddComponent<SpriteRenderer>();
+		return hole;
+	}
+
+	[Fact]
+	public void ASlimeSprintsAtHerAndHurtsHerABubbleTrapsAnotherAndARatRunsBetweenTheHolesOfTheRoomSheEnters()
+	{
+		SlimeEnemy slime = null;
+		Start(5f, () => slime = Slime(12f, false));
+		int health = Health;
+		Host.Seconds(0.5f);
+		Assert.Equal(SlimeEnemy.SlimeStates.sprint, slime.myState);
+		Host.Seconds(0.8f);
+		Assert.Equal(health - 1, Health);
+		Assert.True(slime.transform.position.x < Zoe.position.x);
+
+		Start(5f, () => slime = Slime(7f, true), save =>
+		{
+			save.bubbleMagic = 1;
+			save.skillBubbleOne = 1;
+		});
+		GameObject bubble = pl_AttackMagic.instance.magicList[1];
+		bubble.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+		bubble.transform.Find("Trap").GetComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+		Tap(KeyCode.A, 2);
+		Tap(KeyCode.Escape, 5);
+		BubbleScript cast = pl_AttackMagic.instance.spawnedBubble.GetComponent<BubbleScript>();
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, slime.enemyState);
+		Assert.False(slime.GetComponent<SpriteRenderer>().enabled);
+		Host.Seconds(1.5f);
+		Assert.Equal(cast.transform, cast.trappedObject.transform.parent);
+		Assert.True(cast.trappedObject.transform.position.y > 2.5f);
+
+		Start(36f, () =>
+		{
+			Level.Ground(60f, -1f, 40f, 2f, "NextRoomGround");
+			RatHoleManager rats = Level.New<RatHoleManager>("RatHoleManager");
+			rats.ratPrefab = Level.Prefab("Rat");
+			rats.ratPrefab.AddComponent<Animator>();
+			rats.ratPrefab.AddComponent<SpriteRenderer>();
+			rats.ratPrefab.AddComponent<RatScript>().speed = 6f;
+			Hole(30f);
+			Hole(50f);
+			Hole(70f);
+		});
+		Host.Seconds(2f);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<RatScript>());
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(1f);
+		Host.Release(KeyCode.RightArrow);
+		Host.Seconds(2.5f);
+		Assert.Equal(60f, CameraScript.instance.transform.position.x);
+		RatScript rat = UnityEngine.Object.FindObjectOfType<RatScript>();
+		float from = rat.transform.position.x;
+		Assert.Contains(from, new[] { 50f, 70f });
+		// The rat's coming-out clip starts its run, and its going-in clip makes it vanish: the test sends both as they would.
+		rat.StartMoving();
+		Host.Seconds(4f);
+		Assert.Equal(120f - from, rat.transform.position.x);
+		rat.Disappear();
+		Host.Frames(1);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<RatScript>());
 	}
 }
