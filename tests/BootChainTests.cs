@@ -1,13 +1,12 @@
-// Boot and scene transitions from a chain (J65): a later start applies the saved resolution and opens the main menu;
-// the last area's exit turns the music down and loads the Outro with full health. The first start's way through
-// Brightness is in StartTests, the level setup in LevelBuildingTests, an area exit that keeps her health in
-// TransitionTests.
+// Boot and scene transitions from a chain (J65): the saved resolution at a later start, and the exit to the Outro.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class BootChainTests : Scene
 {
+	// The first start's way through Brightness is in StartTests, the level setup in LevelBuildingTests, an area exit
+	// that keeps her health in TransitionTests.
 	[Fact]
 	public void ALaterStartOpensTheMenuAtTheSavedResolutionAndTheLastExitLoadsTheOutroWithFullHealth()
 	{
