@@ -174,4 +174,129 @@ public class BossFightTests : Scene
 		Watch(15f, 8);
 		Assert.Equal(new[] { SpiderManager.SpiderState.idle, SpiderManager.SpiderState.NetBallSpawn, SpiderManager.SpiderState.idle, SpiderManager.SpiderState.venomFollowAttack, SpiderManager.SpiderState.idle, SpiderManager.SpiderState.venomSpree, SpiderManager.SpiderState.idle, SpiderManager.SpiderState.NetBallSpawn }, states.GetRange(0, 8));
 	}
+
+	static GameObject Part(string name, Transform parent, float x, float y)
+	{
+		GameObject part = Level.Child(name, parent);
+		part.transform.localPosition = new Vector2(x, y);
+		return part;
+	}
+
+	// A gravity platform set in the floor over x: Up while she stands on it flips her gravity, while it is lit.
+	static GravityPlatform Platform(float x)
+	{
+		GameObject go = Level.Ground(x, -0.25f, 2f, 0.5f, "GravityPlatform");
+		GravityPlatform platform = go.AddComponent<GravityPlatform>();
+		platform.inputDirection = GravityPlatform.Directions.up;
+		platform.playerChecks = new[] { Part("PlayerCheckLeft", go.transform, -1f, 0.75f).transform, Part("PlayerCheckRight", go.transform, 1f, 0.75f).transform };
+		platform.changeGravityAudio = Level.Sound("ChangeGravity");
+		Level.Inspector(platform, "brokenSprite", Level.Child("Broken", go.transform).AddComponent<SpriteRenderer>());
+		Level.Inspector(platform, "glow", Level.Child("Glow", go.transform).AddComponent<SpriteRenderer>());
+		Level.Inspector(platform, "changeGravityFX", Level.Prefab("ChangeGravityFX"));
+		return platform;
+	}
+
+	// The demon as its room holds it, standing on the floor at x (its feet a little over it): the check points under
+	// its feet that find the floor and the platforms, the point it lands by, its reach, and the step its death runs.
+	static DemonEnemy Demon(float x, EventBase onDeath)
+	{
+		GameObject go = new GameObject("Demon");
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = new Vector2(x, 1.6f);
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Animator>();
+		BoxCollider2D body = go.AddComponent<BoxCollider2D>();
+		body.isTrigger = true;
+		body.size = new Vector2(1.5f, 3f);
+		DemonEnemy demon = go.AddComponent<DemonEnemy>();
+		demon.healthValue = 1;
+		demon.movementSpeed = 4f;
+		demon.morphSound = Level.Sound("DemonMorph");
+		demon.gravitySound = Level.Sound("DemonGravity");
+		demon.eventOnDeath = onDeath;
+		demon.explosionEffect = Level.Prefab("DemonExplosion");
+		DemonMovement movement = go.AddComponent<DemonMovement>();
+		movement.gravityCheck = new[] { Part("GravityCheckBack", go.transform, -0.5f, -1.8f).transform, Part("GravityCheckFront", go.transform, 0.5f, -1.8f).transform };
+		movement.groundCheck = Part("GroundCheck", go.transform, 0f, -1.5f).transform;
+		go.AddComponent<DemonAttacks>().hitEndPos = Part("HitEnd", go.transform, 2f, 0f).transform;
+		return demon;
+	}
+
+	// The demon's door at x: two solid halves, three eyes, two of them lit by the demons already beaten.
+	static DemonDoor DemonDoor(float x)
+	{
+		GameObject go = new GameObject("DemonDoor");
+		go.transform.position = new Vector2(x, 2f);
+		DemonDoor door = go.AddComponent<DemonDoor>();
+		door.doorTop = Level.Ground(x, 3f, 1f, 2f, "DoorTop");
+		door.doorBot = Level.Ground(x, 1f, 1f, 2f, "DoorBottom");
+		door.doorTop.transform.SetParent(go.transform, true);
+		door.doorBot.transform.SetParent(go.transform, true);
+		door.eye = new Animator[3];
+		for (int i = 0; i < 3; i++)
+		{
+			door.eye[i] = Level.Child("Eye" + i, go.transform).AddComponent<Animator>();
+		}
+		door.litEyes = 2;
+		door.openDoorSound = Level.Sound("DemonDoorOpen");
+		door.lightEyeSound = Level.Sound("DemonDoorEye");
+		GameObject glow = Level.Child("Glow", go.transform);
+		glow.AddComponent<SpriteRenderer>();
+		door.glow = glow.AddComponent<Glow>();
+		return door;
+	}
+
+	[Fact]
+	public void UpOnALitGravityPlatformFlipsHerAndTheDemonFollowingDiesToASwingAsItFallsAndItsDoorOpens()
+	{
+		// The room's platforms start unlit; the zone over x 15 lights them and wakes the demon.
+		DemonEnemy demon = null;
+		DemonDoor door = null;
+		Host.RegisterScene("Dungeon4", () =>
+		{
+			Level.Build(8f);
+			Level.Ground(20f, 11f, 40f, 2f, "Ceiling");
+			Level.New<GravityPlatformManager>("GravityPlatformManager");
+			Platform(11f);
+			door = DemonDoor(38f);
+			EventLightDemonDoorEye eye = new GameObject("LightEye").AddComponent<EventLightDemonDoorEye>();
+			eye.demonDoor = door;
+			demon = Demon(30f, eye);
+			EventToggleGravityPlatforms off = Level.New<EventToggleGravityPlatforms>("PlatformsOff");
+			off.activationType = EventToggleGravityPlatforms.ActivationTypes.deactivate;
+			off.gameObject.AddComponent<EventStart>().nextInLine = off;
+			EventToggleGravityPlatforms on = Areas.Chain<EventToggleGravityPlatforms>("WakeDemon", 15f, 1f);
+			EventActivate wake = on.gameObject.AddComponent<EventActivate>();
+			wake.myObject = demon.gameObject;
+			on.nextInLine = wake;
+		});
+		Host.Start("Dungeon4");
+		SaveManager.instance.staff = 1;
+		Host.Seconds(1f);
+		Assert.False(demon.gameObject.activeSelf);
+
+		Areas.WalkRightTo(9.7f);
+		Tap(KeyCode.UpArrow, 60);
+		Assert.False(pl_Movement.instance.upsideDown);
+		Assert.Equal(Level.StandY(0f), pl_Movement.instance.transform.position.y, 0.1);
+
+		Areas.WalkRightTo(15.5f);
+		Assert.True(demon.gameObject.activeSelf);
+		Host.Press(KeyCode.LeftArrow);
+		BossRoom.Until(() => ZoeX < 9.8f, 2f);
+		Host.Release(KeyCode.LeftArrow);
+		Tap(KeyCode.RightArrow, 2);
+		Tap(KeyCode.UpArrow, 60);
+		Assert.True(pl_Movement.instance.upsideDown);
+		Assert.Equal(10f - 1.25f, pl_Movement.instance.transform.position.y, 0.1);
+
+		// The demon walks to the platform under her, flips its gravity and falls up at her: a swing as it passes.
+		DemonMovement movement = demon.GetComponent<DemonMovement>();
+		Assert.True(BossRoom.Until(() => movement.myState == DemonMovement.MovementState.falling, 8f));
+		Assert.True(BossRoom.Until(() => demon.transform.position.y > 6.5f, 2f));
+		BossRoom.Swing();
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, demon.enemyState);
+		Host.Seconds(4.5f);
+		Assert.False(door.gameObject.activeSelf);
+	}
 }
