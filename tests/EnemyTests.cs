@@ -343,4 +343,66 @@ public class EnemyTests : Scene
 		Host.Frames(1);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<RatScript>());
 	}
+
+	// A bird on the floor at x.
+	static BirdAnimalScript Bird(float x)
+	{
+		BirdAnimalScript bird = Level.New<BirdAnimalScript>("Bird");
+		bird.transform.position = new Vector2(x, 0.3f);
+		bird.gameObject.AddComponent<Animator>();
+		bird.gameObject.AddComponent<SpriteRenderer>();
+		bird.birdFlyAway = Level.Sound("BirdFlyAway", 2f);
+		return bird;
+	}
+
+	// A fish in the water at x.
+	static FishAnimalScript Fish(WaterArea water, float x)
+	{
+		GameObject fish = Level.Child("Fish", water.transform);
+		fish.transform.position = new Vector2(x, 2f);
+		fish.AddComponent<Animator>();
+		fish.AddComponent<SpriteRenderer>();
+		return fish.AddComponent<FishAnimalScript>();
+	}
+
+	[Fact]
+	public void ABirdFliesOffWhenSheComesNearNotBeforeAndFishSwimBetweenTheirWatersPoints()
+	{
+		BirdAnimalScript near = null, far = null;
+		FishAnimalScript[] fish = null;
+		Transform[] points = null;
+		Start(5f, () =>
+		{
+			near = Bird(14f);
+			far = Bird(30f);
+			WaterArea water = Level.Water(16f, 36f, 4f).GetComponent<WaterArea>();
+			points = new[] { Level.Child("Left", water.transform).transform, Level.Child("Right", water.transform).transform };
+			points[0].position = new Vector2(19f, 2f);
+			points[1].position = new Vector2(33f, 2f);
+			water.waterPositions = points;
+			fish = new[] { Fish(water, 24f), Fish(water, 28f) };
+		});
+		Host.Seconds(1f);
+		Assert.Equal(0.3f, near.transform.position.y);
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(0.5f);
+		Host.Release(KeyCode.RightArrow);
+		Host.Seconds(1f);
+		Assert.True(near.transform.position.y > 5f);
+		Assert.True(Level.Playing("BirdFlyAway"));
+		Assert.Equal(0.3f, far.transform.position.y);
+
+		float[] nearest = { 99f, 99f };
+		for (int i = 0; i < 40; i++)
+		{
+			Host.Seconds(0.5f);
+			for (int f = 0; f < 2; f++)
+			{
+				Vector2 at = fish[f].transform.position;
+				Assert.InRange(at.x, 16f, 36f);
+				nearest[f] = Mathf.Min(nearest[f], Vector2.Distance(at, points[0].position), Vector2.Distance(at, points[1].position));
+			}
+		}
+		Assert.All(nearest, d => Assert.True(d < 2.1f, "nearest " + d));
+	}
 }
