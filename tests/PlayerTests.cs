@@ -203,7 +203,7 @@ public class PlayerTests : Scene
 		Assert.Equal(new Vector2(6.6f, 1f), (Vector2)magic.spawnedBlock.transform.position);
 	}
 
-	// Opens the ring with the shoulder, picks the slot with the arrow and uses it.
+	// Opens the ring with the shoulder, picks the slot with the arrow and uses it: the HUD's icon greys as it spends the charge.
 	static void UseAbility(KeyCode slot)
 	{
 		Host.Press(KeyCode.S);
@@ -212,6 +212,7 @@ public class PlayerTests : Scene
 		Host.Release(KeyCode.S);
 		Host.Frames(2);
 		Tap(KeyCode.C, 5);
+		Assert.Equal(Color.grey, HudManager.instance.specialMagicIcon.color);
 	}
 
 	// Holds the ability key standing still until the charge comes back.
@@ -244,7 +245,6 @@ public class PlayerTests : Scene
 
 		UseAbility(KeyCode.LeftArrow);
 		Host.Seconds(1f);
-		Assert.Equal(Color.grey, HudManager.instance.specialMagicIcon.color);
 		Assert.Equal(0.5f, fly.anim.speed);
 		Assert.True(screen.enabled && screen.sharedProfile.GetSetting<ColorGrading>().saturation.value < -50f);
 		Host.Seconds(5f);
