@@ -104,8 +104,8 @@ public class EnemyTests : Scene
 		ShielderEnemy front = null, back = null;
 		Start(10f, () =>
 		{
-			front = Shielder(12.6f, false);
-			back = Shielder(7.4f, false);
+			front = Shielder(12.6f);
+			back = Shielder(7.4f);
 		});
 		Swing();
 		Assert.Equal(2, front.healthValue);
@@ -119,10 +119,10 @@ public class EnemyTests : Scene
 		Assert.False(back.blocking);
 	}
 
-	// A shielder standing on the floor at x facing the way given, with its shield that a hit from behind knocks off.
-	static ShielderEnemy Shielder(float x, bool right)
+	// A shielder standing on the floor at x facing left, with its shield that a hit from behind knocks off.
+	static ShielderEnemy Shielder(float x)
 	{
-		ShielderEnemy shielder = Patroller<ShielderEnemy>("Shielder", x, right, 0f);
+		ShielderEnemy shielder = Patroller<ShielderEnemy>("Shielder", x, false, 0f);
 		shielder.shieldHitSound = Level.Sound("ShieldHit", 2f);
 		shielder.shield = Level.Prefab("Shield");
 		shielder.shield.AddComponent<SpriteRenderer>();
