@@ -12,7 +12,13 @@ public static class Areas
 	// first room) until the start script places them, then what the job adds.
 	public static void Register(string name, int rooms, Entrances[] entrances, Action content = null)
 	{
-		Host.RegisterScene(name, () =>
+		Host.RegisterScene(name, Build(rooms, entrances, content));
+	}
+
+	// The same scene's build, for a test that registers it its own way (e.g. FrontEnd.Open).
+	public static Action Build(int rooms, Entrances[] entrances, Action content = null)
+	{
+		return () =>
 		{
 			Level.Managers();
 			Level.Ground(20f, -1f, 40f, 2f);
@@ -29,7 +35,7 @@ public static class Areas
 			Managers();
 			Level.New<LevelStartScript>("LevelStart").entrances.AddRange(entrances);
 			content?.Invoke();
-		});
+		};
 	}
 
 	// The managers a level scene holds beside Level's: the fade, the game over screen, the music, the cutscene borders,

@@ -27,6 +27,12 @@ public static class BossRoom
 		});
 	}
 
+	// The room's scene build, for a test that comes to it through the front end (FrontEnd.Open).
+	public static Action Scene(int bossId, Func<GameObject> boss)
+	{
+		return Areas.Build(1, new[] { Areas.Entrance(4f, 0) }, () => Build<BossManager>(bossId, boss));
+	}
+
 	// The room's parts, inside a scene's build.
 	public static T Build<T>(int bossId, Func<GameObject> boss) where T : BossManager
 	{
@@ -45,7 +51,14 @@ public static class BossRoom
 	public static void Enter(bool invincible = false)
 	{
 		Host.Start(Name);
-		SaveManager.instance.staff = 1;
+		WalkIn(invincible);
+	}
+
+	// The same in the room loaded already.
+	public static void WalkIn(bool invincible = false)
+	{
+		// The inventory holds what the save held when the room loaded.
+		InventoryManager.instance.staff = SaveManager.instance.staff = 1;
 		DebugManager.instance.godModeActive = invincible;
 		Host.Seconds(1.5f);
 		Areas.WalkRightTo(8f);

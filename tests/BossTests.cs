@@ -1,4 +1,4 @@
-// The Chain Knight (J48), the Serpent (J49) and the Stone Face (J50), each fought in its room (tests/BossRoom.cs) with the staff.
+// The Chain Knight (J48), the Serpent (J49), the Stone Face (J50) and the Tentacle (J51), each fought in its room (tests/BossRoom.cs) with the staff.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -220,6 +220,156 @@ public class BossTests : Scene
 		Assert.Equal(BossBaseManager.BossStates.dead, head.bossState);
 		Assert.False(serpent.healthBar.enabled);
 		Assert.Contains("ACH_SERPENT", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
+	}
+
+	// The Tentacle as its room holds it: the body at x 20 at her height (a box on the enemy layer, 8 health, half of it
+	// the projectile phase), its eye and bar, four arms of four pieces each with a spike that hurts when it stabs, the
+	// skeleton whose clips carry the body (its base at the body's place), the corners of its lap (the top left one at x
+	// 12, where a knock back sends it), the points it takes for the projectile phase, its orb and its spawner's
+	// shots, and its item, whose pickup saves the defeat and opens the doors.
+	static TentacleBoss tentacle;
+
+	static GameObject Tentacle()
+	{
+		Transform room = new GameObject("TentacleRoom").transform;
+		GameObject go = Point("Tentacle", room, 20f, 3f);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Animator>();
+		BoxCollider2D body = go.AddComponent<BoxCollider2D>();
+		body.size = new Vector2(3f, 3f);
+		body.isTrigger = true;
+		TentacleMovement movement = go.AddComponent<TentacleMovement>();
+		movement.speed = 5f;
+		movement.patrolSpeed = 4f;
+		movement.chompSpeed = 10f;
+		movement.spacingDistance = 4f;
+		movement.targetPosition = Point("Target", go.transform, 20f, 3f).transform;
+		movement.bottomLeft = Point("BottomLeft", room, 12f, -6f).transform;
+		movement.bottomRight = Point("BottomRight", room, 28f, -6f).transform;
+		movement.topRight = Point("TopRight", room, 28f, 3f).transform;
+		movement.topLeft = Point("TopLeft", room, 12f, 3f).transform;
+		movement.bodyPos = Point("BodyPos", room, 20f, 6f).transform;
+		tentacle = go.AddComponent<TentacleBoss>();
+		tentacle.healthValue = 8;
+		tentacle.eyeSprites = new Sprite[8];
+		for (int i = 0; i < 8; i++)
+		{
+			tentacle.eyeSprites[i] = Level.Sprite("Eye" + i);
+		}
+		tentacle.eyeDefaultSprite = Level.Sprite("Eye");
+		tentacle.eyeHitSprite = Level.Sprite("EyeHit");
+		tentacle.armManager = Level.Child("Arms", go.transform).AddComponent<TentacleArmManager>();
+		tentacle.armManager.maxReach = 6f;
+		TentacleSkeleton skeleton = Level.Child("TentacleSkeleton", room).AddComponent<TentacleSkeleton>();
+		skeleton.gameObject.AddComponent<Animator>();
+		skeleton.skeletonBase = Point("SkeletonBase", skeleton.transform, 20f, 3f);
+		skeleton.boss = tentacle;
+		skeleton.bossBase = go;
+		tentacle.skeleton = skeleton;
+		Vector2[] tips = { new Vector2(-3f, -2f), new Vector2(-3f, 2f), new Vector2(3f, 2f), new Vector2(3f, -2f) };
+		tentacle.armManager.arms = new TentacleArm[4];
+		skeleton.skeletonArms = new GameObject[4];
+		skeleton.bossArms = new GameObject[4];
+		movement.armPos = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			TentacleArm arm = tentacle.armManager.arms[i] = TentacleArmOf(tentacle.armManager.transform, tips[i]);
+			skeleton.bossArms[i] = arm.point[3].gameObject;
+			skeleton.skeletonArms[i] = Point("SkeletonArm" + i, skeleton.transform, 20f + tips[i].x, 3f + tips[i].y);
+			movement.armPos[i] = Point("ArmPos" + i, room, 20f + tips[i].x / 2f, 6f + tips[i].y / 2f).transform;
+		}
+		tentacle.projectile = Level.Prefab("TentacleOrb");
+		tentacle.projectile.AddComponent<CircleCollider2D>().isTrigger = true;
+		tentacle.projectile.AddComponent<EnergyOrb>();
+		TentacleProjectileSpawner spawner = Level.Child("ProjectileSpawner", go.transform).AddComponent<TentacleProjectileSpawner>();
+		spawner.projectile = Level.Prefab("TentacleShot");
+		spawner.projectile.AddComponent<CircleCollider2D>().isTrigger = true;
+		spawner.projectile.AddComponent<DamageTrigger>().disableAfterDamage = true;
+		Menus.Fill(tentacle);
+		tentacle.bossExplode = Level.Prefab("BossExplosion");
+		tentacle.bossItem = Level.Prefab("TentacleItem");
+		tentacle.bossItem.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+		tentacle.bossItem.GetComponent<BoxCollider2D>().isTrigger = true;
+		tentacle.bossItem.AddComponent<BossItemPickup>().bossItem = BossItemPickup.BossItems.bossFour;
+		tentacle.eventOnPickupToBePlacedOnBossItem = room.gameObject.AddComponent<EventSaveBossDefeated>();
+		return room.gameObject;
+	}
+
+	// An arm from the body to its tip: its four bezier points and four pieces, the last its spike.
+	static TentacleArm TentacleArmOf(Transform arms, Vector2 tip)
+	{
+		TentacleArm arm = Level.Child("Arm", arms).AddComponent<TentacleArm>();
+		arm.slitherSpeed = 2f;
+		arm.point = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			arm.point[i] = Level.Child("Point" + i, arm.transform).transform;
+			arm.point[i].localPosition = tip * i / 3f;
+		}
+		arm.armGFX = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			arm.armGFX[i] = Level.Child("Piece" + i, arm.transform);
+			arm.armGFX[i].AddComponent<SpriteRenderer>();
+		}
+		arm.armGFX[3].AddComponent<CircleCollider2D>().isTrigger = true;
+		arm.armGFX[3].AddComponent<TentacleSpike>().attackSpeed = 10f;
+		arm.armGFX[3].AddComponent<DamageTrigger>();
+		return arm;
+	}
+
+	[Fact]
+	public void TheTentacleStabsChompsAndShootsThroughItsPhasesAndItsDefeatOpensTheDoorsAndGrantsItsAchievements()
+	{
+		FrontEnd.Open(4, BossRoom.Name, BossRoom.Scene(4, Tentacle));
+		BossRoom.WalkIn(invincible: true);
+		Assert.Contains("Der Tentakel", Host.ScreenTexts());
+		BossManager room = BossManager.instance;
+		Assert.All(room.bossDoors, door => Assert.True(BossRoom.Closed(door)));
+		TentacleSkeleton skeleton = tentacle.skeleton;
+		bool stabbed = false;
+		float hitAt = 0f;
+		// A swing once the body is in front of her and can be hurt, two seconds at least after her last hit.
+		void Hit(int health)
+		{
+			Vector2 zoe = pl_Movement.instance.transform.position;
+			Assert.True(BossRoom.Until(() => { stabbed |= tentacle.stabbing; Vector2 at = tentacle.transform.position; return Time.time > hitAt + 2f && tentacle.bossState == BossBaseManager.BossStates.normal && !tentacle.invincible && at.x - zoe.x > -1f && at.x - zoe.x < 3f && Mathf.Abs(at.y - zoe.y) < 2.5f; }, 30f));
+			hitAt = Time.time;
+			BossRoom.Swing();
+			Assert.Equal(health, tentacle.healthValue);
+			Assert.Equal(health / 8f, tentacle.healthBar.fillAmount, 0.01);
+		}
+		WalkTo(18f);
+		for (int health = 7; health > 4; health--)
+		{
+			Hit(health);
+			// It leaves the screen for a chomp that its skeleton's clip plays; the clip's end calls StopAnimation, sent
+			// here as the clip does.
+			Assert.True(BossRoom.Until(() => tentacle.tentacleState == TentacleBoss.TentacleStates.Animate, 10f));
+			Assert.True(skeleton.gameObject.activeSelf);
+			Host.Seconds(1f);
+			skeleton.SendMessage("StopAnimation");
+			Assert.Equal(TentacleBoss.TentacleStates.Patrol, tentacle.tentacleState);
+		}
+		Assert.True(stabbed);
+		Hit(4);
+		Assert.Equal(TentacleBoss.TentacleStates.Projectile, tentacle.tentacleState);
+		Assert.True(BossRoom.Until(() => Object.FindObjectOfType<EnergyOrb>() != null, 10f));
+		WalkTo(tentacle.transform.position.x - 2.5f);
+		for (int health = 3; health >= 0; health--)
+		{
+			Hit(health);
+		}
+		Assert.Equal(BossBaseManager.BossStates.dead, tentacle.bossState);
+		Host.Seconds(3f);
+		Areas.WalkRightTo(12f);
+		Host.Seconds(2f);
+		Assert.Contains(4, SaveManager.instance.bossesDefeated);
+		Assert.All(room.bossDoors, door => Assert.False(BossRoom.Closed(door)));
+		string[] achievements = File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt"));
+		Assert.Contains("ACH_TENTACLE", achievements);
+		Assert.Contains("ACH_NOTHITBOSS", achievements);
 	}
 
 	// The Stone Face as its room holds it: the face in the wall at x 20, its eyes a box on the enemy layer at her
