@@ -1,5 +1,4 @@
-// Following Zoe room by room: the swipe with its background layer, the enemies it wakes and puts to sleep, the visited
-// room, the after-swipe chain, the assist snapshot, a following room and the reset of moved objects (J27).
+// Following Zoe room by room (J27): the swipe, the rooms it wakes and puts to sleep, the snapshot, the reset.
 using UnityEngine;
 using Xunit;
 
