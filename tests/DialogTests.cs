@@ -1,5 +1,4 @@
-// Talking: an NPC's typed dialog with speakers, portraits, beeps and a yes/no question (J41), and Saga's talks with
-// the villagers on her walk (J42).
+// Talking: an NPC's typed dialog with its question (J41), and Saga's talks with the villagers on her walk (J42).
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
