@@ -1,5 +1,4 @@
-// Lighting the world: the darkness from the brightness index, the catacombs with and without the lantern, an orb's
-// glow (J33).
+// Lighting (J33): the darkness from the brightness, the catacombs with and without the lantern, an orb's glow.
 using UnityEngine;
 using Xunit;
 
