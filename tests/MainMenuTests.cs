@@ -1,5 +1,4 @@
-// The main menu's jobs: the menu itself (J09), the save slots (J10), loading behind the loading screen (J11) and
-// the version label (J12).
+// The main menu (J09), the save slots (J10), loading behind the loading screen (J11) and the version label (J12).
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
