@@ -1,5 +1,4 @@
-// The pause menu of a level: opening it and its pages (J34), the map (J35), the inventory and the book (J36), the
-// skill tree at the wizard (J37) and quitting to the menu or the credits (J39).
+// The pause menu of a level (J34): the map (J35), inventory and book (J36), skill tree (J37) and quitting (J39).
 using System.IO;
 using System.Linq;
 using UnityEngine;
