@@ -1,5 +1,4 @@
-// The persistent services and the platform back end: the managers that come up once (J01), achievements (J04), the
-// controller's glyph font and rumble (J05).
+// The persistent services: the managers that come up once (J01), achievements (J04), glyph font and rumble (J05).
 using System.IO;
 using System.Linq;
 using Rewired;
