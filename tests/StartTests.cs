@@ -1,5 +1,4 @@
-// The start's jobs: the splash screen with its one-time language picker (J06) and the first start through the
-// brightness calibration (J07).
+// The start: the splash screen with its one-time language picker (J06) and the first start's brightness (J07).
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
