@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class BossFightTests : Scene
@@ -298,5 +299,167 @@ public class BossFightTests : Scene
 		Assert.Equal(EnemyBaseManager.EnemyStates.dead, demon.enemyState);
 		Host.Seconds(4.5f);
 		Assert.False(door.gameObject.activeSelf);
+	}
+
+	// Zoe walks to 2 units short of x, faces it and swings.
+	static void Strike(float x)
+	{
+		float from = ZoeX < x ? x - 2f : x + 2f;
+		KeyCode walk = ZoeX < from ? KeyCode.RightArrow : KeyCode.LeftArrow;
+		Host.Press(walk);
+		Host.Frame();
+		BossRoom.Until(() => Mathf.Abs(ZoeX - from) < 0.3f, 3f);
+		Host.Release(walk);
+		Host.Frame();
+		Tap(from < x ? KeyCode.RightArrow : KeyCode.LeftArrow, 1);
+		BossRoom.Swing();
+	}
+
+	// The Vicar as his room holds him: a guardian of the Protectors' kind (vicarProtector) under the root his walk
+	// moves, with his health bar, his rings and his sounds; his "death" runs the given step.
+	static ProtectorBoss Vicar(float x, EventBase onDeath)
+	{
+		GameObject root = new GameObject("VicarRoot");
+		root.transform.position = new Vector2(x, 1.5f);
+		GameObject go = Level.Child("Vicar", root.transform);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		BoxCollider2D body = go.AddComponent<BoxCollider2D>();
+		body.isTrigger = true;
+		body.size = new Vector2(2f, 3f);
+		ProtectorBoss vicar = go.AddComponent<ProtectorBoss>();
+		vicar.vicarProtector = true;
+		vicar.healthValue = 8;
+		vicar.hitStunTime = 0.3f;
+		vicar.deathEvent = onDeath;
+		vicar.phases = new MusicFiles[2];
+		for (int i = 0; i < 2; i++)
+		{
+			vicar.phases[i] = ScriptableObject.CreateInstance<MusicFiles>();
+			vicar.phases[i].levelMusic = AudioClip.Create("VicarPhase" + i, 44100 * 60, 1, 44100, false);
+		}
+		vicar.healthBar = Menus.Child("HealthBar", Level.Child("Canvas", go.transform).AddComponent<Canvas>().transform).AddComponent<Image>();
+		vicar.movementManager = go.AddComponent<ProtectorMovement>();
+		vicar.attackManager = go.AddComponent<ProtectorAttack>();
+		vicar.attackManager.projectile = Level.Prefab("EnergyOrb");
+		vicar.attackManager.projectile.AddComponent<CircleCollider2D>().isTrigger = true;
+		vicar.attackManager.projectile.AddComponent<EnergyOrb>();
+		vicar.bossExplode = Level.Prefab("BossExplosion");
+		Menus.Fill(vicar);
+		ProtectorMovement walk = Menus.Fill(vicar.movementManager);
+		walk.outerRing.isTrigger = walk.innerRing.isTrigger = true;
+		walk.innerRing.radius = 3f;
+		walk.protectorBoss = vicar;
+		walk.attackManager = vicar.attackManager;
+		walk.speed = 1f;
+		walk.rangeUpdateCooldown = 1f;
+		walk.dashCooldown = walk.attackCooldown = walk.shootCooldown = 100f;
+		ProtectorAttack attack = Menus.Fill(vicar.attackManager);
+		attack.protectorBoss = vicar;
+		attack.movementManager = walk;
+		return vicar;
+	}
+
+	// A claw of the dragon on the floor at x, its two sprites healed, damaged and broken.
+	static VicarDragonHand Claw(Transform dragon, float x)
+	{
+		GameObject go = Level.Child("Claw", dragon);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = new Vector2(x, 1f);
+		go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
+		VicarDragonHand claw = go.AddComponent<VicarDragonHand>();
+		claw.health = 3;
+		claw.hitStunTime = 0.3f;
+		claw.hitSound = Level.Sound("ClawHit");
+		claw.healed = new[] { Level.Sprite("Claw"), Level.Sprite("Talon") };
+		claw.damaged = new[] { Level.Sprite("ClawDamaged"), Level.Sprite("TalonDamaged") };
+		claw.broken = new[] { Level.Sprite("ClawBroken"), Level.Sprite("TalonBroken") };
+		foreach (string part in new[] { "ClawSprite", "TalonSprite" })
+		{
+			Level.Child(part, go.transform).AddComponent<SpriteRenderer>();
+		}
+		return claw;
+	}
+
+	// The dragon over the room: head, torso and shoulders that wobble, the mouth's laser, a claw each side on the
+	// floor, and the Vicar's final target in its head, whose blow runs the ending's step.
+	static VicarDragon Dragon(EventBase ending)
+	{
+		GameObject go = new GameObject("Dragon");
+		go.transform.position = new Vector2(20f, 8f);
+		go.AddComponent<Animator>();
+		VicarDragon dragon = go.AddComponent<VicarDragon>();
+		dragon.head = Level.Child("Head", go.transform);
+		dragon.torso = Level.Child("Torso", go.transform);
+		dragon.lShoulder = Level.Child("LeftShoulder", go.transform);
+		dragon.rShoulder = Level.Child("RightShoulder", go.transform);
+		dragon.wobbleAmount = 0.3f;
+		dragon.wobbleSpeed = 2f;
+		dragon.dragonLaser = Menus.Fill(Level.Child("Mouth", dragon.head.transform).AddComponent<VicarDragonLaser>());
+		dragon.dragonLaser.vicarDragon = dragon;
+		dragon.dragonLaser.lasers = new[] { Level.Child("Laser", dragon.dragonLaser.transform).AddComponent<LineRenderer>() };
+		dragon.hands = new[] { Claw(go.transform, 13f), Claw(go.transform, 27f) };
+		GameObject target = Level.Child("VicarDefeated", dragon.head.transform);
+		target.layer = LayerMask.NameToLayer("Enemy");
+		target.AddComponent<BoxCollider2D>().size = new Vector2(1f, 3f);
+		VicarDefeated defeated = target.AddComponent<VicarDefeated>();
+		defeated.finalBlow = Level.Sound("FinalBlow");
+		defeated.finishGameEvent = ending;
+		return dragon;
+	}
+
+	[Fact]
+	public void TheVicarTurnsIntoTheDragonWhoseClawsDieToHitsAndTheFinalBlowFadesOutToTheOutro()
+	{
+		ProtectorBoss vicar = null;
+		VicarDragon dragon = null;
+		Host.RegisterScene("Outro", () => { });
+		BossRoom.Register<VicarManager>(6, () =>
+		{
+			vicar = Vicar(22f, new GameObject("ToDragon").AddComponent<EventTriggerVicarDragonTransition>());
+			return vicar.transform.parent.gameObject;
+		}, manager =>
+		{
+			EventTriggerNextArea outro = new GameObject("Ending").AddComponent<EventTriggerNextArea>();
+			outro.nextArea = "Outro";
+			outro.delayBeforeNextArea = 1f;
+			dragon = Dragon(outro);
+			manager.dragonObject = dragon.gameObject;
+			manager.roomTrigger.GetComponent<EventTriggerEnter>().nextInLine = manager.roomTrigger.AddComponent<EventTriggerVicarStart>();
+		});
+		BossRoom.Enter();
+		Assert.True(vicar.gameObject.activeInHierarchy);
+		Assert.False(dragon.gameObject.activeSelf);
+		Assert.Equal(8, vicar.healthValue);
+		Assert.Contains("The Vicar", Host.ScreenTexts());
+
+		for (int i = 0; i < 20 && !dragon.gameObject.activeSelf; i++)
+		{
+			Strike(vicar.transform.position.x);
+		}
+		Assert.True(dragon.gameObject.activeSelf);
+		Assert.False(vicar.gameObject.activeInHierarchy);
+
+		foreach (VicarDragonHand claw in dragon.hands)
+		{
+			for (int i = 0; i < 6 && !claw.dead; i++)
+			{
+				Strike(claw.transform.position.x);
+			}
+			Assert.True(claw.dead);
+		}
+		Host.Frames(2);
+		Assert.True(dragon.handsAreDead);
+		Vector3 head = dragon.head.transform.localPosition;
+		Host.Seconds(1f);
+		Assert.Equal(head, dragon.head.transform.localPosition);
+
+		// The head falls to the floor by its clip (the stand-in plays no clips): the test puts it there.
+		dragon.head.transform.position = new Vector2(20f, 1.5f);
+		Strike(20f);
+		Assert.Equal(pl_States.ZoeStates.eventState, pl_States.instance.state);
+		Host.Seconds(1f);
+		Assert.True(FadeManager.instance.fadeImage.color.a >= 1f);
+		Host.Seconds(1.5f);
+		Assert.Equal("Outro", SceneManager.GetActiveScene().name);
 	}
 }
