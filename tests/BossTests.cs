@@ -1,4 +1,4 @@
-// The Chain Knight (J48), the Serpent (J49), the Stone Face (J50) and the Tentacle (J51), each fought in its room (tests/BossRoom.cs) with the staff.
+// The Chain Knight (J48), the Serpent (J49), the Stone Face (J50), the Tentacle (J51) and the Protectors (J52), each fought in its room (tests/BossRoom.cs) with the staff.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -370,6 +370,144 @@ public class BossTests : Scene
 		string[] achievements = File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt"));
 		Assert.Contains("ACH_TENTACLE", achievements);
 		Assert.Contains("ACH_NOTHITBOSS", achievements);
+	}
+
+	// The Protectors as their room holds them: the red protector at x 20 (a box on the enemy layer, 8 health, kept
+	// from dying until its last phase) with its walking body, its rings, its attacks and orbs, its colours and the music
+	// of its three phases; the pillars with the green and blue protectors that join it through a portal; and the
+	// chains its deaths run: green, then blue and the last phase, then the defeat.
+	static ProtectorBoss protector;
+	static PillarProtectors pillars;
+
+	static GameObject Protectors()
+	{
+		Transform room = new GameObject("ProtectorRoom").transform;
+		GameObject go = Point("Protector", room, 20f, 1.5f);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 3f);
+		go.GetComponent<BoxCollider2D>().isTrigger = true;
+		Animator parent = go.AddComponent<Animator>();
+		protector = go.AddComponent<ProtectorBoss>();
+		protector.healthValue = 8;
+		protector.ignoreDeath = true;
+		protector.hitStunTime = 0.5f;
+		protector.healthBar = Level.Child("HealthBar", Level.Child("Canvas", go.transform).AddComponent<Canvas>().transform).AddComponent<Image>();
+		protector.bodyHitbox = Level.Child("BodyHitbox", go.transform);
+		protector.bodyHitbox.AddComponent<BoxCollider2D>().isTrigger = true;
+		protector.bodyHitbox.AddComponent<DamageTrigger>();
+		protector.bodyHitbox.AddComponent<ProtectorHitbox>();
+		protector.phases = new MusicFiles[3];
+		for (int i = 0; i < 3; i++)
+		{
+			protector.phases[i] = ScriptableObject.CreateInstance<MusicFiles>();
+			protector.phases[i].levelMusic = AudioClip.Create("ProtectorPhase" + i, 44100 * 60, 1, 44100, false);
+		}
+		protector.defaultMaterial = new Material(Shader.Find("Sprites/Default"));
+		protector.hitMaterial = new Material(Shader.Find("FlashWhite"));
+		protector.greenAnim = new AnimatorOverrideController(null);
+		protector.greenSpriteAnim = new AnimatorOverrideController(null);
+		protector.blueAnim = new AnimatorOverrideController(null);
+		protector.blueSpriteAnim = new AnimatorOverrideController(null);
+		Level.Inspector(protector, "spawnBossItemDirectlyOnDeath", false);
+
+		ProtectorMovement movement = Level.Child("Body", go.transform).AddComponent<ProtectorMovement>();
+		movement.outerRing = movement.gameObject.AddComponent<CircleCollider2D>();
+		movement.innerRing = movement.gameObject.AddComponent<CircleCollider2D>();
+		movement.outerRing.isTrigger = movement.innerRing.isTrigger = true;
+		movement.innerRing.radius = 2f;
+		movement.sprRen = Level.Child("Sprite", movement.transform).AddComponent<SpriteRenderer>();
+		movement.spriteAnimator = movement.sprRen.gameObject.AddComponent<Animator>();
+		movement.speed = 4f;
+		movement.rangeUpdateCooldown = 0.5f;
+		movement.dashCooldown = 3f;
+		movement.attackCooldown = 2f;
+		movement.shootCooldown = 2f;
+		movement.protectorBoss = protector;
+		ProtectorAttack attack = Level.Child("Attack", go.transform).AddComponent<ProtectorAttack>();
+		attack.protectorBoss = protector;
+		attack.movementManager = movement;
+		attack.parentAnimator = parent;
+		attack.spriteAnimator = movement.spriteAnimator;
+		attack.leftAttacksCount = attack.rightAttacksCount = 2;
+		attack.projectile = Level.Prefab("ProtectorOrb");
+		attack.projectile.AddComponent<CircleCollider2D>().isTrigger = true;
+		attack.projectile.AddComponent<EnergyOrb>();
+		movement.attackManager = protector.attackManager = attack;
+		protector.movementManager = movement;
+		protector.spriteRenderer = movement.sprRen;
+		Menus.Fill(protector);
+		protector.bossExplode = Level.Prefab("BossExplosion");
+
+		pillars = room.gameObject.AddComponent<PillarProtectors>();
+		pillars.greenProtector = Point("GreenProtector", room, 4f, 8f);
+		pillars.blueProtector = Point("BlueProtector", room, 36f, 8f);
+		pillars.portal = Point("Portal", room, 20f, 8f);
+		Level.Inspector(pillars, "animator", pillars.portal.AddComponent<Animator>());
+		pillars.spawnPos = Point("SpawnPos", room, 20f, 1.5f).transform;
+		EventSetLastProtector last = room.gameObject.AddComponent<EventSetLastProtector>();
+		last.protector = protector;
+		EventBase blue = Phase(room, e => e.blue = true, last, room.gameObject.AddComponent<EventSaveBossDefeated>());
+		protector.deathEvent = Phase(room, e => e.green = true, null, blue);
+		return room.gameObject;
+	}
+
+	// A phase's chain: the protector takes a colour and its pillar's protector comes through the portal, then what the
+	// phase adds, the next death's chain in place, and control back to its movement.
+	static EventBase Phase(Transform room, System.Action<EventChangeProtectorColor> colour, EventBase more, EventBase nextDeath)
+	{
+		EventChangeProtectorColor change = room.gameObject.AddComponent<EventChangeProtectorColor>();
+		change.protector = protector;
+		change.pillarProtectors = pillars;
+		colour(change);
+		EventUpdateProtectorDeathEvent next = room.gameObject.AddComponent<EventUpdateProtectorDeathEvent>();
+		next.boss = protector;
+		next.newEvent = nextDeath;
+		change.nextInLine = more ?? next;
+		if (more != null)
+		{
+			more.nextInLine = next;
+		}
+		EventProtectorSetSpecialControl control = room.gameObject.AddComponent<EventProtectorSetSpecialControl>();
+		control.protectorAttack = protector.attackManager;
+		next.nextInLine = control;
+		return change;
+	}
+
+	[Fact]
+	public void TheProtectorsFightThroughThreeColouredPhasesWithTheirMusicAndTheirDefeatOpensTheDoorsAndGrantsItsAchievement()
+	{
+		FrontEnd.Open(3, BossRoom.Name, BossRoom.Scene(5, Protectors));
+		BossRoom.WalkIn(invincible: true);
+		Assert.Contains("Les Protecteurs", Host.ScreenTexts());
+		BossManager room = BossManager.instance;
+		Assert.All(room.bossDoors, door => Assert.True(BossRoom.Closed(door)));
+		AudioSource music = MusicManager.instance.myAudioSource;
+		bool orbs = false;
+		// Hits until the phase ends: she walks up to it and swings once it can be hurt.
+		void HitUntil(System.Func<bool> end)
+		{
+			for (int i = 0; i < 30 && !end(); i++)
+			{
+				BossRoom.Until(() => { orbs |= Object.FindObjectOfType<EnergyOrb>() != null; return protector.bossState == BossBaseManager.BossStates.normal; }, 5f);
+				WalkTo(protector.transform.position.x - 2.5f);
+				BossRoom.Swing();
+			}
+			Assert.True(end());
+		}
+		HitUntil(() => protector.anim.runtimeAnimatorController == protector.greenAnim);
+		Assert.Equal(8, protector.healthValue);
+		Assert.Same(protector.greenSpriteAnim, protector.movementManager.spriteAnimator.runtimeAnimatorController);
+		Assert.False(pillars.greenProtector.activeSelf);
+		Assert.Same(protector.phases[1].levelMusic, music.clip);
+		HitUntil(() => protector.anim.runtimeAnimatorController == protector.blueAnim);
+		Assert.Same(protector.phases[2].levelMusic, music.clip);
+		Assert.True(protector.lastProtector);
+		Assert.True(orbs);
+		HitUntil(() => protector.bossState == BossBaseManager.BossStates.dead);
+		Host.Frames(2);
+		Assert.Contains(5, SaveManager.instance.bossesDefeated);
+		Assert.All(room.bossDoors, door => Assert.False(BossRoom.Closed(door)));
+		Assert.Contains("ACH_NOTHITBOSS", File.ReadAllLines(Path.Combine(dataFolder, "achievements.txt")));
 	}
 
 	// The Stone Face as its room holds it: the face in the wall at x 20, its eyes a box on the enemy layer at her
