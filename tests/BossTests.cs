@@ -83,6 +83,17 @@ public class BossTests : Scene
 		Areas.WalkRightTo(x);
 	}
 
+	// The room reached through the front end in the picker's language (its row), the fight started by walking in: the
+	// banner names the boss and the doors are closed.
+	static BossManager Enter(int language, int bossId, System.Func<GameObject> boss, string name)
+	{
+		FrontEnd.Open(language, BossRoom.Name, BossRoom.Scene(bossId, boss));
+		BossRoom.WalkIn(invincible: true);
+		Assert.Contains(name, Host.ScreenTexts());
+		Assert.All(BossManager.instance.bossDoors, door => Assert.True(BossRoom.Closed(door)));
+		return BossManager.instance;
+	}
+
 	[Fact]
 	public void TheChainKnightFightsThroughItsPhasesDiesLeavesItsItemAndGrantsItsAchievement()
 	{
@@ -322,11 +333,7 @@ public class BossTests : Scene
 	[Fact]
 	public void TheTentacleStabsChompsAndShootsThroughItsPhasesAndItsDefeatOpensTheDoorsAndGrantsItsAchievements()
 	{
-		FrontEnd.Open(4, BossRoom.Name, BossRoom.Scene(4, Tentacle));
-		BossRoom.WalkIn(invincible: true);
-		Assert.Contains("Der Tentakel", Host.ScreenTexts());
-		BossManager room = BossManager.instance;
-		Assert.All(room.bossDoors, door => Assert.True(BossRoom.Closed(door)));
+		BossManager room = Enter(4, 4, Tentacle, "Der Tentakel");
 		TentacleSkeleton skeleton = tentacle.skeleton;
 		bool stabbed = false;
 		float hitAt = 0f;
@@ -476,11 +483,7 @@ public class BossTests : Scene
 	[Fact]
 	public void TheProtectorsFightThroughThreeColouredPhasesWithTheirMusicAndTheirDefeatOpensTheDoorsAndGrantsItsAchievement()
 	{
-		FrontEnd.Open(3, BossRoom.Name, BossRoom.Scene(5, Protectors));
-		BossRoom.WalkIn(invincible: true);
-		Assert.Contains("Les Protecteurs", Host.ScreenTexts());
-		BossManager room = BossManager.instance;
-		Assert.All(room.bossDoors, door => Assert.True(BossRoom.Closed(door)));
+		BossManager room = Enter(3, 5, Protectors, "Les Protecteurs");
 		AudioSource music = MusicManager.instance.myAudioSource;
 		bool orbs = false;
 		// Hits until the phase ends: she walks up to it and swings once it can be hurt.
