@@ -1,6 +1,7 @@
 // Boss fights in their rooms: Nelson and the Warrior (J53), the spider (J54), the demon (J55), the Vicar and his
 // dragon (J56), the placeholder boss (J57) and a boss fight run from its chain (J66).
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -461,5 +462,129 @@ public class BossFightTests : Scene
 		Assert.True(FadeManager.instance.fadeImage.color.a >= 1f);
 		Host.Seconds(1.5f);
 		Assert.Equal("Outro", SceneManager.GetActiveScene().name);
+	}
+
+	// A straight shot: it flies where it is aimed once fired, and marks her as hit when it touches her.
+	static GameObject Shot<T>(string name) where T : NelsonProjectile
+	{
+		GameObject prefab = Projectile(name);
+		prefab.AddComponent<Animator>();
+		T shot = prefab.AddComponent<T>();
+		Level.Inspector(shot, "constantMovement", prefab.AddComponent<ConstantMovement>());
+		Level.Inspector(shot, "speed", 10f);
+		Level.Inspector(shot, "collider", prefab.GetComponent<BoxCollider2D>());
+		Level.Inspector(shot, "animator", prefab.GetComponent<Animator>());
+		Level.Inspector(shot, "spriteRenderer", prefab.GetComponent<SpriteRenderer>());
+		return prefab;
+	}
+
+	// Nelson or the Warrior as the room holds them, standing at x: the body (a trigger on the enemy layer and the hit
+	// box), the animators and sprites with the damage overlay, the forward shot, the laugh, the swords the Warrior
+	// drops, the death slowdown, the spawn points and sounds, and the step the end of the death clip runs; then the
+	// three zones that tell where Zoe stands (left exit below x 12, the middle pillar, the right exit past x 26).
+	static T Gunslinger<T>(float x, EventBase afterDeath) where T : NelsonEnemy
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.layer = LayerMask.NameToLayer("Enemy");
+		go.transform.position = new Vector2(x, 1.5f);
+		BoxCollider2D body = go.AddComponent<BoxCollider2D>();
+		body.isTrigger = true;
+		body.size = new Vector2(2f, 3f);
+		T boss = go.AddComponent<T>();
+		boss.healthValue = 3;
+		Level.Inspector(boss, "enemyHitBox", body);
+		Level.Inspector(boss, "eventAfterDeathAnimation", afterDeath);
+		Level.Inspector(boss, "timeBeforeNextMove", 1f);
+		Level.Inspector(boss, "hitMaterial", new Material(Shader.Find("FlashWhite")));
+		GameObject shot = typeof(T) == typeof(WarriorEnemy) ? Shot<WarriorForwardProjectile>("SwordShot") : Shot<NelsonProjectile>("Shot");
+		Level.Inspector(boss, "nelsonProjectileForward", new[] { shot });
+		Level.Inspector(boss, "nelsonProjectileDown", new[] { shot });
+		Level.Inspector(boss, "nelsonIntroLaugh", Shot<NelsonProjectile>("Laugh"));
+		if (boss is WarriorEnemy)
+		{
+			GameObject sword = Level.Prefab("DroppedSword");
+			sword.AddComponent<SpriteRenderer>();
+			sword.AddComponent<ShielderShield>();
+			Level.Inspector(boss, "droppedSwords", new[] { sword });
+		}
+		BossDeathSlowDown slowDown = Level.Prefab("BossDeathSlowDown").AddComponent<BossDeathSlowDown>();
+		Level.Inspector(slowDown, "active", true);
+		Level.Inspector(boss, "bossDeathSlowDown", slowDown);
+		Menus.Fill(boss, 3);
+		float[] edges = { 0f, 12f, 26f, 40f };
+		for (int i = 0; i < 3; i++)
+		{
+			NelsonZoePlacementTrigger zone = Areas.Zone("Placement" + i, (edges[i] + edges[i + 1]) / 2f, edges[i + 1] - edges[i]).AddComponent<NelsonZoePlacementTrigger>();
+			Level.Inspector(zone, "nelsonEnemy", boss);
+			Level.Inspector(zone, "placementTrigger", (NelsonEnemy.ZoePlacementStates)i);
+		}
+		return boss;
+	}
+
+	// The room of Nelson or the Warrior (boss id given) with the boss at x 30, whose death clip's end saves its defeat;
+	// she enters it as the game starts, or from the room she is in, and walks into its trigger.
+	static T PillarRoom<T>(int bossId) where T : NelsonEnemy
+	{
+		BossRoom.Register(bossId, () => Gunslinger<T>(30f, new GameObject("Defeated").AddComponent<EventSaveBossDefeated>()).gameObject);
+		if (SaveManager.instance == null)
+		{
+			BossRoom.Enter();
+		}
+		else
+		{
+			SceneManager.LoadScene(BossRoom.Name);
+			Host.Seconds(1.5f);
+			Areas.WalkRightTo(8f);
+			Host.Seconds(2.5f);
+		}
+		return BossManager.instance.bossObject.GetComponent<T>();
+	}
+
+	// Three swings 1.5 s apart (the boss cannot be hit for a second after each) from x 27.5.
+	static void ThreeHits()
+	{
+		Areas.WalkRightTo(27.5f);
+		for (int i = 0; i < 3; i++)
+		{
+			BossRoom.Swing();
+			Host.Seconds(1f);
+		}
+	}
+
+	string Achievements => File.Exists(Path.Combine(dataFolder, "achievements.txt")) ? File.ReadAllText(Path.Combine(dataFolder, "achievements.txt")) : "";
+
+	[Fact]
+	public void NelsonAndTheWarriorPickTheirPillarFromWhereSheStandsAndTheirDefeatIsSavedOpensTheDoorsAndRewardsAFightWithoutAHit()
+	{
+		// The Warrior: she stands at the left exit, so he jumps for the right one; his thrown sword hits her.
+		WarriorEnemy warrior = PillarRoom<WarriorEnemy>(8);
+		Animator moves = warrior.anim;
+		Assert.True(moves.GetBool("jump"));
+		Assert.True(moves.GetBool("singleShot"));
+		Assert.Equal((int)NelsonEnemy.ZoePlacementStates.rightExit, moves.GetInteger("nextPlacementState"));
+		int health = pl_Health.instance.healthValue;
+		warrior.SendMessage("ThrowForwardProjectile");
+		Host.Seconds(2.5f);
+		Assert.Equal(health - 1, pl_Health.instance.healthValue);
+
+		// At the right exit herself, she makes him jump for the left one; three hits kill him and drop his swords.
+		ThreeHits();
+		Assert.Equal((int)NelsonEnemy.ZoePlacementStates.leftExit, moves.GetInteger("nextPlacementState"));
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, warrior.enemyState);
+		Assert.NotEmpty(Object.FindObjectsOfType<ShielderShield>());
+		warrior.SendMessage("TriggerEventAfterDeathAnimation");
+		Host.Seconds(3f);
+		Assert.Equal(new[] { 8 }, SaveManager.instance.bossesDefeated);
+		Assert.All(BossManager.instance.bossDoors, door => Assert.False(BossRoom.Closed(door)));
+		Assert.DoesNotContain("ACH_NOTHITBOSS", Achievements);
+
+		// Nelson, beaten without a hit, grants NotBeingHitBoss.
+		NelsonEnemy nelson = PillarRoom<NelsonEnemy>(7);
+		ThreeHits();
+		Assert.Equal(EnemyBaseManager.EnemyStates.dead, nelson.enemyState);
+		nelson.SendMessage("TriggerEventAfterDeathAnimation");
+		Host.Seconds(3f);
+		Assert.Equal(new[] { 8, 7 }, SaveManager.instance.bossesDefeated);
+		Assert.Contains("ACH_NOTHITBOSS", Achievements);
 	}
 }
