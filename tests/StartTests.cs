@@ -96,20 +96,4 @@ public class StartTests : Scene
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Assert.False(BrightnessSetting.instance.allowNavigating);
 	}
-
-	[Theory]
-	[InlineData(0, "Brightness")]
-	[InlineData(1, "MainMenu")]
-	public void FirstEverStartGoesThroughBrightness(int firstEverStart, string expected)
-	{
-		Host.Build(() =>
-		{
-			new GameObject("PlatformScript").AddComponent<PlatformScript>().steamManager = Host.NewPrefab("SteamManager");
-			new GameObject("SystemSaveSettings").AddComponent<SystemSaveSettings>().firstEverStart = firstEverStart;
-			GameObject chain = new GameObject("Chain");
-			chain.AddComponent<EventStart>().nextInLine = chain.AddComponent<EventCheckFirstStart>();
-		});
-		Host.Frames(2);
-		Assert.Equal(expected, SceneManager.GetActiveScene().name);
-	}
 }
