@@ -556,7 +556,9 @@ public class BossFightTests : Scene
 	[Fact]
 	public void NelsonAndTheWarriorPickTheirPillarFromWhereSheStandsAndTheirDefeatIsSavedOpensTheDoorsAndRewardsAFightWithoutAHit()
 	{
-		// The Warrior: she stands at the left exit, so he jumps for the right one; his thrown sword hits her.
+		// The Warrior: she stands at the left exit, so he jumps for the right one; his thrown sword hits her (the
+		// stand-in fires no clip events: the test sends the throw clip's ThrowForwardProjectile, and below the death
+		// clip's TriggerEventAfterDeathAnimation, as the clips would).
 		WarriorEnemy warrior = PillarRoom<WarriorEnemy>(8);
 		Animator moves = warrior.anim;
 		Assert.True(moves.GetBool("jump"));
