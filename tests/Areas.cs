@@ -47,8 +47,7 @@ public static class Areas
 		over.gameOverNode = Level.Child("GameOver", over.transform);
 		over.arrowObject = Level.Child("Arrow", over.gameOverNode.transform);
 		over.texts = new[] { Level.Child("Retry", over.gameOverNode.transform).AddComponent<Text>(), Level.Child("Quit", over.gameOverNode.transform).AddComponent<Text>() };
-		MusicManager music = Level.New<MusicManager>("MusicManager");
-		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
+		Level.Music();
 		CutsceneBorders borders = Level.New<CutsceneBorders>("CutsceneBorders");
 		borders.parentNode = Level.Child("Borders", borders.transform);
 		borders.topBorder = Level.Child("Top", borders.parentNode.transform);

@@ -13,8 +13,7 @@ public static class Audio
 		Host.RegisterScene(Town, () =>
 		{
 			Level.Build();
-			MusicManager music = Level.New<MusicManager>("MusicManager");
-			music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
+			MusicManager music = Level.Music();
 			music.myAudioSource.loop = true;
 			music.townSong = ScriptableObject.CreateInstance<MusicFiles>();
 			music.townSong.introMusic = AudioClip.Create("TownIntro", 2 * 44100, 1, 44100, false);

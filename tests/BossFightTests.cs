@@ -335,8 +335,7 @@ public class BossFightTests : Scene
 		vicar.phases = new MusicFiles[2];
 		for (int i = 0; i < 2; i++)
 		{
-			vicar.phases[i] = ScriptableObject.CreateInstance<MusicFiles>();
-			vicar.phases[i].levelMusic = AudioClip.Create("VicarPhase" + i, 44100 * 60, 1, 44100, false);
+			vicar.phases[i] = Level.Song("VicarPhase" + i);
 		}
 		vicar.healthBar = Menus.Child("HealthBar", Level.Child("Canvas", go.transform).AddComponent<Canvas>().transform).AddComponent<Image>();
 		vicar.movementManager = go.AddComponent<ProtectorMovement>();

@@ -406,8 +406,7 @@ public class BossTests : Scene
 		protector.phases = new MusicFiles[3];
 		for (int i = 0; i < 3; i++)
 		{
-			protector.phases[i] = ScriptableObject.CreateInstance<MusicFiles>();
-			protector.phases[i].levelMusic = AudioClip.Create("ProtectorPhase" + i, 44100 * 60, 1, 44100, false);
+			protector.phases[i] = Level.Song("ProtectorPhase" + i);
 		}
 		protector.defaultMaterial = new Material(Shader.Find("Sprites/Default"));
 		protector.hitMaterial = new Material(Shader.Find("FlashWhite"));

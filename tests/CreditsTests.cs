@@ -15,45 +15,35 @@ public class CreditsTests : Scene
 	static void Credits()
 	{
 		new GameObject("InputManager").AddComponent<InputManager>();
-		MusicManager music = new GameObject("MusicManager").AddComponent<MusicManager>();
-		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
-		music.ending = ScriptableObject.CreateInstance<MusicFiles>();
-		music.ending.levelMusic = AudioClip.Create("Ending", 44100 * 60, 1, 44100, false);
+		Level.Music().ending = Level.Song("Ending");
 
 		Transform canvas = new GameObject("Canvas").AddComponent<Canvas>().transform;
 		CreditsManager manager = new GameObject("CreditsManager").AddComponent<CreditsManager>();
 		manager.transform.SetParent(canvas, false);
-		credits = Child<Text>("CreditsText", canvas);
+		credits = Menus.Child<Text>("CreditsText", canvas);
 		manager.creditsText = credits;
-		manager.holdSkipText = Child<Text>("HoldSkip", canvas);
-		manager.thanksForPlayingText = Child<Text>("ThanksForPlaying", canvas).gameObject;
-		manager.bottomOfCreditsPosition = Child<RectTransform>("Bottom", credits.transform);
-		manager.topOfScreenPosition = Child<RectTransform>("Top", canvas);
+		manager.holdSkipText = Menus.Child<Text>("HoldSkip", canvas);
+		manager.thanksForPlayingText = Menus.Child<Text>("ThanksForPlaying", canvas).gameObject;
+		manager.bottomOfCreditsPosition = Menus.Child<RectTransform>("Bottom", credits.transform);
+		manager.topOfScreenPosition = Menus.Child<RectTransform>("Top", canvas);
 		manager.topOfScreenPosition.localPosition = new Vector3(0f, 100f, 0f);
-		manager.portraitsImages = new[] { Child<Image>("Portrait", canvas) };
-		manager.namesTexts = new[] { Child<Text>("Name", canvas) };
-		manager.titlesTexts = new[] { Child<Text>("Title", canvas) };
-		skipFill = Child<Image>("SkipFill", canvas);
+		manager.portraitsImages = new[] { Menus.Child<Image>("Portrait", canvas) };
+		manager.namesTexts = new[] { Menus.Child<Text>("Name", canvas) };
+		manager.titlesTexts = new[] { Menus.Child<Text>("Title", canvas) };
+		skipFill = Menus.Child<Image>("SkipFill", canvas);
 		manager.skipImage = skipFill;
-		Image overlay = Child<Image>("BlackOverlay", canvas);
+		Image overlay = Menus.Child<Image>("BlackOverlay", canvas);
 		overlay.color = Color.clear;
 		Inspector(manager, "blackOverlay", overlay);
 		EventTriggerNextArea toMenu = new GameObject("GoToMainMenu").AddComponent<EventTriggerNextArea>();
 		toMenu.nextArea = "MainMenu";
 		Inspector(manager, "GoToMainMenuEvent", toMenu);
 
-		BackersCredits backers = Child<BackersCredits>("Backers", Child<RectTransform>("BackersBlock", manager.bottomOfCreditsPosition));
+		BackersCredits backers = Menus.Child<BackersCredits>("Backers", Menus.Child<RectTransform>("BackersBlock", manager.bottomOfCreditsPosition));
 		for (int i = 0; i < 3; i++)
 		{
-			backers.backerText[i] = Child<Text>("Column" + i, backers.transform);
+			backers.backerText[i] = Menus.Child<Text>("Column" + i, backers.transform);
 		}
-	}
-
-	static T Child<T>(string name, Transform parent) where T : Component
-	{
-		GameObject child = new GameObject(name, typeof(RectTransform));
-		child.transform.SetParent(parent, false);
-		return child.GetComponent<T>() ?? child.AddComponent<T>();
 	}
 
 	[Fact]

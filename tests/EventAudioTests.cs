@@ -4,17 +4,10 @@ using Xunit;
 
 public class EventAudioTests : Scene
 {
-	static MusicFiles Song(string name)
-	{
-		MusicFiles file = ScriptableObject.CreateInstance<MusicFiles>();
-		file.levelMusic = AudioClip.Create(name, 44100 * 60, 1, 44100, false);
-		return file;
-	}
-
 	[Fact]
 	public void AChainPlaysStopsAndMutesMusicSoundsAndAmbience()
 	{
-		MusicFiles first = Song("First"), second = Song("Second");
+		MusicFiles first = Level.Song("First"), second = Level.Song("Second");
 		AudioFiles door = Level.Sound("Door", 30f), town = Level.Sound("Town", 30f);
 		door.volume = 0.5f;
 		AudioSource music = null, ambience = null, fountain = null;
@@ -23,7 +16,7 @@ public class EventAudioTests : Scene
 			FirstScene.Build();
 			// The settings page is closed: its Awake sets the volumes the level reads.
 			new GameObject("SettingsManager").AddComponent<SettingsManager>().enabled = false;
-			music = new GameObject("MusicManager").AddComponent<MusicManager>().myAudioSource = new GameObject("Music").AddComponent<AudioSource>();
+			music = Level.Music().myAudioSource;
 			AmbienceManager ambienceManager = new GameObject("AmbienceManager").AddComponent<AmbienceManager>();
 			ambience = ambienceManager.myAudioSource = new GameObject("Ambience").AddComponent<AudioSource>();
 			ambienceManager.town = town;

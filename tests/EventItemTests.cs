@@ -14,10 +14,7 @@ public class EventItemTests : Scene
 			Level.Build(5f);
 			WorldPieces.Popups();
 			WorldPieces.Pause();
-			MusicManager music = Level.New<MusicManager>("MusicManager");
-			music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
-			music.valley = ScriptableObject.CreateInstance<MusicFiles>();
-			music.valley.levelMusic = AudioClip.Create("Valley", 44100 * 60, 1, 44100, false);
+			Level.Music().valley = Level.Song("Valley");
 			ItemPickupGui gui = Level.New<ItemPickupGui>("ItemPickupGui");
 			gui.parentNode = Level.Child("Window", gui.transform);
 			gui.itemImage = gui.parentNode.AddComponent<Image>();

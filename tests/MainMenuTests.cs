@@ -74,10 +74,10 @@ public class MainMenuTests : Scene
 		newGame.multipleStrings = new[] { "Game_NewGame", "Game_FileSelect" };
 		menu.settingsParent = Menus.Child("SettingsParent", canvas).transform;
 		menu.settingsPrefab = SettingsScreen.Prefab();
-		menu.menuNavAudio = Menus.Sound("MenuNavigate");
-		menu.startAudio = Menus.Sound("MenuStart");
-		menu.confirmAudio = Menus.Sound("MenuConfirm");
-		menu.backAudio = Menus.Sound("MenuBack");
+		menu.menuNavAudio = Level.Sound("MenuNavigate", 0.1f);
+		menu.startAudio = Level.Sound("MenuStart", 0.1f);
+		menu.confirmAudio = Level.Sound("MenuConfirm", 0.1f);
+		menu.backAudio = Level.Sound("MenuBack", 0.1f);
 		menu.extraNode = Menus.Child("ExtraNode", canvas).transform;
 		menu.mainExtraNode = Menus.Child("MainExtraNode", menu.extraNode).transform;
 		menu.aboutNode = Menus.Child("AboutNode", canvas).transform;
@@ -154,8 +154,8 @@ public class MainMenuTests : Scene
 		files.loadingScreenNode = Menus.Child("LoadingScreen", panel.parent);
 		files.loadingScreenNode.transform.localPosition = new Vector2(0, 360);
 		files.loadingIcon = Menus.Child("LoadingIcon", files.loadingScreenNode.transform).AddComponent<Image>();
-		files.menuNavAudio = Menus.Sound("FileNavigate");
-		files.startAudio = Menus.Sound("FileStart");
+		files.menuNavAudio = Level.Sound("FileNavigate", 0.1f);
+		files.startAudio = Level.Sound("FileStart", 0.1f);
 	}
 
 	// A menu entry named by what it does, labelled Game_<entry>.

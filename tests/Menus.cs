@@ -1,5 +1,5 @@
-// Builders the menu tests share: the Inspector's part of a scene file (every object field it sets), labels, sounds
-// and the main menu's feats screen.
+// Builders the menu tests share: the Inspector's part of a scene file (every object field it sets), UI children,
+// labels and the main menu's feats screen.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -57,7 +57,7 @@ public static class Menus
 		}
 		if (type == typeof(AudioFiles))
 		{
-			return Sound(name);
+			return Level.Sound(name, 0.1f);
 		}
 		GameObject go = Child(name, parent);
 		if (type == typeof(GameObject))
@@ -72,6 +72,13 @@ public static class Menus
 		GameObject child = new GameObject(name, typeof(RectTransform));
 		child.transform.SetParent(parent, false);
 		return child;
+	}
+
+	// A UI child holding one part of the given kind (its RectTransform, or a new component).
+	public static T Child<T>(string name, Transform parent) where T : Component
+	{
+		GameObject child = Child(name, parent);
+		return child.GetComponent<T>() ?? child.AddComponent<T>();
 	}
 
 	// A label the language file fills: its id, and the ids of its further texts.
@@ -89,15 +96,6 @@ public static class Menus
 		label.id = id;
 		label.multipleStrings = more;
 		return label;
-	}
-
-	// Art is missing: a blank clip of a tenth of a second.
-	public static AudioFiles Sound(string name)
-	{
-		AudioFiles file = ScriptableObject.CreateInstance<AudioFiles>();
-		file.name = name;
-		file.audioClip = new[] { AudioClip.Create(name, 4410, 1, 44100, false) };
-		return file;
 	}
 
 	// The main menu's feats screen: two pages of three feats, the middle one of the first hidden while locked, and the

@@ -9,21 +9,14 @@ using Xunit;
 
 public class PlatformTests : Scene
 {
-	static T Child<T>(string name, Transform parent) where T : Component
-	{
-		GameObject child = new GameObject(name, typeof(RectTransform));
-		child.transform.SetParent(parent, false);
-		return child.AddComponent<T>();
-	}
-
 	// A later scene that holds its own copies of the managers, under one object, as a scene played from the editor would.
 	static void SceneWithCopies()
 	{
 		Transform managers = new GameObject("Managers").transform;
-		Child<PlatformScript>("PlatformScript", managers).steamManager = Host.NewPrefab("SteamManager");
-		Child<SystemSaveSettings>("SystemSaveSettings", managers);
-		Child<SaveManager>("SaveManager", managers);
-		Child<TranslationsManager>("TranslationsManager", managers);
+		Menus.Child<PlatformScript>("PlatformScript", managers).steamManager = Host.NewPrefab("SteamManager");
+		Menus.Child<SystemSaveSettings>("SystemSaveSettings", managers);
+		Menus.Child<SaveManager>("SaveManager", managers);
+		Menus.Child<TranslationsManager>("TranslationsManager", managers);
 	}
 
 	[Fact]
@@ -62,10 +55,10 @@ public class PlatformTests : Scene
 	static void LevelHud()
 	{
 		Transform hud = new GameObject("HUD").AddComponent<Canvas>().transform;
-		Child<Text>("Health", hud).text = "HUD " + SceneManager.GetActiveScene().name;
-		PacifistRoseActive rose = Child<PacifistRoseActive>("Rose", hud);
+		Menus.Child<Text>("Health", hud).text = "HUD " + SceneManager.GetActiveScene().name;
+		PacifistRoseActive rose = Menus.Child<PacifistRoseActive>("Rose", hud);
 		Inspector(rose, "roseSprite", rose.gameObject.AddComponent<Image>());
-		Inspector(rose, "roseSpriteWithered", Child<Image>("Withered", rose.transform));
+		Inspector(rose, "roseSpriteWithered", Menus.Child<Image>("Withered", rose.transform));
 	}
 
 	// DontDestroyOnLoad keeps root objects only: the rose's call under a canvas keeps nothing, so each level has its own HUD.

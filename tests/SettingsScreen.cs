@@ -13,7 +13,7 @@ public static class SettingsScreen
 	public static GameObject Prefab()
 	{
 		GameObject prefab = Host.NewPrefab("Settings");
-		AudioFiles click = Menus.Sound("Click");
+		AudioFiles click = Level.Sound("Click", 0.1f);
 		SettingsManager settings = prefab.AddComponent<SettingsManager>();
 		LabelLocalization onOff = settings.gameObject.AddComponent<LabelLocalization>();
 		onOff.multipleStrings = new[] { "Settings_On", "Settings_Off" };

@@ -23,10 +23,7 @@ public class StatsTests : Scene
 		save.visibleMapPieces.Add(41);
 
 		new GameObject("InputManager").AddComponent<InputManager>();
-		MusicManager music = new GameObject("MusicManager").AddComponent<MusicManager>();
-		music.myAudioSource = music.gameObject.AddComponent<AudioSource>();
-		music.myMusicFile = ScriptableObject.CreateInstance<MusicFiles>();
-		music.myMusicFile.levelMusic = AudioClip.Create("Ending", 44100 * 60, 1, 44100, false);
+		Level.Music().myMusicFile = Level.Song("Ending");
 		new GameObject("CheckpointWarpManager").AddComponent<CheckpointWarpManager>().checkPointDatas = new CheckPointData[20];
 
 		CompletionistData areas = ScriptableObject.CreateInstance<CompletionistData>();

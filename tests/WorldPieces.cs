@@ -139,12 +139,12 @@ public static class WorldPieces
 	{
 		Level.New<TranslationsManager>("TranslationsManager");
 		InfoPopup popup = Level.New<InfoPopup>("InfoPopup");
-		popup.parentNode = UiChild("Popup", popup.transform);
-		popup.smallNode = UiChild("Small", popup.parentNode.transform);
+		popup.parentNode = Menus.Child("Popup", popup.transform);
+		popup.smallNode = Menus.Child("Small", popup.parentNode.transform);
 		popup.textSmall = popup.smallNode.AddComponent<Text>();
-		popup.bigNode = UiChild("Big", popup.parentNode.transform);
+		popup.bigNode = Menus.Child("Big", popup.parentNode.transform);
 		popup.textBig = popup.bigNode.AddComponent<Text>();
-		Level.Inspector(popup, "featNode", UiChild("Feat", popup.parentNode.transform));
+		Level.Inspector(popup, "featNode", Menus.Child("Feat", popup.parentNode.transform));
 		popup.positiveSfx = Level.Sound("PopupPositive");
 		popup.negativeSfx = Level.Sound("PopupNegative");
 		popup.noSfx = Level.Sound("PopupNone");
@@ -159,23 +159,16 @@ public static class WorldPieces
 		PauseManager pause = Level.New<PauseManager>("PauseManager");
 		pause.mapNode = Host.NewPrefab("MapPage");
 		pause.settingsNode = Host.NewPrefab("SettingsPage");
-		pause.hierarchyMapNode = UiChild("MapParent", pause.transform).transform;
-		pause.hierarchySettingsNode = UiChild("SettingsParent", pause.transform).transform;
-		pause.pauseNode = UiChild("PauseNode", pause.transform);
-		UiChild("BG", pause.pauseNode.transform);
-		UiChild("SlidePanel", pause.pauseNode.transform);
-		pause.itemNameText = UiChild("ItemName", pause.pauseNode.transform).AddComponent<Text>();
-		pause.itemDescText = UiChild("ItemDescription", pause.pauseNode.transform).AddComponent<Text>();
-		pause.enoughOrbsForUpgradeText = UiChild("EnoughOrbs", pause.pauseNode.transform).AddComponent<Text>();
-		pause.playerPositionMarker = UiChild("PlayerMarker", pause.pauseNode.transform).AddComponent<Image>();
+		pause.hierarchyMapNode = Menus.Child("MapParent", pause.transform).transform;
+		pause.hierarchySettingsNode = Menus.Child("SettingsParent", pause.transform).transform;
+		pause.pauseNode = Menus.Child("PauseNode", pause.transform);
+		Menus.Child("BG", pause.pauseNode.transform);
+		Menus.Child("SlidePanel", pause.pauseNode.transform);
+		pause.itemNameText = Menus.Child("ItemName", pause.pauseNode.transform).AddComponent<Text>();
+		pause.itemDescText = Menus.Child("ItemDescription", pause.pauseNode.transform).AddComponent<Text>();
+		pause.enoughOrbsForUpgradeText = Menus.Child("EnoughOrbs", pause.pauseNode.transform).AddComponent<Text>();
+		pause.playerPositionMarker = Menus.Child("PlayerMarker", pause.pauseNode.transform).AddComponent<Image>();
 		pause.completionistData = ScriptableObject.CreateInstance<CompletionistData>();
 		return pause;
-	}
-
-	static GameObject UiChild(string name, Transform parent)
-	{
-		GameObject child = new GameObject(name, typeof(RectTransform));
-		child.transform.SetParent(parent, false);
-		return child;
 	}
 }
