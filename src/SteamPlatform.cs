@@ -49,9 +49,10 @@ public class SteamPlatform : IManager
 
     public void ResetSave()
     {
-        if (File.Exists(Application.persistentDataPath + "/SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat"))
+        string saveName = "/SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat";
+        if (File.Exists(Application.persistentDataPath + saveName))
         {
-            File.Delete(Application.persistentDataPath + "/SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat");
+            File.Delete(Application.persistentDataPath + saveName);
         }
 
         SaveManager.instance.ResetCurrentSave();
