@@ -90,7 +90,7 @@ public class AmbienceManager : MonoBehaviour
         }
         // Without the settings manager, the saved index 0 to 10 is used instead; index 7 and file
         // volume 0.5 give 0.35.
-        if(SettingsManager.instance == null)
+        if(SettingsManager.instance == null && myFile != null)
         {
             float mySetting = SystemSaveSettings.instance.ambienceIndex;
             myAudioSource.volume = (mySetting / 10f) * myFile.volume;

@@ -49,4 +49,21 @@ public class AudioTests : Scene
 		Assert.Equal("MenuLoop", MenuMusicManager.instance.myAudioSource.clip.name);
 		Assert.True(MenuMusicManager.instance.myAudioSource.isPlaying);
 	}
+
+	[Fact]
+	public void AmbienceStartsWithoutAnErrorInASceneWithNoAmbienceOfItsOwnAndNoSettingsPage()
+	{
+		AudioSource ambience = null;
+		Host.RegisterScene("Credits", () =>
+		{
+			Level.New<SystemSaveSettings>("SystemSaveSettings");
+			AmbienceManager manager = Level.New<AmbienceManager>("AmbienceManager");
+			ambience = manager.myAudioSource = manager.gameObject.AddComponent<AudioSource>();
+			manager.town = Level.Sound("TownWind");
+		});
+		Host.Start("Credits");
+		Host.Seconds(1.2f);
+		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
+		Assert.Null(ambience.clip);
+	}
 }
