@@ -42,6 +42,10 @@ public class BackersCredits : MonoBehaviour {
             {
                 // Backer names are wrapped in a rich-text color tag. A name line needs at least
                 // one comma.
+                if(linesByComma.Length < 2)
+                {
+                    continue;
+                }
                 string output = " <color=#f0efe3>" + linesByComma[1] + "</color>";
                 stringOutputs.Add(output);
             }
