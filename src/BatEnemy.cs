@@ -56,9 +56,9 @@ public class BatEnemy : EnemyBaseManager, IBeforeCameraSwipe, IAfterCameraSwipe
         boxCol = GetComponent<BoxCollider2D>();
         anim = GetComponent<Animator>();
         pupilSprite = pupil.GetComponentInChildren<SpriteRenderer>();
-        // Copying the inspector state here keeps a bat placed already in drill from rerunning the
-        // startup on its first frame.
-        currentState = myState;
+        // Clearing the tracked state here lets a bat placed already in drill run the startup on
+        // its first frame.
+        currentState = BatStates.empty;
     }
 
     // Update is called once per frame

@@ -253,6 +253,19 @@ public class EnemyTests : Scene
 		Assert.Equal(health, Health);
 	}
 
+	[Fact]
+	public void ABatPlacedAlreadyDrillingWindsUpAndDrills()
+	{
+		BatEnemy bat = null;
+		Start(5f, () =>
+		{
+			bat = Bat(12f, 5f);
+			bat.myState = BatEnemy.BatStates.drill;
+		});
+		Host.Seconds(1f);
+		Assert.True(bat.transform.position.y > Level.StandY(0f) + 2f);
+	}
+
 	// A slime on the floor at x crawling the way given, on the layer a bubble traps, its checks ahead of it: the wall and
 	// ledge points, the reach it senses her in, and the form it leaves in a bubble.
 	static SlimeEnemy Slime(float x, bool right)
