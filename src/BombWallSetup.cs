@@ -201,16 +201,15 @@ public class BombWallSetup : MonoBehaviour, IAttackable
         }
 
         float width = maxX - minX;
-        // Comes out negative (min minus max); the size takes Abs, but the offset keeps the
-        // negative half-height.
+        // Comes out negative (min minus max); the size takes Abs.
         float height = minY - maxY;
 
-        float centerX = width / 2;
-        float centerY = height / 2;
+        float centerX = (minX + maxX) / 2 - transform.localPosition.x;
+        float centerY = (minY + maxY) / 2 - transform.localPosition.y;
 
         // Example: bounds 0..3 in x and 0..2 in y give width 3 and height -2, so the offset is
         // (1.5, 1) and the size is (3, 2).
-        boxCol.offset = new Vector2(centerX, centerY + 2);
+        boxCol.offset = new Vector2(centerX, centerY);
         boxCol.size = new Vector2(Mathf.Abs(width), Mathf.Abs(height));
 
         BombWall bombWall = gameObject.GetComponent<BombWall>();
@@ -291,8 +290,9 @@ public class BombWallSetup : MonoBehaviour, IAttackable
             }
         }
 
-        // The end sound plays once the time left drops 0.1 s below this wall's own delay.
-        if (!exploding && timer - Time.time >= explosionDelay / 10)
+        // The start sound plays while the shared end time lies ahead, and the end sound once it
+        // has passed.
+        if (!exploding && timer > Time.time)
         {
             Debug.Log("Second: " + explosionDelay / 10);
             SoundEffectManager.instance.PlaySound(bombWallStart, SettingsManager.instance.soundEffectVolume);
@@ -300,7 +300,7 @@ public class BombWallSetup : MonoBehaviour, IAttackable
             exploding = true;
             Debug.Log("Started");
         }
-        else if (exploding && timer - Time.time < explosionDelay / 10 - 0.1f)
+        else if (exploding && timer < Time.time)
         {
             SoundEffectManager.instance.PlaySound(bombWallEnd, SettingsManager.instance.soundEffectVolume);
             exploding = false;
