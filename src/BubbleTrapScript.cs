@@ -11,7 +11,7 @@ public class BubbleTrapScript : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D collision) {
         // Layer 12 is used directly. The enemy must also implement ITrappable and have an
         // EnemyBaseManager.
-        if (collision.gameObject.layer == 12 && collision.gameObject.GetComponent<ITrappable>() != null) {
+        if (enabled && collision.gameObject.layer == 12 && collision.gameObject.GetComponent<ITrappable>() != null) {
             collision.gameObject.GetComponent<EnemyBaseManager>().SetStatusOnTrapped();
             AttachToBubble(collision.gameObject.GetComponent<EnemyBaseManager>().trappedVisuals);
         }
@@ -21,7 +21,7 @@ public class BubbleTrapScript : MonoBehaviour {
         GameObject obj = Instantiate(visualObject, transform.position, Quaternion.identity);
         obj.transform.parent = myBubble.transform;
         myBubble.trappedObject = obj;
-        // Disabling the script stops later trigger callbacks, so each bubble traps only one enemy.
+        // Disabling the script marks the trap as used, so each bubble traps only one enemy.
         enabled = false;
     }
 }
