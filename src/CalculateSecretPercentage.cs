@@ -581,17 +581,16 @@ public class CalculateSecretPercentage
             }
         }
 
-        // This block inside the Valley region reads villageCheckpoints. The same list is also read
-        // by the Village region further down. Each pass adds its ids to the total and adds its
-        // matches to the found count, so the list weighs twice in the final share.
-        for (int i = 0; i < completionistData.villageCheckpoints.Count; i++)
+        // This block inside the Valley region reads valleyCheckpoints. It adds its ids to the
+        // total and adds its matches to the found count.
+        for (int i = 0; i < completionistData.valleyCheckpoints.Count; i++)
         {
-            allPossibleItems.Add(completionistData.villageCheckpoints[i]);
+            allPossibleItems.Add(completionistData.valleyCheckpoints[i]);
             for (int j = 0; j < SaveManager.instance.warpableCheckpoints.Count; j++)
             {
-                if (SaveManager.instance.warpableCheckpoints[j] == completionistData.villageCheckpoints[i])
+                if (SaveManager.instance.warpableCheckpoints[j] == completionistData.valleyCheckpoints[i])
                 {
-                    obtainedItems.Add(completionistData.villageCheckpoints[i]);
+                    obtainedItems.Add(completionistData.valleyCheckpoints[i]);
                 }
             }
         }
@@ -872,9 +871,8 @@ public class CalculateSecretPercentage
             }
         }
 
-        // This reads villageCheckpoints a second time, after the Valley region read it. Its
-        // entries are therefore counted twice in both the total and the found count. Removing
-        // either block would change the percentage shown for the same save.
+        // This reads villageCheckpoints for the Village region. Its entries are counted once in
+        // both the total and the found count.
         for (int i = 0; i < completionistData.villageCheckpoints.Count; i++)
         {
             allPossibleItems.Add(completionistData.villageCheckpoints[i]);

@@ -69,4 +69,15 @@ public class StatsTests : Scene
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Assert.True(MusicManager.instance == null);
 	}
+
+	[Fact]
+	public void AFoundValleyCheckpointCountsTowardTheSecretsAndTheVillageOnesCountOnce()
+	{
+		Host.Build(Level.Services);
+		SaveManager.instance.warpableCheckpoints.Add(5);
+		CompletionistData areas = ScriptableObject.CreateInstance<CompletionistData>();
+		areas.valleyCheckpoints.Add(5);
+		areas.villageCheckpoints.Add(6);
+		Assert.Equal("50%", CalculateSecretPercentage.CalculatePercentage(areas));
+	}
 }
