@@ -116,6 +116,7 @@ public class ChomperEnemy : EnemyBaseManager, IAfterCameraSwipe
     public void AfterCameraSwipe()
     {
         StopCoroutine("VulnerableTimer");
+        vulnerableTimerStarted = false;
         healthValue = startHealth;
         enemyState = EnemyStates.normal;
         boxCol.enabled = true;

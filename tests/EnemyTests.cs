@@ -298,6 +298,25 @@ public class EnemyTests : Scene
 	}
 
 	[Fact]
+	public void AChomperLeftOpenByACameraSwipeClosesAgainAfterItsNextOpening()
+	{
+		ChomperEnemy chomper = null;
+		Start(5f, () =>
+		{
+			chomper = Enemy<ChomperEnemy>("Chomper", 12f, 1f);
+			Inspector(chomper, "attackCollider", Level.Child("Bite", chomper.transform).AddComponent<BoxCollider2D>());
+		});
+		Animator anim = chomper.GetComponent<Animator>();
+		// Its clips set its states: it opens, the camera swipes away and back while it is open, and it opens again.
+		chomper.currentChomperState = ChomperEnemy.ChomperState.vulnerable;
+		Host.Seconds(1f);
+		chomper.AfterCameraSwipe();
+		chomper.currentChomperState = ChomperEnemy.ChomperState.vulnerable;
+		Host.Seconds(3.5f);
+		Assert.True(anim.GetBool("BackToIdle"));
+	}
+
+	[Fact]
 	public void ASlimeSprintsAtHerAndHurtsHerABubbleTrapsAnotherAndARatRunsBetweenTheHolesOfTheRoomSheEnters()
 	{
 		SlimeEnemy slime = null;
