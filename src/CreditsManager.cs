@@ -76,14 +76,13 @@ public class CreditsManager : MonoBehaviour
 
 		foreach (string line in lines) 
 		{
-			// Limiting the split to 3 keeps commas in the literal text past the second field; with
-			// no comma at all, linesSplit[1] does not exist.
-			string[] linesSplit = line.Split(new string[]{","}, 3, System.StringSplitOptions.None);
+			// Limiting the split to 2 keeps every comma of the literal text; a line with no comma,
+			// such as a blank one, shows as an empty entry.
 			string[] linesSplit2 = line.Split(new string[]{","}, 2, System.StringSplitOptions.None);
 			fullIds.Add(linesSplit2[0]);
 
 			if (linesSplit2[0] == "") {
-				string addID = " " + "<color=#f0efe3>" + linesSplit[1] + "</color>";
+				string addID = " " + "<color=#f0efe3>" + (linesSplit2.Length > 1 ? linesSplit2[1] : "") + "</color>";
 				stringOutputs.Add (addID);
 			}
 			else
