@@ -72,7 +72,7 @@ public class DestroyProjectileOnCollision : MonoBehaviour
                 animator.SetTrigger(animationDestroyTrigger);
                 break;
             case DestroyType.destroy:
-                Destroy(this);
+                Destroy(gameObject);
                 break;
             case DestroyType.disableObject:
                 gameObject.SetActive(false);

@@ -172,6 +172,20 @@ public class EnemyTests : Scene
 	}
 
 	[Fact]
+	public void AShotSetToBeDestroyedOnAWallIsGoneOnceItReachesOne()
+	{
+		Start(5f, () => Level.Ground(15f, 1f, 1f, 2f, "Wall"));
+		GameObject shot = new GameObject("Shot");
+		shot.transform.position = new Vector2(14f, 1f);
+		DestroyProjectileOnCollision destroy = shot.AddComponent<DestroyProjectileOnCollision>();
+		Inspector(destroy, "layerMask", (LayerMask)LayerMask.GetMask("Ground"));
+		Inspector(destroy, "frontChecks", new[] { Point(destroy, "Front", 0.7f, 0f) });
+		Inspector(destroy, "destroyType", Enum.Parse(typeof(DestroyProjectileOnCollision).GetNestedType("DestroyType", System.Reflection.BindingFlags.NonPublic), "destroy"));
+		Host.Frames(2);
+		Assert.Null(GameObject.Find("Shot"));
+	}
+
+	[Fact]
 	public void EyesHoldFireWhileSheCrouchesAndHitHerStandingATorneShootsAlongTheFloorAndTakesNoHit()
 	{
 		Start(5f, () =>
