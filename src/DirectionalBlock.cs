@@ -238,7 +238,7 @@ public class DirectionalBlock : MonoBehaviour
             SoundEffectManager.instance.PlaySound(blockExplode, SettingsManager.instance.soundEffectVolume);
             // For example, a 0.5 s explosion clip with the default respawnTime of 0.1 gives 0.6 s
             // before the respawn starts.
-            respawnTimer = anim.GetCurrentAnimatorClipInfo(0).Length + respawnTime;
+            respawnTimer = anim.GetCurrentAnimatorStateInfo(0).length + respawnTime;
         }
         else
         {
