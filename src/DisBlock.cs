@@ -166,22 +166,21 @@ public class DisBlock : MonoBehaviour
 
     private IEnumerator ShakeBlock()
     {
-        // Shake offsets are added to the world position but written as localPosition, so this is
-        // only exact when the parent has no offset.
-        Vector3 startPos = transform.position;
+        // Shake offsets are added to the local position and written back as localPosition.
+        Vector3 startPos = transform.localPosition;
         for (int i = 0; i < 3; i++)
         {
             // Each pass moves 1/16 unit to four diagonal corners for 0.05 s each; three passes
             // take 0.6 s, within the 0.8 s hide delay.
-            transform.localPosition = new Vector2(0.0625f, 0.0625f) + (Vector2)startPos;
+            transform.localPosition = new Vector3(0.0625f, 0.0625f, 0f) + startPos;
             yield return new WaitForSeconds(0.05f);
-            transform.localPosition = new Vector2(-0.0625f, 0.0625f) + (Vector2)startPos;
+            transform.localPosition = new Vector3(-0.0625f, 0.0625f, 0f) + startPos;
             yield return new WaitForSeconds(0.05f);
-            transform.localPosition = new Vector2(0.0625f, -0.0625f) + (Vector2)startPos;
+            transform.localPosition = new Vector3(0.0625f, -0.0625f, 0f) + startPos;
             yield return new WaitForSeconds(0.05f);
-            transform.localPosition = new Vector2(-0.0625f, -0.0625f) + (Vector2)startPos;
+            transform.localPosition = new Vector3(-0.0625f, -0.0625f, 0f) + startPos;
             yield return new WaitForSeconds(0.05f);
         }
-        transform.localPosition = (Vector2)startPos;
+        transform.localPosition = startPos;
     }
 }

@@ -81,4 +81,35 @@ public class PuzzleTests : Scene
 		Assert.All(Object.FindObjectsOfType<CatacombsLight>(), l => Assert.True(l.flameObject.activeSelf));
 		Assert.Equal(2, Object.FindObjectsOfType<CatacombsLight>().Length);
 	}
+
+	[Fact]
+	public void ABreakingBlockInAGroupShakesWhereItStands()
+	{
+		DisBlock block = null;
+		Host.Build(() =>
+		{
+			Level.Build(5f);
+			Transform group = new GameObject("DisBlocks").transform;
+			group.position = new Vector2(3f, 0f);
+			block = Level.Child("DisBlock", group).AddComponent<DisBlock>();
+			block.transform.localPosition = new Vector2(5f, 3f);
+			block.gameObject.AddComponent<BoxCollider2D>();
+			block.gameObject.AddComponent<SpriteRenderer>();
+			block.gameObject.AddComponent<Animator>();
+			block.breakSound = Level.Sound("BlockBreak");
+			// Her place lies on its top line, so she sets it off at once.
+			block.topChecks = new[] { Check(block, -4f, -1.75f), Check(block, -2f, -1.75f) };
+			block.botChecks = new[] { Check(block, 0f, 1f), Check(block, 0f, 2f) };
+			Inspector(block, "flyingBlockDestroyer", block.gameObject.AddComponent<FlyingBlockDestroyer>());
+		});
+		Host.Seconds(1f);
+		Assert.Equal(new Vector3(8f, 3f, 0f), block.transform.position);
+	}
+
+	static Transform Check(Component owner, float x, float y)
+	{
+		Transform check = Level.Child("Check", owner.transform).transform;
+		check.localPosition = new Vector2(x, y);
+		return check;
+	}
 }
