@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,6 +25,12 @@ public class DisBlockManager : MonoBehaviour
 
     private void Start()
     {
+        StartCoroutine(UpdateBlocksAfterStart());
+    }
+
+    private IEnumerator UpdateBlocksAfterStart()
+    {
+        yield return null;
         UpdateBlocks();
     }
 

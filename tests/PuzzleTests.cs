@@ -112,4 +112,29 @@ public class PuzzleTests : Scene
 		check.localPosition = new Vector2(x, y);
 		return check;
 	}
+
+	// A vanishing block of the third dungeon, set up after its manager, still takes the present's look at the start.
+	[Fact]
+	public void ADungeonThreeVanishingBlockTakesThePresentsLookAtTheStart()
+	{
+		Animator look = null;
+		Host.RegisterScene("Dungeon3", () =>
+		{
+			Level.Build(5f);
+			DisBlockManager manager = Level.New<DisBlockManager>("DisBlockManager");
+			manager.present = new GameObject("Present");
+			manager.past = new GameObject("Past");
+			manager.past.SetActive(false);
+			DisBlock block = Level.New<DisBlock>("DisBlock");
+			block.transform.position = new Vector2(20f, 6f);
+			block.gameObject.AddComponent<BoxCollider2D>();
+			block.gameObject.AddComponent<SpriteRenderer>();
+			look = block.gameObject.AddComponent<Animator>();
+			block.topChecks = new[] { Level.Child("TopLeft", block.transform).transform, Level.Child("TopRight", block.transform).transform };
+			block.botChecks = new[] { Level.Child("BottomLeft", block.transform).transform, Level.Child("BottomRight", block.transform).transform };
+		});
+		Host.Start("Dungeon3");
+		Host.Frames(2);
+		Assert.True(look.GetBool("Dungeon3Present"));
+	}
 }
