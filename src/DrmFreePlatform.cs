@@ -57,9 +57,10 @@ public class DrmFreePlatform : IManager
 
 	public void ResetSave()
 	{
-		if(File.Exists (Application.persistentDataPath + "/SaveSlot.dat"))
+		string mySaveFileName = "/SaveSlot" + "" + SystemSaveSettings.instance.saveFileIndex + ".dat";
+		if(File.Exists (Application.persistentDataPath + mySaveFileName))
 		{
-			File.Delete (Application.persistentDataPath + "/SaveSlot.dat");
+			File.Delete (Application.persistentDataPath + mySaveFileName);
 		}
 
 		SaveManager.instance.ResetCurrentSave ();
