@@ -49,9 +49,8 @@ public class DungeonThreeTimezoneScript : MonoBehaviour
         float v = rewiredPlayer.GetAxis(verticalInt);
         distance = Vector2.Distance(transform.position, playerGO.transform.position);
 
-        // The prompt is hidden every frame and MyInteractionPrompt is never called here, so it
-        // never shows; this also throws if no prompt prefab was assigned.
-        myInteractionPrompt.SetActive(false);
+        // Shows or hides the prompt depending on distance and player state.
+        MyInteractionPrompt();
     }
 
     private void MyInteractionPrompt()

@@ -137,4 +137,21 @@ public class PuzzleTests : Scene
 		Host.Frames(2);
 		Assert.True(look.GetBool("Dungeon3Present"));
 	}
+
+	// The time wheel shows its prompt over her while she stands at it; a wheel left without a prompt runs as well.
+	[Fact]
+	public void TheTimeWheelShowsItsPromptWhileSheStandsAtIt()
+	{
+		DungeonThreeTimezoneScript wheel = null;
+		Host.Build(() =>
+		{
+			Level.Build(5f);
+			wheel = Level.New<DungeonThreeTimezoneScript>("TimeWheel");
+			wheel.transform.position = new Vector2(5f, 1.5f);
+			wheel.interactionPrompt = Level.Prefab("Prompt");
+			Level.New<DungeonThreeTimezoneScript>("PlainTimeWheel").transform.position = new Vector2(30f, 1.5f);
+		});
+		Host.Seconds(0.5f);
+		Assert.True(wheel.transform.GetChild(0).gameObject.activeSelf);
+	}
 }
