@@ -518,6 +518,6 @@ public class EnemyBaseManager : MonoBehaviour
     public void SetIgnorePlayer(bool value)
     {
         ignorePlayer = value;
-        boxCol.enabled = value;
+        boxCol.enabled = !value;
     }
 }
