@@ -86,8 +86,8 @@ public class EventTriggerDirectionInput : EventBase
                 myInteractionPrompt.SetActive(false);
             }
 
-            // With a triggerObject set, only "up" is checked and the player state, grounded and
-            // delay gates are skipped; the return keeps the general checks below from also
+            // With a triggerObject set, only "up" is checked and the player state and grounded
+            // gates are skipped; the return keeps the general checks below from also
             // running.
             if (triggerObject != null)
             {
@@ -103,7 +103,7 @@ public class EventTriggerDirectionInput : EventBase
                         // A direction counts when its axis passes 0.5 and the other axis stays
                         // strictly within ±0.1; for example, horizontal 0.6 with vertical 0.05
                         // counts as right.
-                        if (vertical > 0.5f
+                        if (vertical > 0.5f && myDelay <= 0
                             && horizontal > -0.1f && horizontal < 0.1f)
                         {
                             Trigger();

@@ -78,4 +78,23 @@ public class ChainStartTests : Scene
 		Assert.Equal(1, Count(9));
 		Assert.Equal(0, Count(7));
 	}
+
+	// Up held in a zone whose step has a trigger object hands on once, not again until its delay has run out.
+	[Fact]
+	public void UpHeldInADirectionZoneWithATriggerObjectHandsOnOncePerDelay()
+	{
+		Host.Build(() =>
+		{
+			Level.Build(5f);
+			EventTriggerDirectionInput zone = Zone<EventTriggerDirectionInput>(3f, 4f, Chains.Marks(1));
+			zone.triggerObject = zone.gameObject;
+			zone.delayAfterEachInput = 1f;
+		});
+		Host.Seconds(1.5f);
+		Host.Press(KeyCode.UpArrow);
+		Host.Seconds(0.5f);
+		Host.Release(KeyCode.UpArrow);
+		Host.Frames(2);
+		Assert.Equal(1, Count(1));
+	}
 }
