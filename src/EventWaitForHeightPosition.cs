@@ -8,7 +8,7 @@ public class EventWaitForHeightPosition : EventBase
 {
     public Transform myObject;
     public Transform heightPosition;
-    bool startChecking;
+    bool startChecking = true;
     public enum CheckTypes
     {
         isObjectBelowPosition,
@@ -19,8 +19,8 @@ public class EventWaitForHeightPosition : EventBase
 
     private void Update()
     {
-        // startChecking is never set in this class, so Update never compares; only an external
-        // call to Trigger advances the chain.
+        // startChecking is on from the start, so Update compares from the first frame; unlike
+        // EventWaitForHeightPositionAfterGettingTriggered, no call to Trigger is waited for.
         if (startChecking)
         {
             switch (checkType)

@@ -97,4 +97,25 @@ public class ChainStartTests : Scene
 		Host.Frames(2);
 		Assert.Equal(1, Count(1));
 	}
+
+	// A height step that nothing triggers watches from the start and hands on once the object rises above the height.
+	[Fact]
+	public void AHeightStepHandsOnOnceTheObjectRisesAboveTheHeight()
+	{
+		Transform riser = null;
+		Host.Build(() =>
+		{
+			Level.Build(5f);
+			riser = Chains.Mark("Riser", new Vector2(20f, 1f));
+			EventWaitForHeightPosition wait = Chains.Step<EventWaitForHeightPosition>(new GameObject("Chain"), Chains.Marks(1));
+			wait.myObject = riser;
+			wait.heightPosition = Chains.Mark("Height", new Vector2(20f, 5f));
+			wait.checkType = EventWaitForHeightPosition.CheckTypes.isObjectAbovePosition;
+		});
+		Host.Seconds(0.5f);
+		Assert.Equal(0, Count(1));
+		riser.position = new Vector2(20f, 6f);
+		Host.Frames(2);
+		Assert.Equal(1, Count(1));
+	}
 }
