@@ -83,6 +83,11 @@ public class FeederEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
             AssignComponents();
             spawned = true;
         }
+        else
+        {
+            spawnSpeed = startSpawnSpeed;
+            healthValue = startHealth;
+        }
 
         ChangeState(FeederState.spawning);
         FlipMe();
@@ -175,6 +180,9 @@ public class FeederEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
                 }
 
                 FollowPlayer();
+                break;
+            case FeederState.attacking:
+                ChangeState(FeederState.flying);
                 break;
             case FeederState.dead:
                 break;

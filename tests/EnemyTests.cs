@@ -280,6 +280,28 @@ public class EnemyTests : Scene
 		Assert.True(bat.transform.position.y > Level.StandY(0f) + 2f);
 	}
 
+	// A feeder past its spawn arc flies at her, bites her once and keeps chasing her as she walks on.
+	[Fact]
+	public void AFeederThatBitHerFliesOnAfterHer()
+	{
+		FeederEnemy feeder = null;
+		Start(5f, () =>
+		{
+			feeder = Enemy<FeederEnemy>("Feeder", 14f, Level.StandY(0f), 1f, 1f);
+			feeder.movementSpeed = 3f;
+			feeder.spawnSpeed = -1f;
+			feeder.attackAudio = Level.Sound("FeederBite");
+		});
+		int health = Health;
+		Host.Seconds(3.5f);
+		Assert.Equal(health - 1, Health);
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(1f);
+		Host.Release(KeyCode.RightArrow);
+		Host.Seconds(1.5f);
+		Assert.True(Vector2.Distance(feeder.transform.position, Zoe.position) < 1f);
+	}
+
 	// A slime on the floor at x crawling the way given, on the layer a bubble traps, its checks ahead of it: the wall and
 	// ledge points, the reach it senses her in, and the form it leaves in a bubble.
 	static SlimeEnemy Slime(float x, bool right)
