@@ -14,9 +14,9 @@ public class FillerBossScript : BossBaseManager
         {
             case (BossStates.normal): 
                 {
-                    // The transform's own position in its own local space always comes out at the
-                    // origin, so these x checks see about 0.
-                    myPos = transform.InverseTransformPoint(transform.position);
+                    // The transform's position in its parent's space, so these x checks see which
+                    // side of the parent's origin the boss is on.
+                    myPos = transform.localPosition;
                     if (myPos.x > 0)
                     {
                         localX = transform.localScale;
