@@ -49,9 +49,11 @@ public class GOGPlatform : IManager
 
     public void ResetSave()
     {
-        if (File.Exists(Application.persistentDataPath + "/SaveSlot.dat"))
+        int save = SystemSaveSettings.instance.saveFileIndex;
+        string saveName = "/SaveSlot" + save + ".dat";
+        if (File.Exists(Application.persistentDataPath + saveName))
         {
-            File.Delete(Application.persistentDataPath + "/SaveSlot.dat");
+            File.Delete(Application.persistentDataPath + saveName);
         }
 
         SaveManager.instance.ResetCurrentSave();
