@@ -385,6 +385,11 @@ public class GenericBlockScript : MonoBehaviour
 				// Particles are detached first so they outlive the block for 3 seconds.
 				particles.transform.SetParent(null);
 				UnityEngine.Object.Destroy(particles, 3f);
+				if (pushedLoopSound != null)
+				{
+					pushedLoopSound.Stop();
+					pushedLoopSound = null;
+				}
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
 			else if (!InsideCameraView.IsInsideView(base.transform))
@@ -1053,6 +1058,11 @@ public class GenericBlockScript : MonoBehaviour
 			yield break;
 		}
 		anim.SetBool("destroyedLockOtherAnimations", value: true);
+		if (pushedLoopSound != null)
+		{
+			pushedLoopSound.Stop();
+			pushedLoopSound = null;
+		}
 		blockState = BlockStates.normal;
 		if (particles == null)
 		{
@@ -1098,6 +1108,11 @@ public class GenericBlockScript : MonoBehaviour
 			yield break;
 		}
 		anim.SetBool("destroyedLockOtherAnimations", value: true);
+		if (pushedLoopSound != null)
+		{
+			pushedLoopSound.Stop();
+			pushedLoopSound = null;
+		}
 		blockState = BlockStates.normal;
 		if (particles == null)
 		{

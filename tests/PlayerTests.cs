@@ -203,6 +203,34 @@ public class PlayerTests : Scene
 		Assert.Equal(new Vector2(6.6f, 1f), (Vector2)magic.spawnedBlock.transform.position);
 	}
 
+	// A shot that breaks blocks hits her block while she pushes it: the pushing sound goes with the block.
+	[Fact]
+	public void ABlockBrokenWhileSheIsPushingItStopsItsPushingSound()
+	{
+		Transform shot = null;
+		Start(5f, () =>
+		{
+			EnemyHitbox hitbox = new GameObject("Shot").AddComponent<EnemyHitbox>();
+			hitbox.transform.position = new Vector2(20f, 10f);
+			Inspector(hitbox, "destroyBlockOnCollision", true);
+			shot = hitbox.transform;
+		}, save: save => save.blockMagic = 1);
+		GenericBlockScript spell = pl_AttackMagic.instance.magicList[0].GetComponent<GenericBlockScript>();
+		Inspector(spell, "playerBlock", true);
+		spell.pushing.loop = true;
+		Tap(KeyCode.Escape, 1);
+		Host.Seconds(1f);
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(0.5f);
+		Assert.True(Level.Playing("BlockPushing"));
+		shot.position = pl_AttackMagic.instance.spawnedBlock.transform.position;
+		Host.Seconds(0.5f);
+		Host.Release(KeyCode.RightArrow);
+		Host.Seconds(1f);
+		Assert.False(pl_AttackMagic.instance.spawnedBlock.activeSelf);
+		Assert.False(Level.Playing("BlockPushing"));
+	}
+
 	// Opens the ring with the shoulder, picks the slot with the arrow and uses it: the HUD's icon greys as it spends the charge.
 	static void UseAbility(KeyCode slot)
 	{
