@@ -335,7 +335,10 @@ public class GhostDuplicate : MonoBehaviour
                 // ladder is done by moving the transform directly.
                 myRigid.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezePositionX;
                 myJumpForce = 0;
-                plStates.ChangeState(pl_States.ZoeStates.climbing);
+                if (plStates.state != pl_States.ZoeStates.duplicateState)
+                {
+                    plStates.ChangeState(pl_States.ZoeStates.climbing);
+                }
                 gripDelay = 0.3f;
             }
         }
@@ -359,7 +362,10 @@ public class GhostDuplicate : MonoBehaviour
         // again on the next frame.
         gripDelay = 0.1f;
         myJumpForce = jumpForce;
-        plStates.ChangeState(pl_States.ZoeStates.navigating);
+        if (plStates.state != pl_States.ZoeStates.duplicateState)
+        {
+            plStates.ChangeState(pl_States.ZoeStates.navigating);
+        }
     }
     
     void FixedUpdate()
