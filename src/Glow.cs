@@ -87,15 +87,16 @@ public class Glow : MonoBehaviour
     {
         sprRen.enabled = value;
 
+        if (glowFadeCoroutine != null)
+        {
+            StopCoroutine(glowFadeCoroutine);
+        }
+
+        isFadingIn = false;
+
         if (value)
         {
-            if (glowFadeCoroutine != null)
-            {
-                StopCoroutine(glowFadeCoroutine);
-            }
-
             hasFadedOrIsFadingOut = false;
-            isFadingIn = false;
             // sprRen was already used just above, so this check comes too late to guard that use.
             if (sprRen != null)
             {
@@ -112,6 +113,8 @@ public class Glow : MonoBehaviour
             {
                 StopCoroutine(glowFadeCoroutine);
             }
+
+            isFadingIn = false;
 
             glowFadeCoroutine = StartCoroutine(GlowFadeOut());
         }       
