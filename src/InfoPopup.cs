@@ -95,7 +95,7 @@ public class InfoPopup : MonoBehaviour
 					ChangeActiveCoroutine(DisplayMessage(message, noSfx, MessageType.small));
 				}
 			}
-			else
+			else if (soundIndex >= 0 && soundIndex <= 2)
 			{
 				// While a popup is on screen, message, type and sound go into three parallel lists
 				// that must stay the same length.
@@ -143,7 +143,7 @@ public class InfoPopup : MonoBehaviour
 					ChangeActiveCoroutine(DisplayMessage(message, noSfx, MessageType.big));
 				}
 			}
-			else
+			else if (soundIndex >= 0 && soundIndex <= 2)
 			{
 				messageList.Add(message);
 				messageTypeList.Add(MessageType.big);
@@ -192,7 +192,7 @@ public class InfoPopup : MonoBehaviour
 					ChangeActiveCoroutine(DisplayMessage(message, noSfx, MessageType.feats));
 				}
 			}
-			else
+			else if (soundIndex >= 0 && soundIndex <= 2)
 			{
 				messageList.Add(message);
 				messageTypeList.Add(MessageType.feats);
