@@ -19,8 +19,7 @@ public class InsideScreen : MonoBehaviour
 
         float screenMaxDynamicX = CameraScript.instance.transform.position.x + 20;
         float screenMaxDynamicY = CameraScript.instance.transform.position.y + 11;
-        // In the vertical state the x minimum stays at 0, and in the horizontal state the y
-        // minimum stays at 0.
+        // The minimums start at 0; each camera state below sets its own.
         float screenMinDynamicX = 0;
         float screenMinDynamicY = 0;
 
@@ -32,10 +31,12 @@ public class InsideScreen : MonoBehaviour
                 break;
             case CameraScript.cameraStates.camHorizontal:
                 screenMinDynamicX = CameraScript.instance.minX - 20;
+                screenMinDynamicY = CameraScript.instance.transform.position.y - 11;
                 screenMaxDynamicX = (CameraScript.instance.maxX) + 20;
                 break;
             case CameraScript.cameraStates.camVertical:
                 screenMinDynamicY = CameraScript.instance.minY - 11;
+                screenMinDynamicX = CameraScript.instance.transform.position.x - 20;
                 screenMaxDynamicY = CameraScript.instance.maxY + 11;
                 break;
             default:
