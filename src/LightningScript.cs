@@ -214,6 +214,12 @@ public class LightningScript : MonoBehaviour
                     eventPressed.Trigger();
                 }
             }
+
+            // Once the bolt has ended, the remaining front checks must not hit again.
+            if (this.enabled == false)
+            {
+                break;
+            }
         }
 
 
