@@ -44,8 +44,8 @@ public class LydianManager : MonoBehaviour
         {
             Debug.Log("not finished");
         }
-        // From six correct nodes up, each check shows one more top-row slot. nextTopPos is never
-        // bounded, so repeated checks can run past the end of topRow.
+        // From six correct nodes up, each check shows one more top-row slot. Slots stop being
+        // shown once the end of topRow is reached.
         if(amountOfCorrectNodes >= 6 && amountOfCorrectNodes < allEventNodes.Length)
         {
             StartCoroutine(EnableNextSlot());
@@ -54,8 +54,11 @@ public class LydianManager : MonoBehaviour
     IEnumerator EnableNextSlot()
     {
         yield return new WaitForSeconds(1);
-        topRow[nextTopPos].gameObject.SetActive(true);
-        nextTopPos += 1;
+        if (nextTopPos < topRow.Length)
+        {
+            topRow[nextTopPos].gameObject.SetActive(true);
+            nextTopPos += 1;
+        }
     }
 
     IEnumerator FadeMusic()
