@@ -920,7 +920,7 @@ public class NelsonEnemy : EnemyBaseManager
         // frame.
         if (spawnedProjectiles.Count > 0)
         {
-            if (!spawnedProjectiles[spawnedProjectiles.Count-1].InsideCameraCheck())
+            if (spawnedProjectiles[spawnedProjectiles.Count-1] == null || !spawnedProjectiles[spawnedProjectiles.Count-1].InsideCameraCheck())
             {
                 spawnedProjectiles.RemoveAt(spawnedProjectiles.Count-1);
             }
