@@ -598,7 +598,7 @@ public class NpcScript : MonoBehaviour
 
             // When the NPC arrives, SetIdleState runs only if an Animator exists. Without one,
             // npcState stays walk, which matters if it was set earlier.
-            if (plDis < 0.1f)
+            if (plDis < 0.1f || (moveRightNpc ? transform.position.x > startPos.x : transform.position.x < startPos.x))
             {
                 if (anim != null)
                 {

@@ -156,6 +156,26 @@ public class DialogTests : Scene
 	}
 
 	[Fact]
+	public void AFarmerWhoWalkedOffWalksBackToHisPlaceWhenTalkedToEvenWithLongSteps()
+	{
+		Host.Build(FarmerLevel);
+		NpcScript farmer = Object.FindObjectOfType<NpcScript>();
+		// A quarter unit a frame, more than the 0.2 units wide window around his place.
+		farmer.walkSpeed = 15f;
+		Host.Frames(2);
+		farmer.transform.position = new Vector2(13.875f, farmer.startPos.y);
+
+		Host.Press(KeyCode.RightArrow);
+		Host.Seconds(0.9f);
+		Host.Release(KeyCode.RightArrow);
+		Host.Frames(10);
+		Tap(KeyCode.UpArrow, 6);
+		Host.Seconds(1f);
+		Assert.Equal(pl_States.ZoeStates.dialog, pl_States.instance.state);
+		Assert.InRange(farmer.transform.position.x, 14.75f, 15.25f);
+	}
+
+	[Fact]
 	public void SagaTalksWithTheVillagersInOrderAndAnswersTheBakersQuestion()
 	{
 		Host.Build(SagaLevel);
