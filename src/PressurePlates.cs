@@ -101,6 +101,7 @@ public class PressurePlates : MonoBehaviour {
         }
 
         else {
+            pressed = false;
             if (myRay.collider.GetComponent<pl_Movement>() && !pl_Movement.instance.blueActive && !pl_Movement.instance.greenActive) {
                 pressed = true;
             }

@@ -154,4 +154,27 @@ public class PuzzleTests : Scene
 		Host.Seconds(0.5f);
 		Assert.True(wheel.transform.GetChild(0).gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void ThePlateComesUpWhenSheStepsOffThoughAStoneLiesOnItsFarEnd()
+	{
+		Host.Build(() =>
+		{
+			PuzzleLevel();
+			Level.Ground(16.75f, 1.5f, 0.5f, 3f, "Stone");
+		});
+		PressurePlates plate = Object.FindObjectOfType<PressurePlates>();
+		plate.layerCheck = LayerMask.GetMask("Player", "Ground");
+		// The door waits for another step, so the plate is not locked down when it opens.
+		Inspector(plateDoor, "triggerThroughSeperateEvent", true);
+
+		// With the key behind her she passes the key door and walks up to the stone, on the plate before it.
+		Walk(KeyCode.LeftArrow, 0.5f);
+		Walk(KeyCode.RightArrow, 4f);
+		Assert.InRange(ZoeX, 15f, 16.5f);
+		Assert.True(plate.pressed);
+		Walk(KeyCode.LeftArrow, 1f);
+		Assert.True(ZoeX < 14f);
+		Assert.False(plate.pressed);
+	}
 }
