@@ -95,7 +95,7 @@ public class ProtectorAttack : MonoBehaviour
     {
         TakeControl(true);
         StopSpinningSound();
-        switch (Random.Range(1, 3))
+        switch (Random.Range(1, 4))
         {
             case 1:
                 {
