@@ -62,6 +62,7 @@ public class RaiseObject : MonoBehaviour {
         // The target height is saved before the move begins, so a save during the move already
         // holds the end height.
         SaveManager.instance.dTwoWaterHeight = elevationPosition.transform.position.y;
+        bool startedDuringStart = activeDuringStartDontSaveLogs;
         allowedToMove = false;
         pl_AttackMagic.instance.FreezeMagicObjects();
         if (controlCameraAndPlayer) { CutsceneBorders.instance.ShowBorders(); }
@@ -107,7 +108,7 @@ public class RaiseObject : MonoBehaviour {
         allowedToMove = true;
         pl_AttackMagic.instance.UnFreezeMagicObjects();
         // Moves in the first 0.5 seconds after Start do not overwrite the saved log heights.
-        if (activeDuringStartDontSaveLogs == false) {
+        if (startedDuringStart == false) {
             SaveLogPositions();
         }
     }
