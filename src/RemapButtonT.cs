@@ -25,7 +25,7 @@ public class RemapButtonT : MonoBehaviour
     public string descriptiveId;
     public string positiveId;
     public string negativeId;
-    private int primaryControlElementID;
+    private int primaryControlElementID = -1;
 
     private Selectable primarySelectable;
     private Selectable altSelectable;
@@ -183,6 +183,12 @@ public class RemapButtonT : MonoBehaviour
     private ControllerMap GetControllerMapOrCreateNew(ControllerType controllerType, int controllerId, int layoutId)
     {
         ControllerMap controllerMap = GetControllerMap(controllerType);
+        if (controllerMap == null && controllerType == ControllerType.Joystick && player.controllers.joystickCount > 0)
+        {
+            // Use the id of the joystick the player actually owns, which need not be 0.
+            controllerId = player.controllers.Joysticks[0].id;
+            controllerMap = player.controllers.maps.GetFirstMapInCategory(controllerType, controllerId, currentMapCategoryId);
+        }
         if (controllerMap == null)
         {
             player.controllers.maps.AddEmptyMap(controllerType, controllerId, currentMapCategoryId, layoutId);

@@ -130,6 +130,27 @@ public class SettingsTests : Scene
 		Assert.Equal(Vector3.zero, SettingsManager.instance.mainNode.transform.localPosition);
 	}
 
+	[Fact]
+	public void ThePadsRemapPageShowsTheBindingsOfAPadPluggedInAgainUnderAnotherId()
+	{
+		OpenSettings();
+		// The first pad is unplugged after a second one came in: the player's pad has id 1.
+		Joystick first = ReInput.controllers.AttachJoystick("XInput Gamepad 1");
+		Joystick pad = ReInput.controllers.AttachJoystick("XInput Gamepad 1");
+		ReInput.controllers.DetachJoystick(first);
+		Assert.Equal(1, pad.id);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.DownArrow);
+		Tap(KeyCode.Return);
+
+		Assert.Equal(actions, RemapManagerT.instance.bindButtons.Select(row => row.actionLabel.text));
+		Assert.Equal("ⒽⒻⒼⒺⒶⒹⒷⒸⒾⓁⒿ", Glyphs());
+		Assert.True(Jumps(pad, "A"));
+	}
+
 	// The value a row shows beside its name.
 	static string Shows(string row)
 	{
