@@ -180,7 +180,7 @@ public class SecretWallSetup : MonoBehaviour
         // Height is min minus max, so it is negative; Abs is applied for the size and +1 shifts
         // the offset.
         float height = minY - maxY;
-        float offsetX = (width) / 2;
+        float offsetX = (minX - transform.localPosition.x) + (width) / 2;
         float yOffset = (height) / 2;
         
         boxCol.offset = new Vector2(offsetX, yOffset + 1);
