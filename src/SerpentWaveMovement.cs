@@ -80,7 +80,7 @@ public class SerpentWaveMovement : MonoBehaviour
         {
             // The period term is _posX / Mathf.PI * 2, which is zero when targetX equals -length,
             // leaving a division by zero there.
-            body.transform.position = new Vector3(body.transform.position.x, _posY * Mathf.Cos((body.transform.position.x - _posX2) / (_posX / Mathf.PI * 2)) + _posY2);
+            body.transform.position = new Vector3(body.transform.position.x, _posY * Mathf.Cos((body.transform.position.x - _posX2) / (_posX / Mathf.PI * 2)) + _posY2, body.transform.position.z);
         }
     }
 }
