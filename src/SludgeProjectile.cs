@@ -56,7 +56,7 @@ public class SludgeProjectile : MonoBehaviour, ICollidableWithBlock {
     private void OnTriggerStay2D(Collider2D collision) {
         // Checks health first so a player already at 0 takes no more hits; it also ends the
         // projectile.
-        if (collision.gameObject.layer == 11 && pl_Health.instance.healthValue > 0) {
+        if (!dead && collision.gameObject.layer == 11 && pl_Health.instance.healthValue > 0) {
             pl_Health.instance.TakeDamage(damageValue);
             dead = true;
             animator.SetTrigger("DestroyTheProjectile");
