@@ -85,8 +85,8 @@ public class SplashScreens : MonoBehaviour
         //Wait before it goes to the next stage
         yield return new WaitForSecondsRealtime(3);
 
-        // Integer division: a setting of 7 gives 0, and only 10 gives 1.
-        volume = SystemSaveSettings.instance.soundEffectIndex/10; //Volume calc for sounds
+        // A setting of 7 gives 0.7, and 10 gives 1.
+        volume = SystemSaveSettings.instance.soundEffectIndex/10f; //Volume calc for sounds
 
         // The language screen appears once; the flag is set here but saved only when a language is
         // confirmed.

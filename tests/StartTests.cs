@@ -46,6 +46,18 @@ public class StartTests : Scene
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 	}
 
+	// The picker's sounds play at the sound effect setting: 7 of 10 gives seven tenths.
+	[Fact]
+	public void ThePickerSoundsAtTheSoundEffectSetting()
+	{
+		Boot();
+		SystemSaveSettings.instance.soundEffectIndex = 7;
+		Host.Seconds(3.5f);
+		Tap(KeyCode.DownArrow, 2);
+		AudioSource navigate = SoundEffectManager.instance.availableSoundHolders.Find(source => source.isPlaying && source.clip.name == "Navigate");
+		Assert.Equal(0.7f, navigate.volume, 0.01);
+	}
+
 	// The Brightness scene of the first start: the calibration, the scene's input and camera.
 	static void Brightness()
 	{
