@@ -339,6 +339,7 @@ public class TentacleMovement : MonoBehaviour {
         boss.skeleton.anim.enabled = true;
         // The boss stays in Animate until ReturnFromAnimation sets the next state.
         boss.tentacleState = TentacleBoss.TentacleStates.Animate;
+        projectileIsSetup = false;
 
         switch (randAttack) {
             case 0:
