@@ -107,16 +107,20 @@ public class TranslationsManager : MonoBehaviour
         myLines = null;
         myName = null;
         myFullId = null;
-        // Each line of the file adds exactly one entry to both lists, so fullIds and stringOutputs
-        // stay index-aligned.
+        // Each line of the file with at least two commas adds exactly one entry to both lists, so
+        // fullIds and stringOutputs stay index-aligned.
         myLines = myTextFile.text.Split("\n"[0]);
 
         foreach (string lines in myLines)
         {
             // Split into at most three fields, so commas after the second stay in the text. For
-            // example, "menu_start,note,Start, Game" gives "Start, Game". Every line needs at
-            // least two commas, because field 2 is read.
+            // example, "menu_start,note,Start, Game" gives "Start, Game". Lines with fewer than
+            // two commas are skipped, because field 2 is read.
             myName = lines.Split(new string[] { "," }, 3, System.StringSplitOptions.None);
+            if (myName.Length < 3)
+            {
+                continue;
+            }
 
             myFullId = lines.Split(new string[] { "," }, 2, System.StringSplitOptions.None);
 
