@@ -23,7 +23,7 @@ public class VenomBall : MonoBehaviour
         plState = pl_States.instance;
         playerGO = plState.gameObject;
         // Despawns after 10 seconds even if it hits nothing.
-        Destroy(this.gameObject, 10);
+        Invoke(nameof(Despawn), 10);
         if (onlyFindPlayerOnStart)
         {
             v_diff = (playerGO.transform.position - transform.position);
@@ -76,8 +76,14 @@ public class VenomBall : MonoBehaviour
                 transform.position = new Vector2(transform.position.x, transform.position.y - 0.4f);
                 GetComponent<SpriteRenderer>().sprite = slimeSprite;
                 // Resets the lifetime: the puddle stays 10 seconds from landing.
-                Destroy(this.gameObject, 10);
+                CancelInvoke(nameof(Despawn));
+                Invoke(nameof(Despawn), 10);
             }
         }
+    }
+
+    private void Despawn()
+    {
+        Destroy(this.gameObject);
     }
 }
