@@ -353,8 +353,8 @@ public class WitchEnemy : EnemyBaseManager, IAfterCameraSwipe,IBeforeCameraSwipe
     IEnumerator StartCoolDown()
     {
         attackCD = true;
-        // Two seconds times the slowdown factor, measured in scaled time.
-        yield return new WaitForSeconds(2*pl_MagicCircle.instance.slowdownGlobalTimer);
+        // Two seconds divided by the slowdown factor, measured in scaled time.
+        yield return new WaitForSeconds(2/pl_MagicCircle.instance.slowdownGlobalTimer);
         attackCD = false;
     }
 }
