@@ -162,6 +162,7 @@ public class pl_MagicCircle : MonoBehaviour
     private AudioSource abilityOverAudioSource;
 
     private pl_States.ZoeStates stateBeforeMagicCircle;
+    private bool circleOpen;
 
     private float effectTimer;
     private float ghostTimer;
@@ -376,7 +377,7 @@ public class pl_MagicCircle : MonoBehaviour
                     }
                 }
                 //Release BUTTON
-                if (holdMagicCircleButtonUp && plStates.state != pl_States.ZoeStates.duplicateState && plStates.state != pl_States.ZoeStates.menu && plStates.state != pl_States.ZoeStates.elevatorRiding && plStates.state != pl_States.ZoeStates.dialog && plStates.state != pl_States.ZoeStates.dead && plStates.state != pl_States.ZoeStates.eventState)
+                if (holdMagicCircleButtonUp && circleOpen && plStates.state != pl_States.ZoeStates.duplicateState && plStates.state != pl_States.ZoeStates.menu && plStates.state != pl_States.ZoeStates.elevatorRiding && plStates.state != pl_States.ZoeStates.dialog && plStates.state != pl_States.ZoeStates.dead && plStates.state != pl_States.ZoeStates.eventState)
                 {
                     LeaveState();
                 }
@@ -791,6 +792,7 @@ public class pl_MagicCircle : MonoBehaviour
         {
             stateBeforeMagicCircle = plStates.state;
             plStates.state = pl_States.ZoeStates.circleMagic;
+            circleOpen = true;
             // Clears the jump flag so a jump doesn't carry on while the ring is open.
             pl_Movement.instance.jumping = false;
         }
@@ -802,6 +804,7 @@ public class pl_MagicCircle : MonoBehaviour
     private void LeaveState()
     {
         inputDelay = 0.1f;
+        circleOpen = false;
         plStates.state = stateBeforeMagicCircle;
         ManageCircleSpriterenderers(false, recharged);
 
@@ -1076,6 +1079,10 @@ public class pl_MagicCircle : MonoBehaviour
 
         for (int i = 0; i < allEnemies.Length; i++)
         {
+            if (allEnemies[i] == null || allEnemies[i].anim == null)
+            {
+                continue;
+            }
             allEnemies[i].anim.speed = slowdownGlobalTimer;
             Debug.Log(allEnemies[i].gameObject.name + " is now reset");
         }

@@ -303,6 +303,31 @@ public class PlayerTests : Scene
 		Assert.False(ring.recharged);
 	}
 
+	// In hold mode, the shoulder let go while the ring is shut (here in a dash) leaves her state alone: the ring opened
+	// on the ladder long before doesn't put her back to climbing in mid-air.
+	[Fact]
+	public void TheShoulderLetGoWhileTheRingIsShutLeavesHerState()
+	{
+		Start(21f, () => Level.Ladder(20f, 8f), save: save =>
+		{
+			save.feather = 1;
+			save.slowdown = 1;
+		});
+		Hold(1f, KeyCode.UpArrow);
+		Tap(KeyCode.S, 2);
+		Assert.Equal(pl_States.ZoeStates.climbing, pl_States.instance.state);
+		Hold(1.5f, KeyCode.UpArrow);
+		Host.Seconds(0.5f);
+		Tap(KeyCode.Return, 10);
+		Host.Tap(KeyCode.Return);
+		Host.Frames(2);
+		Assert.Equal(pl_States.ZoeStates.dash, pl_States.instance.state);
+		Tap(KeyCode.S, 2);
+		Host.Seconds(1.5f);
+		Assert.Equal(pl_States.ZoeStates.navigating, pl_States.instance.state);
+		Assert.True(pl_Movement.instance.grounded);
+	}
+
 	// A pacifist game with the staff: two flies, one to hit and one to kill, the popups, the HUD's rose and the ending's
 	// zone that checks the run.
 	PacifistRoseActive Pacifist(out FlyEnemy front, out FlyEnemy behind)
