@@ -984,7 +984,7 @@ public class pl_Movement : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.CompareTag("Ladder") && plStates.state != pl_States.ZoeStates.cheatState && plStates.state != pl_States.ZoeStates.dash && plStates.state != pl_States.ZoeStates.circleMagic)
+        if (other.CompareTag("Ladder") && climbing == true && plStates.state != pl_States.ZoeStates.cheatState && plStates.state != pl_States.ZoeStates.dash && plStates.state != pl_States.ZoeStates.circleMagic)
         {            
                 LeaveLadder();
         }

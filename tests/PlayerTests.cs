@@ -130,6 +130,28 @@ public class PlayerTests : Scene
 		Assert.InRange(Zoe.position.x, 8f, 10f);
 	}
 
+	// Carried off by a moving ledge (layer 17) out of a ladder's rungs she never climbed, she keeps hanging.
+	[Fact]
+	public void ALedgeCarriesHerOutOfALadderSheNeverClimbed()
+	{
+		GameObject ledge = null;
+		Start(4f, () =>
+		{
+			Level.Ladder(3f, 8f);
+			ledge = new GameObject("Ledge");
+			ledge.layer = 17;
+			ledge.transform.position = new Vector2(4.9f, 3f);
+			ledge.AddComponent<BoxCollider2D>().isTrigger = true;
+			ledge.AddComponent<ConstantMovement>().direction = Vector3.right;
+		}, save: save => save.pendant = 1);
+		pl_Movement.instance.myHangingTrigger.AddComponent<HangingTrigger>();
+		Tap(KeyCode.Return, 30);
+		ledge.GetComponent<ConstantMovement>().speed = 2f;
+		Host.Seconds(2f);
+		Assert.Equal(pl_States.ZoeStates.hanging, pl_States.instance.state);
+		Assert.Equal(ledge.transform.position.y - 1f, Zoe.position.y, 0.1);
+	}
+
 	[Fact]
 	public void TheStaffHitsInFrontAndBehindAndBreaksABarrelButNotWhileCrouched()
 	{
