@@ -373,9 +373,9 @@ public class GroundlingEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCamer
     private IEnumerator AttackPhase()
     {
         anim.SetTrigger("Attack");
-        // The wait is multiplied by the slowdown factor, unlike the movement code, which uses it
-        // as a speed factor.
-        yield return new WaitForSeconds(attackClip.length * pl_MagicCircle.instance.slowdownGlobalTimer);
+        // Divided by the slowdown factor so the wait matches a slowed animation; a factor of 0.5
+        // doubles it.
+        yield return new WaitForSeconds(attackClip.length / pl_MagicCircle.instance.slowdownGlobalTimer);
         myState = ChucklingState.walk;
     }
 

@@ -405,9 +405,8 @@ public class SludgeEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
     /// <returns></returns>
     private IEnumerator AttackPhase()
     {
-       // The wait is multiplied by the slowdown factor, so a factor of 0.5 halves the wait to 0.25
-       // s instead of stretching it.
-       yield return new WaitForSeconds(0.5f * pl_MagicCircle.instance.slowdownGlobalTimer);
+       // Divided by the slowdown factor, so a factor of 0.5 stretches the wait to 1 s.
+       yield return new WaitForSeconds(0.5f / pl_MagicCircle.instance.slowdownGlobalTimer);
         anim.SetTrigger("Up");
     }
 
