@@ -78,7 +78,7 @@ public class SmoothFollow : MonoBehaviour
 
             // Move towards the target.
             Vector2 newPos = Vector2.MoveTowards(transform.position, target.position, maxDistance * distance * Time.deltaTime * 50);
-            transform.position = newPos;
+            transform.position = new Vector3(newPos.x, newPos.y, transform.position.z);
         }
 
         // Adjust the position based on the target's movement.
@@ -91,7 +91,7 @@ public class SmoothFollow : MonoBehaviour
                 return;
             }
             Vector2 newPos = Vector2.MoveTowards(transform.position, target.position, distance - startMinDistance);
-            transform.position = newPos;
+            transform.position = new Vector3(newPos.x, newPos.y, transform.position.z);
         }
     }
 }
