@@ -202,7 +202,7 @@ public class DirectionalBlock : MonoBehaviour
         int inx = (int)nx;
         int iny = (int)ny;
 
-        transform.position = new Vector2((float)inx, (float)iny);
+        transform.position = new Vector2(inx, iny);
     }
 
     public void ActivateDeactivateMe(bool active)

@@ -400,7 +400,7 @@ public class GenericBlockScript : MonoBehaviour
 				{
 					base.gameObject.SetActive(value: true);
 				}
-				else if (CameraScript.instance.curLerp == (double)CameraScript.instance.lerpTime)
+				else if (CameraScript.instance.curLerp == CameraScript.instance.lerpTime)
 				{
 					StartCoroutine(DestroyBlockAnyType(explodeBool: false));
 				}
@@ -540,7 +540,7 @@ public class GenericBlockScript : MonoBehaviour
 				RaycastHit2D raycastHit2D = Physics2D.Linecast(allSideChecks[i].position, allSideChecks[i].position, LayerMask.GetMask("Enemy"));
 				// Only Enemy-layer hits that have EnemyBaseManager count as blocking. The flag is
 				// reset for that check, but a later check in the loop can set it again.
-				if ((bool)raycastHit2D && raycastHit2D.collider.GetComponent<EnemyBaseManager>() == null)
+				if (raycastHit2D && raycastHit2D.collider.GetComponent<EnemyBaseManager>() == null)
 				{
 					sideBool = false;
 				}
@@ -872,7 +872,7 @@ public class GenericBlockScript : MonoBehaviour
 		}
 		// Water movement waits until the camera lerp has finished. A block that has been launched
 		// never floats again.
-		if (waterUpgrade && CameraScript.instance.curLerp >= (double)CameraScript.instance.lerpTime)
+		if (waterUpgrade && CameraScript.instance.curLerp >= CameraScript.instance.lerpTime)
 		{
 			groundAboveZoe = Physics2D.Linecast(aboveZoeChecks[0].position, aboveZoeChecks[1].position, 1 << LayerMask.NameToLayer("Ground"));
 			groundAtTop = Physics2D.Linecast(allSideChecks[0].position, allSideChecks[2].position, 1 << LayerMask.NameToLayer("Ground"));
@@ -1228,17 +1228,17 @@ public class GenericBlockScript : MonoBehaviour
 
 	public void SpikesHitbox(int direction)
 	{
-		float x = spikesLength * (float)direction;
+		float x = spikesLength * direction;
 		// A vertical line 1.2 in front of the centre, spanning ±0.7, detects enemies for the spike
 		// hit.
-		RaycastHit2D raycastHit2D = Physics2D.Linecast((Vector2)base.transform.position + new Vector2(x, 0f - spikesHeight), (Vector2)base.transform.position + new Vector2(x, spikesHeight), LayerMask.GetMask("Enemy"));
+		RaycastHit2D raycastHit2D = Physics2D.Linecast((Vector2)base.transform.position + new Vector2(x, -spikesHeight), (Vector2)base.transform.position + new Vector2(x, spikesHeight), LayerMask.GetMask("Enemy"));
 		// A zero-distance box cast, so it is an overlap test of the block's scale against the
 		// Default layer.
 		RaycastHit2D raycastHit2D2 = Physics2D.BoxCast(base.transform.position, base.transform.localScale, 0f, Vector2.zero, 0f, LayerMask.GetMask("Default"));
-		Debug.DrawLine((Vector2)base.transform.position + new Vector2(x, 0f - spikesHeight), (Vector2)base.transform.position + new Vector2(x, spikesHeight), Color.red);
+		Debug.DrawLine((Vector2)base.transform.position + new Vector2(x, -spikesHeight), (Vector2)base.transform.position + new Vector2(x, spikesHeight), Color.red);
 		// The branch order matters: enemy, then attackable, then boss, then collidable. A damaging
 		// hit also breaks this block.
-		if ((bool)raycastHit2D && (bool)raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>())
+		if (raycastHit2D && raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>())
 		{
 			EnemyBaseManager componentInParent = raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>();
 			if (raycastHit2D.collider.GetComponent<NelsonEnemy>() != null)
@@ -1252,19 +1252,19 @@ public class GenericBlockScript : MonoBehaviour
 			blockState = BlockStates.normal;
 			StartCoroutine(DestroyBlock(false));
 		}
-		else if ((bool)raycastHit2D && raycastHit2D.collider.gameObject.GetComponent<IAttackable>() != null)
+		else if (raycastHit2D && raycastHit2D.collider.gameObject.GetComponent<IAttackable>() != null)
 		{
 			raycastHit2D.collider.gameObject.GetComponent<IAttackable>().Attacked();
 			blockState = BlockStates.normal;
 			StartCoroutine(DestroyBlock(false));
 		}
-		else if ((bool)raycastHit2D && raycastHit2D.collider.gameObject.GetComponent<BossBaseManager>() != null)
+		else if (raycastHit2D && raycastHit2D.collider.gameObject.GetComponent<BossBaseManager>() != null)
 		{
 			raycastHit2D.collider.gameObject.GetComponent<BossBaseManager>().ReceiveDamage(1, "SpikeBlock");
 			blockState = BlockStates.normal;
 			StartCoroutine(DestroyBlock(false));
 		}
-		else if (!myRigid.simulated && (bool)raycastHit2D2 && raycastHit2D2.collider.gameObject.GetComponent<ICollidableWithBlock>() != null)
+		else if (!myRigid.simulated && raycastHit2D2 && raycastHit2D2.collider.gameObject.GetComponent<ICollidableWithBlock>() != null)
 		{
 			raycastHit2D2.collider.gameObject.GetComponent<ICollidableWithBlock>().CollideWithFlyingBlock(this);
 		}

@@ -96,7 +96,7 @@ public class MainMenuScript : MonoBehaviour
         backInt = inputMng.bButton;
 
         settingsParent.transform.localPosition = new Vector2(640, 0);
-        GameObject settings = Instantiate(settingsPrefab, transform.position, Quaternion.identity) as GameObject;
+        GameObject settings = Instantiate(settingsPrefab, transform.position, Quaternion.identity);
         settings.transform.SetParent(settingsParent);
         Vector3 newPos = new Vector3(0, 15, 0);
         settings.transform.localPosition = newPos;

@@ -302,7 +302,7 @@ public class PressOnOff : SettPressNode {
     {
         // Clones this button as a child to act as the value text. The behaviour components are
         // removed so the clone does not build its own copy or act as a menu node.
-        GameObject myCopy = (GameObject)Instantiate(gameObject, transform.position, Quaternion.identity);
+        GameObject myCopy = Instantiate(gameObject, transform.position, Quaternion.identity);
         myAdjustText = myCopy.GetComponent<Text>();
         myCopy.transform.SetParent(gameObject.transform);
         myCopy.transform.localScale = Vector3.one;

@@ -26,7 +26,7 @@ public class PressRemap : SettPressNode
 
                 break;
             case RemapTypes.resetKeyboardToDefault:
-                Debug.Log((object)"Set keuyboard to default");
+                Debug.Log("Set keuyboard to default");
                 RemapManagerKeyboard.instance.SetDefault();
                 // Saved straight away so the default bindings persist in Rewired's user data
                 // store.
@@ -36,7 +36,7 @@ public class PressRemap : SettPressNode
 
                 break;
             case RemapTypes.resetControllerToDefault:
-                Debug.Log((object)"Set controller to default");
+                Debug.Log("Set controller to default");
                 RemapManagerT.instance.SetDefault();
                 ReInput.userDataStore.Save();
                 break;

@@ -21,7 +21,7 @@ public class PressSetLanguage : SettPressNode {
         SoundEffectManager.instance.PlaySound(confirmAudio, soundEffectVolume);
 
         SystemSaveSettings.instance.languageIndex = languageIndex;
-        Debug.Log((object)"Language press");
+        Debug.Log("Language press");
 	}
 
 }

@@ -254,7 +254,7 @@ public class StatueEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
         edgeBool = false;
         // A linecast from a point to itself tests only whether a collider overlaps that point, so
         // this is true once the edge check touches anything in the collision mask.
-        edgeBool = (bool)Physics2D.Linecast(edgeCheck.position, edgeCheck.position, collisionMask.value);
+        edgeBool = Physics2D.Linecast(edgeCheck.position, edgeCheck.position, collisionMask.value);
 
         if (edgeBool)
         {
@@ -336,8 +336,8 @@ public class StatueEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
         edgeBool = false;
 
         // A hit anywhere along the segment between the two wall checks counts as a wall.
-        wallBool = (bool)Physics2D.Linecast(wallchecks[0].position, wallchecks[1].position, collisionMask.value);
-        edgeBool = (bool)Physics2D.Linecast(edgeCheck.position, edgeCheck.position, collisionMask.value);
+        wallBool = Physics2D.Linecast(wallchecks[0].position, wallchecks[1].position, collisionMask.value);
+        edgeBool = Physics2D.Linecast(edgeCheck.position, edgeCheck.position, collisionMask.value);
 
         //turn around at ledges
         Vector3 screenPos = Camera.main.WorldToScreenPoint(edgeCheck.transform.position); //find out what the camera sees
@@ -417,7 +417,7 @@ public class StatueEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
             // Every line starts at the first attack check and fans out to each of the others, so a
             // player crossing any of those lines triggers an attack; the first pass is a
             // zero-length point test.
-            attackBool |= (bool)Physics2D.Linecast(attackChecks[0].position, attackChecks[i].position, 1 << LayerMask.NameToLayer("Player"));//checks to see if the enemy needs to 'attack'
+            attackBool |= Physics2D.Linecast(attackChecks[0].position, attackChecks[i].position, 1 << LayerMask.NameToLayer("Player"));//checks to see if the enemy needs to 'attack'
         }
 
         if (attackBool)
@@ -443,7 +443,7 @@ public class StatueEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
         playerBool = false;
         // Looks from the statue's centre to the player check point; only the Player layer is
         // tested, so walls in between do not block the sight line.
-        playerBool = (bool)Physics2D.Linecast(this.transform.position, playerCheck.position, 1 << LayerMask.NameToLayer("Player"));//check for the player
+        playerBool = Physics2D.Linecast(this.transform.position, playerCheck.position, 1 << LayerMask.NameToLayer("Player"));//check for the player
 
         if (playerBool)
         {
@@ -475,8 +475,8 @@ public class StatueEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSwi
 
         // The checks are shifted 2 units behind the statue, testing where it would back into, not
         // where it faces.
-        wallBool = (bool)Physics2D.Linecast(wallchecks[0].position + (Vector3.left) * dir * 2.0f, wallchecks[1].position + (Vector3.left) * dir * 2.0f, collisionMask.value);
-        edgeBool = (bool)Physics2D.Linecast(edgeCheck.position + (Vector3.left) * dir * 2.0f, edgeCheck.position + (Vector3.left) * dir * 2.0f, collisionMask.value);
+        wallBool = Physics2D.Linecast(wallchecks[0].position + (Vector3.left) * dir * 2.0f, wallchecks[1].position + (Vector3.left) * dir * 2.0f, collisionMask.value);
+        edgeBool = Physics2D.Linecast(edgeCheck.position + (Vector3.left) * dir * 2.0f, edgeCheck.position + (Vector3.left) * dir * 2.0f, collisionMask.value);
 
         //back up
         if (wallBool || !edgeBool)

@@ -132,7 +132,7 @@ public class TentacleSpike : MonoBehaviour
         if (armReach > parentArm.maxReach) {
             // Pulls the tip back toward the arm base by the overshoot, leaving it exactly at
             // maxReach.
-            Vector2 offset = Vector2.MoveTowards(spikePoint.position, (Vector2)parentArm.point[0].position, armReach - parentArm.maxReach);
+            Vector2 offset = Vector2.MoveTowards(spikePoint.position, parentArm.point[0].position, armReach - parentArm.maxReach);
             spikePoint.position = offset;
         }
     }
