@@ -111,8 +111,7 @@ public class BombWallSetup : MonoBehaviour, IAttackable
     /// </summary>
     private void FindAligningWalls()
     {
-        var bombWallSetups = walls;
-        foreach (BombWallSetup bombWallSetup in bombWallSetups)
+        foreach (BombWallSetup bombWallSetup in walls)
         {
             if (bombWallSetup.gameObject == this.gameObject)
             {

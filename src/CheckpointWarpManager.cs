@@ -410,8 +410,7 @@ public class CheckpointWarpManager : MonoBehaviour
         // example, (10, 5) gives 1010 * 1000 + 995 = 1010995, which comes before (11, 90) at
         // 1011910. The 1000 offsets keep both terms positive while x stays above -1000 and y below
         // 1000, and y must span less than 1000 so it can't spill into the x term.
-        var val = (1000f + pos.x) * 1000f + (1000f - pos.y);
-        return val;
+        return (1000f + pos.x) * 1000f + (1000f - pos.y);
     }
 
     // This is the version when not declaring it as the current checkpoint

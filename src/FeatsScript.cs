@@ -139,8 +139,7 @@ public class FeatsScript : MonoBehaviour {
     /// turned a page.
     /// </summary>
     public float CheckInputDelay() {
-        float myFloat = inputDelay;
-        return myFloat;
+        return inputDelay;
     }
 
     /// <summary>

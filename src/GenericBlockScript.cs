@@ -485,9 +485,7 @@ public class GenericBlockScript : MonoBehaviour
 
 	private void CheckEnemyBelow()
 	{
-		bool flag = false;
-		flag = (flag || Physics2D.Linecast(groundChecks[0].position, groundChecks[1].position, 1 << LayerMask.NameToLayer("Enemy")));
-		if (!flag)
+		if (!Physics2D.Linecast(groundChecks[0].position, groundChecks[1].position, 1 << LayerMask.NameToLayer("Enemy")))
 		{
 			return;
 		}
