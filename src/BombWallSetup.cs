@@ -175,9 +175,9 @@ public class BombWallSetup : MonoBehaviour, IAttackable
         bombWall.CreateCollider();
         bombWall.boxCol = boxCol;
 
-        BoxCollider2D f = bombWall.wallCollider.GetComponent<BoxCollider2D>();
-        f.offset = boxCol.offset;
-        f.size = boxCol.size;
+        BoxCollider2D wallBox = bombWall.wallCollider.GetComponent<BoxCollider2D>();
+        wallBox.offset = boxCol.offset;
+        wallBox.size = boxCol.size;
     }
     public void UpdateCollider(Vector2 position)
     {
@@ -212,9 +212,9 @@ public class BombWallSetup : MonoBehaviour, IAttackable
         boxCol.size = new Vector2(Mathf.Abs(width), Mathf.Abs(height));
 
         BombWall bombWall = gameObject.GetComponent<BombWall>();
-        BoxCollider2D f = bombWall.wallCollider.GetComponent<BoxCollider2D>();
-        f.offset = boxCol.offset;
-        f.size = boxCol.size;
+        BoxCollider2D wallBox = bombWall.wallCollider.GetComponent<BoxCollider2D>();
+        wallBox.offset = boxCol.offset;
+        wallBox.size = boxCol.size;
     }
     Vector2 GetCentroid()
     {
@@ -263,8 +263,8 @@ public class BombWallSetup : MonoBehaviour, IAttackable
         if (gameObject.GetComponent<BombWall>() != null)
         {
             BombWall bombWall = gameObject.GetComponent<BombWall>();
-            BoxCollider2D f = bombWall.wallCollider.GetComponent<BoxCollider2D>();
-            f.enabled = false;
+            BoxCollider2D wallBox = bombWall.wallCollider.GetComponent<BoxCollider2D>();
+            wallBox.enabled = false;
             bombWall.boxCol.enabled = false;
         }
         SpriteRenderer[] sprRens = GetComponentsInChildren<SpriteRenderer>();

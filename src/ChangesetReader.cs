@@ -14,7 +14,7 @@ public class ChangesetReader : MonoBehaviour
     public static string versionInfo = string.Empty;
     List<Dictionary<string, string>> levels = new List<Dictionary<string, string>>();
 
-    private Dictionary<string, string> obj;
+    private Dictionary<string, string> statusEntry;
 
     public Text changeLogText;
     public string version;
@@ -46,17 +46,17 @@ public class ChangesetReader : MonoBehaviour
         foreach (XmlNode levelInfo in levelList)
         {
             XmlNodeList levelContent = levelInfo.ChildNodes;
-            obj = new Dictionary<string, string>();
+            statusEntry = new Dictionary<string, string>();
 
             foreach (XmlNode levelsItens in levelContent)
             {
                 if (levelsItens.Name == "Changeset")
                 {
                     // A second Changeset child in the same Status element makes Add throw.
-                    obj.Add("Changeset", levelsItens.InnerText);
+                    statusEntry.Add("Changeset", levelsItens.InnerText);
                 }
             }           
-            levels.Add(obj);     
+            levels.Add(statusEntry);     
         } 
 
         string Changeset = string.Empty;

@@ -72,11 +72,11 @@ public class DirectionalPlatformsPlate : MonoBehaviour
         screenHeight = Screen.height;
 
 
-        Vector2 x = new Vector2(transform.position.x, transform.position.y + 2.3f);
+        Vector2 pos = new Vector2(transform.position.x, transform.position.y + 2.3f);
 
         if (interactionPrompt != null)
         {
-            myInteractionPrompt = Instantiate(interactionPrompt, x, Quaternion.identity);
+            myInteractionPrompt = Instantiate(interactionPrompt, pos, Quaternion.identity);
             myInteractionPrompt.transform.parent = transform;
         }
     }

@@ -32,19 +32,19 @@ public class FeatsCompleted : MonoBehaviour
     private int GetCompletedFeatsCount()
     {
         FeatsScript feats = FeatsScript.instance;
-        int num = 0;
+        int completedCount = 0;
         // Each page holds three achievements, so the count ranges from zero to three times the
         // page count.
         foreach (FeatsPages page in feats.pages)
         {
             if (feats.CheckUnlockState(page.topAchievement))
-                num++;
+                completedCount++;
             if (feats.CheckUnlockState(page.midAchievement))
-                num++;
+                completedCount++;
             if (feats.CheckUnlockState(page.botAchievement))
-                num++;
+                completedCount++;
         }
-        return num;
+        return completedCount;
     }
     private void SetCompletedFeatsCount(int featsCount)
     {

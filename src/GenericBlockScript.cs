@@ -360,14 +360,14 @@ public class GenericBlockScript : MonoBehaviour
 	{
 		if (!(waterSplashEffect == null))
 		{
-			Vector2 vector = new Vector2(base.transform.position.x, waterCol.bounds.max.y);
+			Vector2 splashPosition = new Vector2(base.transform.position.x, waterCol.bounds.max.y);
 			// Skips the splash when the water surface is more than 0.2 above the block's centre,
 			// meaning the block is already submerged.
-			if (!(vector.y > base.transform.position.y + 0.2f))
+			if (!(splashPosition.y > base.transform.position.y + 0.2f))
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(waterSplashEffect, vector, Quaternion.identity);
+				GameObject splash = UnityEngine.Object.Instantiate(waterSplashEffect, splashPosition, Quaternion.identity);
 				// Splash objects are destroyed after 1 second.
-				UnityEngine.Object.Destroy(gameObject, 1f);
+				UnityEngine.Object.Destroy(splash, 1f);
 			}
 		}
 	}
@@ -496,18 +496,18 @@ public class GenericBlockScript : MonoBehaviour
 		{
 			return;
 		}
-		EnemyBaseManager component = raycastHit2D.collider.GetComponent<EnemyBaseManager>();
-		float max = component.boxCol.bounds.max.y;
+		EnemyBaseManager enemy = raycastHit2D.collider.GetComponent<EnemyBaseManager>();
+		float enemyTop = enemy.boxCol.bounds.max.y;
 		// Uses the last grounded height rather than the current one, so damage is dealt only if
 		// the block's bottom started above the enemy's top. A block resting beside an enemy never
 		// crushes it.
-		float num = lastGroundedPos.y - boxCol.size.y / 2f;
-		if (!(num <= max))
+		float blockBottom = lastGroundedPos.y - boxCol.size.y / 2f;
+		if (!(blockBottom <= enemyTop))
 		{
 			// Damage of 3 equals spikesDamage. The achievement is checked right after, so it fires
 			// only when this hit took health to zero or below.
-			component.ReceiveDamage(3, deathByLightning: false, beStunned: false, checkPacifist: true);
-			if (component.healthValue <= 0)
+			enemy.ReceiveDamage(3, deathByLightning: false, beStunned: false, checkPacifist: true);
+			if (enemy.healthValue <= 0)
 			{
 				PlatformScript.instance.RewardAchievement("DropBlockOnEnemy");
 			}
@@ -893,19 +893,19 @@ public class GenericBlockScript : MonoBehaviour
 	private void WaterMovement()
 	{
 		CheckingSidesForCollision();
-		Vector3 vector = new Vector3(0f, 0f, 0f);
-		Vector3 vector2 = new Vector3(0f, 0f, 0f);
+		Vector3 horizontalStep = new Vector3(0f, 0f, 0f);
+		Vector3 verticalStep = new Vector3(0f, 0f, 0f);
 		// Rising starts only after 0.02 s in the rise state. Horizontal drift while rising waits
 		// until the block has reached the surface once.
 		if (waterBool && raiseWaterDelay > 0.02f)
 		{
 			if (playerAbove)
 			{
-				vector2 = base.transform.up * floatUpSpeed * floatSpeedWithZoeMultiplier * Time.deltaTime;
+				verticalStep = base.transform.up * floatUpSpeed * floatSpeedWithZoeMultiplier * Time.deltaTime;
 			}
 			else
 			{
-				vector2 = base.transform.up * floatUpSpeed * Time.deltaTime;
+				verticalStep = base.transform.up * floatUpSpeed * Time.deltaTime;
 			}
 			myRigid.constraints = RigidbodyConstraints2D.FreezeAll;
 			if (reachedSurfaceOnce)
@@ -914,22 +914,22 @@ public class GenericBlockScript : MonoBehaviour
 				{
 					if (playerAbove)
 					{
-						vector = base.transform.right * zoeWaterSurfSpeed * Time.deltaTime;
+						horizontalStep = base.transform.right * zoeWaterSurfSpeed * Time.deltaTime;
 					}
 					else
 					{
-						vector = base.transform.right * pushSpeed * Time.deltaTime;
+						horizontalStep = base.transform.right * pushSpeed * Time.deltaTime;
 					}
 				}
 				if (latestPushDirection == -1 && !sideBool)
 				{
 					if (playerAbove)
 					{
-						vector = -(base.transform.right * zoeWaterSurfSpeed * Time.deltaTime);
+						horizontalStep = -(base.transform.right * zoeWaterSurfSpeed * Time.deltaTime);
 					}
 					else
 					{
-						vector = -(base.transform.right * pushSpeed * Time.deltaTime);
+						horizontalStep = -(base.transform.right * pushSpeed * Time.deltaTime);
 					}
 				}
 			}
@@ -945,22 +945,22 @@ public class GenericBlockScript : MonoBehaviour
 			{
 				if (playerAbove)
 				{
-					vector = base.transform.right * zoeWaterSurfSpeed * Time.deltaTime;
+					horizontalStep = base.transform.right * zoeWaterSurfSpeed * Time.deltaTime;
 				}
 				else
 				{
-					vector = base.transform.right * pushSpeed * Time.deltaTime;
+					horizontalStep = base.transform.right * pushSpeed * Time.deltaTime;
 				}
 			}
 			if (latestPushDirection == -1 && !sideBool && !waterAtTop)
 			{
 				if (playerAbove)
 				{
-					vector = -(base.transform.right * zoeWaterSurfSpeed * Time.deltaTime);
+					horizontalStep = -(base.transform.right * zoeWaterSurfSpeed * Time.deltaTime);
 				}
 				else
 				{
-					vector = -(base.transform.right * pushSpeed * Time.deltaTime);
+					horizontalStep = -(base.transform.right * pushSpeed * Time.deltaTime);
 				}
 			}
 			reachedSurfaceOnce = true;
@@ -971,22 +971,22 @@ public class GenericBlockScript : MonoBehaviour
 			{
 				if (playerAbove)
 				{
-					vector = base.transform.right * zoeWaterSurfSpeed * Time.deltaTime;
+					horizontalStep = base.transform.right * zoeWaterSurfSpeed * Time.deltaTime;
 				}
 				else
 				{
-					vector = base.transform.right * pushSpeed * Time.deltaTime;
+					horizontalStep = base.transform.right * pushSpeed * Time.deltaTime;
 				}
 			}
 			if (latestPushDirection == -1 && !sideBool)
 			{
 				if (playerAbove)
 				{
-					vector = -(base.transform.right * zoeWaterSurfSpeed * Time.deltaTime);
+					horizontalStep = -(base.transform.right * zoeWaterSurfSpeed * Time.deltaTime);
 				}
 				else
 				{
-					vector = -(base.transform.right * pushSpeed * Time.deltaTime);
+					horizontalStep = -(base.transform.right * pushSpeed * Time.deltaTime);
 				}
 			}
 			// While blocked sideways, uses the single top and bottom points so side contacts do
@@ -998,33 +998,33 @@ public class GenericBlockScript : MonoBehaviour
 			}
 			if (lowerWaterDelay > 0.02f && !shouldBeInHigherWater && !groundBelow)
 			{
-				vector2 = -(base.transform.up * floatDownSpeed * Time.deltaTime);
+				verticalStep = -(base.transform.up * floatDownSpeed * Time.deltaTime);
 			}
 			// Uses floatDownSpeed here too, and this assignment overrides the downward one set
 			// just above.
 			if (raiseWaterDelay > 0.02f && !groundAtTop)
 			{
-				vector2 = base.transform.up * floatDownSpeed * Time.deltaTime;
+				verticalStep = base.transform.up * floatDownSpeed * Time.deltaTime;
 			}
 		}
 		// Resting on ground cancels horizontal drift, but not vertical motion.
 		if (groundBelow)
 		{
-			vector = Vector3.zero;
+			horizontalStep = Vector3.zero;
 		}
-		base.transform.position += vector;
-		base.transform.position += vector2;
+		base.transform.position += horizontalStep;
+		base.transform.position += verticalStep;
 	}
 
 	private void AlignWithPlayer()
 	{
-		Transform transform = pl_Movement.instance.transform;
+		Transform playerTransform = pl_Movement.instance.transform;
 		// Snaps the block to spacing in front of the player, following the player's facing from
 		// localScale.x. This happens only when the gap is already no more than spacing. Example:
 		// player at x 10 with scale 1 puts the block at x 11.5.
-		if (!(Mathf.Abs(transform.position.x - base.transform.position.x) > spacing) && !sideBool)
+		if (!(Mathf.Abs(playerTransform.position.x - base.transform.position.x) > spacing) && !sideBool)
 		{
-			base.transform.position = new Vector2(transform.position.x + spacing * transform.localScale.x, base.transform.position.y);
+			base.transform.position = new Vector2(playerTransform.position.x + spacing * playerTransform.localScale.x, base.transform.position.y);
 		}
 	}
 
@@ -1238,14 +1238,14 @@ public class GenericBlockScript : MonoBehaviour
 		// hit also breaks this block.
 		if (raycastHit2D && raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>())
 		{
-			EnemyBaseManager componentInParent = raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>();
+			EnemyBaseManager enemy = raycastHit2D.collider.GetComponentInParent<EnemyBaseManager>();
 			if (raycastHit2D.collider.GetComponent<NelsonEnemy>() != null)
 			{
-				componentInParent.ReceiveDamage(1, deathByLightning: false, beStunned: false, checkPacifist: true);
+				enemy.ReceiveDamage(1, deathByLightning: false, beStunned: false, checkPacifist: true);
 			}
 			else
 			{
-				componentInParent.ReceiveDamage(spikesDamage, deathByLightning: false, beStunned: false, checkPacifist: true);
+				enemy.ReceiveDamage(spikesDamage, deathByLightning: false, beStunned: false, checkPacifist: true);
 			}
 			blockState = BlockStates.normal;
 			StartCoroutine(DestroyBlock(false));

@@ -107,8 +107,8 @@ public class InhalerEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSw
     /// </summary>
     private void SetDungeonVariation()
     {
-        string ss = SceneManager.GetActiveScene().name;
-        switch (ss)
+        string sceneName = SceneManager.GetActiveScene().name;
+        switch (sceneName)
         {
             case "Dungeon1":
                 anim.runtimeAnimatorController = dungeonOne;
@@ -241,30 +241,30 @@ public class InhalerEnemy : EnemyBaseManager, IAfterCameraSwipe, IBeforeCameraSw
     private bool InsideCamera()
     {
         ll = Camera.main.WorldToScreenPoint(transform.position);
-        float rr = Screen.width;
-        float tt = Screen.height;
+        float rightMax = Screen.width;
+        float topMax = Screen.height;
         float xMin = 0;
         float yMin = 0;
         switch (CameraScript.instance.cameraState)
         {
             case CameraScript.cameraStates.camStatic:
                 ll = Camera.main.WorldToScreenPoint(transform.position);
-                rr = Screen.width;
-                tt = Screen.height;
+                rightMax = Screen.width;
+                topMax = Screen.height;
                 break;
             case CameraScript.cameraStates.camHorizontal:
                 ll.x = transform.position.x;
                 xMin = CameraScript.instance.minX - 20;
-                rr = CameraScript.instance.maxX + 20;
+                rightMax = CameraScript.instance.maxX + 20;
                 break;
             case CameraScript.cameraStates.camVertical:
                 ll.y = transform.position.y;
                 yMin = CameraScript.instance.minY - 11;
-                tt = CameraScript.instance.maxY + 11;
+                topMax = CameraScript.instance.maxY + 11;
                 break;
         }
 
-        if (ll.x < xMin || ll.x > rr || ll.y < yMin || ll.y > tt)
+        if (ll.x < xMin || ll.x > rightMax || ll.y < yMin || ll.y > topMax)
         {
             return false;
         }

@@ -39,9 +39,9 @@ public class ObjectPool : MonoBehaviour
     {
         for (int i = 0; i < amount; i++)
         {
-            var hi = GameObject.Instantiate(go);
-            inactiveObjects.Add(hi);
-            hi.SetActive(false);
+            var pooledObject = GameObject.Instantiate(go);
+            inactiveObjects.Add(pooledObject);
+            pooledObject.SetActive(false);
         }
     }
 
