@@ -504,9 +504,9 @@ public class GenericBlockScript : MonoBehaviour
 		float blockBottom = lastGroundedPos.y - boxCol.size.y / 2f;
 		if (!(blockBottom <= enemyTop))
 		{
-			// Damage of 3 equals spikesDamage. The achievement is checked right after, so it fires
-			// only when this hit took health to zero or below.
-			enemy.ReceiveDamage(3, deathByLightning: false, beStunned: false, checkPacifist: true);
+			// The achievement is checked right after, so it fires only when this hit took health to
+			// zero or below.
+			enemy.ReceiveDamage(spikesDamage, deathByLightning: false, beStunned: false, checkPacifist: true);
 			if (enemy.healthValue <= 0)
 			{
 				PlatformScript.instance.RewardAchievement("DropBlockOnEnemy");

@@ -283,7 +283,7 @@ public class PauseManager : MonoBehaviour
             SettingsManager.instance.nodeOrder != SettingsManager.NodeOrders.confirmState && 
             !DebugManager.instance.debugActive &&
             CheckpointWarpManager.instance.warpState == CheckpointWarpManager.WarpStates.none &&
-            SettingsManager.instance.remapCheck == 0 && 
+            SettingsManager.instance.remapCheck == SettingsManager.RemapChecks.none && 
             !AssistModePopup.instance.popupEnabled &&
             !SettingsManager.instance.resetAllSettingsState)
         {
@@ -646,7 +646,7 @@ public class PauseManager : MonoBehaviour
         if(menuIndex < 3 && 
             rightShoulder && 
             allowedToSlide && 
-            SettingsManager.instance.remapCheck == 0 &&
+            SettingsManager.instance.remapCheck == SettingsManager.RemapChecks.none &&
             !SettingsManager.instance.resetAllSettingsState)
         {
             menuIndex++;
@@ -668,7 +668,7 @@ public class PauseManager : MonoBehaviour
         if(menuIndex > 0 &&
             leftShoulder && 
             allowedToSlide && 
-            SettingsManager.instance.remapCheck == 0 &&
+            SettingsManager.instance.remapCheck == SettingsManager.RemapChecks.none &&
             !SettingsManager.instance.resetAllSettingsState)
         {
             menuIndex--;

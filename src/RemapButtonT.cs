@@ -309,9 +309,9 @@ public class RemapButtonT : MonoBehaviour
             return null;
         }
 
-        // A bindState of 0 picks the primary id, anything else the alt id.
+        // The primary bind state picks the primary id, anything else the alt id.
         return new RemapManagerT.ElementAssignmentChange(currentPlayer, controller.id, currentController,
-                manager.GetBindMap(bindState), (int)bindState == 0 ? primaryControlElementID : altControlElementID,
+                manager.GetBindMap(bindState), bindState == RemapManagerT.BindState.Primary ? primaryControlElementID : altControlElementID,
                 buttonAction.id, actionAxisContribution, buttonAction.type, assignFullAxis, false);
     }
 }

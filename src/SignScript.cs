@@ -60,7 +60,7 @@ public class SignScript : MonoBehaviour
     {
         distance = Vector2.Distance(transform.position, playerGo.transform.position);
         if (inputMng.TryToInteract()
-            && distance < 3.5f && pl_States.instance.state == 0 && pl_Movement.instance.grounded)
+            && distance < 3.5f && pl_States.instance.state == pl_States.ZoeStates.navigating && pl_Movement.instance.grounded)
         {
             StartDialog();
         }
