@@ -1,4 +1,4 @@
-// Issue 12: where Zoe and the camera start when a level loads: a new game's first level, and which of the values the
+// Where Zoe and the camera start when a level loads: a new game's first level, and which of the values the
 // game wrote a level reads first.
 using UnityEngine;
 using UnityEngine.SceneManagement;

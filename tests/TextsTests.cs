@@ -1,4 +1,4 @@
-// The texts that the scripts name by id (project issue 10): in another language than English the popups, the banners
+// The texts that the scripts name by id: in another language than English the popups, the banners
 // and the rebinding rows show that language's text.
 using System.Collections.Generic;
 using UnityEngine;
