@@ -47,6 +47,7 @@ public class DrmFreePlatform : IManager
 		if (File.Exists(Application.persistentDataPath + mySaveFileName))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveManager.SaveSlotBinder();
 			FileStream file = File.Open(Application.persistentDataPath + mySaveFileName, FileMode.Open);
 			DaldaliaData data = (DaldaliaData)bf.Deserialize(file);
 			file.Close();
@@ -84,6 +85,7 @@ public class DrmFreePlatform : IManager
 		if (File.Exists(Application.persistentDataPath + "/Settings.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveManager.SaveSlotBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
 			SettingsData data = (SettingsData)bf.Deserialize(file);
 			file.Close();

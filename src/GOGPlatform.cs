@@ -38,6 +38,7 @@ public class GOGPlatform : IManager
         if (File.Exists(Application.persistentDataPath + saveName))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveManager.SaveSlotBinder();
             FileStream file = File.Open(Application.persistentDataPath + saveName, FileMode.Open);
 
             DaldaliaData savedData = (DaldaliaData)bf.Deserialize(file);
@@ -112,6 +113,7 @@ public class GOGPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/Settings.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveManager.SaveSlotBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
 
             SettingsData settingsdata = (SettingsData)bf.Deserialize(file);

@@ -639,17 +639,22 @@ public class SaveManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Restricts what the save slot file may deserialize to DaldaliaData and List&lt;int&gt;. Any
-    /// other type name throws SerializationException, so a new field of another type (a string
-    /// list, for example) would make every slot file unreadable until it is allowed here.
+    /// Restricts what the save slot files and Settings.dat may deserialize to DaldaliaData,
+    /// SettingsData and List&lt;int&gt;. Any other type name throws SerializationException, so a new
+    /// field of another type (a string list, for example) would make every slot file unreadable
+    /// until it is allowed here.
     /// </summary>
-    sealed class SaveSlotBinder : SerializationBinder
+    internal sealed class SaveSlotBinder : SerializationBinder
     {
         public override Type BindToType(string assemblyName, string typeName)
         {
             if (typeName == typeof(DaldaliaData).FullName)
             {
                 return typeof(DaldaliaData);
+            }
+            if (typeName == typeof(SettingsData).FullName)
+            {
+                return typeof(SettingsData);
             }
             // Passing false makes GetType return null for an unknown name, not throw, so unknown
             // names reach the exception below with a clear message.

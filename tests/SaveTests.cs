@@ -1,4 +1,8 @@
 // The saves: a slot saved and loaded back (J02) and the system settings in Settings.dat (J03).
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -61,5 +65,36 @@ public class SaveTests : Scene
 		Assert.Equal(3, SystemSaveSettings.instance.languageIndex);
 		Assert.Equal(1, SystemSaveSettings.instance.pacifistModeUnlocked);
 		Assert.Contains("Une manette est recommandée", Host.ScreenTexts());
+	}
+
+	// A record of a type the game never saves, which notes when a load makes it.
+	[Serializable]
+	class Stranger
+	{
+		public static bool made;
+
+		[OnDeserialized]
+		void Made(StreamingContext context)
+		{
+			made = true;
+		}
+	}
+
+	[Fact]
+	public void ASlotFileOrSettingsFileHoldingAnotherTypeIsRefusedBeforeThatTypeIsMade()
+	{
+		Boot();
+		SystemSaveSettings.instance.saveFileIndex = 1;
+		foreach (string name in new[] { "SaveSlot1.dat", "Settings.dat" })
+		{
+			using (FileStream file = File.Create(Path.Combine(dataFolder, name)))
+			{
+				new BinaryFormatter().Serialize(file, new Stranger());
+			}
+		}
+		Stranger.made = false;
+		Assert.Throws<SerializationException>(() => PlatformScript.instance.Load());
+		Assert.Throws<SerializationException>(() => PlatformScript.instance.LoadSettings());
+		Assert.False(Stranger.made);
 	}
 }
