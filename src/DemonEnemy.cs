@@ -38,9 +38,9 @@ public class DemonEnemy : EnemyBaseManager, IAfterCameraSwipe, IAttackable //imp
         // camera.
         if (startHasBeenTriggered)
         {
-            CheckIfInsideCamera();
             enemyState = EnemyStates.normal;
             movement.myState = DemonMovement.MovementState.moving;
+            CheckIfInsideCamera();
             CheckPlatforms();
         }
     }

@@ -302,6 +302,28 @@ public class BossFightTests : Scene
 		Assert.False(door.gameObject.activeSelf);
 	}
 
+	// Woken while it stands outside the camera, the demon waits there and does not walk off toward her.
+	[Fact]
+	public void TheDemonWokenOutsideTheCameraWaitsThere()
+	{
+		DemonEnemy demon = null;
+		Host.RegisterScene("Dungeon4", () =>
+		{
+			Level.Build(8f);
+			Level.Ground(100f, -1f, 20f, 2f, "FarFloor");
+			demon = Demon(100f, null);
+			EventActivate wake = Chains.Step<EventActivate>(new GameObject("WakeDemon"));
+			wake.myObject = demon.gameObject;
+			Chains.OnKey(KeyCode.I, wake);
+		});
+		Host.Start("Dungeon4");
+		Host.Seconds(1f);
+		Tap(KeyCode.I, 60);
+		Assert.True(demon.gameObject.activeSelf);
+		Assert.Equal(EnemyBaseManager.EnemyStates.outsideCamera, demon.enemyState);
+		Assert.Equal(100f, demon.transform.position.x, 0.01);
+	}
+
 	// Zoe walks to 2 units short of x, faces it and swings.
 	static void Strike(float x)
 	{
