@@ -17,5 +17,6 @@ public class EventDungeonTwoLogHeights : EventBase
                 logs[i].transform.position = new Vector3(logs[i].transform.position.x, allLogHeights[i], logs[i].transform.position.z);
             }
         }       
+        NextInLine();
     }
 }

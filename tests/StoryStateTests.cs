@@ -68,4 +68,24 @@ public class StoryStateTests : Scene
 		Assert.Empty(SaveManager.instance.savedEventVariables);
 		Assert.False(File.Exists(Path.Combine(dataFolder, "SaveSlot" + SystemSaveSettings.instance.saveFileIndex + ".dat")));
 	}
+
+	// Entering Dungeon2, the logs are put back at their saved heights (an unsaved one stays) and the chain goes on.
+	[Fact]
+	public void TheLogsComeBackAtTheirSavedHeightsAndTheChainGoesOn()
+	{
+		Boot();
+		SaveManager.instance.dTwoLogHeight1 = 4f;
+		GameObject first = null;
+		GameObject second = null;
+		Chain<EventDungeonTwoLogHeights>(step =>
+		{
+			first = Chains.Mark("Log1", new Vector2(3f, 1f)).gameObject;
+			second = Chains.Mark("Log2", new Vector2(6f, 1f)).gameObject;
+			step.logs = new[] { first, second };
+			step.nextInLine = Chains.Marks(52);
+		});
+		Assert.Equal(new Vector3(3f, 4f, 0f), first.transform.position);
+		Assert.Equal(new Vector3(6f, 1f, 0f), second.transform.position);
+		Assert.Contains(52, SaveManager.instance.savedEventVariables);
+	}
 }
