@@ -25,10 +25,7 @@ public class EventMovePlayer : EventBase
     private float distanceToPoint = 0.9f;
     public override void Trigger()
     {
-        // The coroutine reads distanceToPoint each frame and first checks it after its first
-        // yield, so setting it below still takes effect on this move.
-        StartCoroutine(MovePlayer());
-
+        // The coroutine runs its first check at once, so the range is set before it starts.
         if(goToExactPosition ==true)
         {
             distanceToPoint = 0.1f;
@@ -36,6 +33,8 @@ public class EventMovePlayer : EventBase
         {
             distanceToPoint = 0.9f;
         }
+
+        StartCoroutine(MovePlayer());
 
         // When false, the next step runs at once while the walk carries on in parallel.
         if(triggerNextAfterMoveIsDone == false)

@@ -60,4 +60,22 @@ public class CutsceneTests : Scene
 		Assert.True(pl_Health.instance.healthValue <= 0);
 		Assert.Equal(deaths + 1, SaveManager.instance.deathCount);
 	}
+
+	// Exact placement from less than the loose range away: she still walks onto her mark.
+	[Fact]
+	public void AnExactWalkFromCloseByStillReachesHerMark()
+	{
+		Host.RegisterScene(Level.Name, () =>
+		{
+			Level.Build(5f);
+			EventMovePlayer walk = Chains.Step<EventMovePlayer>(new GameObject("Walk"));
+			walk.playerPlacementPosition = Chains.Mark("Mark", new Vector2(5.5f, 0f));
+			Inspector(walk, "goToExactPosition", true);
+			Chains.OnKey(KeyCode.M, walk);
+		});
+		Host.Start(Level.Name);
+		Host.Seconds(1f);
+		Tap(KeyCode.M, 30);
+		Assert.InRange(pl_Movement.instance.transform.position.x, 5.4f, 5.7f);
+	}
 }
